@@ -25,7 +25,7 @@ namespace Game
                 {
                     // Blocks this loop for time milliseconds. Console.Beep is supported on Windows
                     // only and rejects tones outside 37 to 32767 Hz.
-                    System.Console.Beep(tone, time);
+                    global::System.Console.Beep(tone, time);
                     beep = false;
                 }
             }

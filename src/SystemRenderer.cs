@@ -1,4 +1,3 @@
-using Startron;
 using System;
 
 namespace Game

@@ -1,4 +1,3 @@
-using Startron;
 
 namespace Game
 {

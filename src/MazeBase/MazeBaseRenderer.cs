@@ -1,5 +1,4 @@
 using System;
-using Engine;
 
 namespace Game.MazeBase
 {
@@ -23,7 +22,7 @@ namespace Game.MazeBase
 
                     // The 3D view is skipped while geometry is being rebuilt, so only the UI is
                     // drawn during that frame and a half-built geometry is never rendered.
-                    if (!Engine.GameState.recalculating3dGeometry)
+                    if (!GameState.recalculating3dGeometry)
                     {
                         Graphics3D.Render3D(MazeBaseGameState.geometry, true);
                     }
