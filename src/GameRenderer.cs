@@ -42,56 +42,56 @@ namespace Game
             switch (GameState.perspective)
             {
                 // System
-                case GamePerspective.Bridge:
+                case Perspective.Bridge:
                     {
                         this.bridgeRenderer.Draw();
                         break;
                     }
-                case GamePerspective.CargoBay:
+                case Perspective.CargoBay:
                     {
                         this.cargoBayRenderer.Draw();
                         break;
                     }
-                case GamePerspective.Engineering:
+                case Perspective.Engineering:
                     {
                         this.engineeringRenderer.Draw();
                         break;
                     }
-                case GamePerspective.Station:
+                case Perspective.Station:
                     {
                         this.stationRenderer.Draw();
                         break;
                     }
-                case GamePerspective.Readyroom:
+                case Perspective.Readyroom:
                     {
                         this.readyroomRenderer.Draw();
                         break;
                     }
-                case GamePerspective.Quarters:
+                case Perspective.Quarters:
                     {
                         this.quartersRendererer.Draw();
                         break;
                     }
 
                 // Overview
-                case GamePerspective.Overview:
+                case Perspective.Overview:
                 // The overview perspective, and any unknown one, draws the map for the current
                 // location. The overview layer goes over it.
                 default:
                     {
                         switch (GameState.location)
                         {
-                            case GameLocation.System:
+                            case Location.System:
                                 {
                                     this.systemRenderer.Draw();
                                     break;
                                 }
-                            case GameLocation.Body:
+                            case Location.Body:
                                 {
                                     this.bodyRenderer.Draw();
                                     break;
                                 }
-                            case GameLocation.Cosmos:
+                            case Location.Cosmos:
                             default:
                                 {
                                     this.cosmosRenderer.Draw();
@@ -113,7 +113,7 @@ namespace Game
                 this.captainsLogRenderer.Draw();
             }
             
-            if (ProgramState.transitionStage != TransitionType.None)
+            if (ProgramState.transitionStage != 0)
             {
                 // The top door is drawn so its bottom edge sits at transitionDoor. The bottom door
                 // starts transitionDoor rows above the screen bottom. They meet when

@@ -119,7 +119,7 @@ namespace Game
             // Non-terrestrial bodies keep soil colour 8; only terrestrial ones look up a soil
             // colour and get an atmosphere.
             short soilColour = 8;
-            if (entity.type == Entry.Terrestrial)
+            if (entity.type == EntityType.Planet)
             {
                 soilColour = GameUtil.GetSoilColour(entity.subType);
                 // The atmosphere centre is offset by half the slice (64, 32), so it sits on the

@@ -45,7 +45,7 @@ namespace Game
         {
             // Each frame clears the buffer, draws the current mode, then the overlays, so the
             // overlays are always on top.
-            while (ProgramState.mode != (int)Mode.Exit)
+            while (ProgramState.mode != (int)GameMode.Close)
             {
                 long currentTime = ProgramUtil.GetMillis();
                 Graphics2D.ClearScreenBuffer();
@@ -53,37 +53,37 @@ namespace Game
 
                 switch (ProgramState.mode)
                 {
-                    case (int)Mode.Saving:
+                    case (int)GameMode.Load:
                         {
                             savingRenderer.Draw();
                             break;
                         }
-                    case (int)Mode.Splash:
+                    case (int)GameMode.Splash:
                         {
                             splashRenderer.Draw();
                             break;
                         }
-                    case (int)Mode.Menu:
+                    case (int)GameMode.Menu:
                         {
                             menuRenderer.Draw();
                             break;
                         }
-                    case (int)Mode.Game:
+                    case (int)GameMode.Game:
                         {
                             gameRenderer.Draw();
                             break;
                         }
-                    case (int)Mode.Intro:
+                    case (int)GameMode.Intro:
                         {
                             introRenderer.Draw();
                             break;
                         }
-                    case (int)Mode.Cutscene:
+                    case (int)GameMode.Cutscene:
                         {
                             cutsceneRenderer.Draw();
                             break;
                         }
-                    case (int)Mode.Exit:
+                    case (int)GameMode.Close:
                         {
                             break;
                         }
@@ -101,7 +101,7 @@ namespace Game
                 }
                 // Splash and saving screens never show status texts. A warning draws over a
                 // message at the same spot.
-                if (ProgramState.mode != (int)Mode.Splash && ProgramState.mode != (int)Mode.Saving)
+                if (ProgramState.mode != (int)GameMode.Splash && ProgramState.mode != (int)GameMode.Load)
                 {
                     if (ProgramState.message != null)
                     {

@@ -1,0 +1,10 @@
+namespace Game
+{
+    /// <summary>
+    /// Indexes into GameState.systems with a fixed meaning. The home system is generated first.
+    /// </summary>
+    static class SystemId
+    {
+        public const int POOKA = 0;
+    }
+}
