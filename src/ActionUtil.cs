@@ -6,9 +6,10 @@ namespace Game
     /// pilot across the cosmos, lieutenant commanders within systems and lieutenants over bodies.
     /// On the bridge, at action stations only, lieutenant commanders can do every action,
     /// lieutenants the limited ones and crewmen and ensigns the basic ones. Engineers build,
-    /// remove, repair and upgrade. Bridge actions also need the component they work through.
-    /// Damaged drives only slow the ship, and a damaged telepopper on a body or in the cargo bay
-    /// is refused by the caller with its own warning, so neither is checked here.
+    /// remove, repair and upgrade. Hailing and jamming also need the communications array, and
+    /// beaming in or out the telepopper. Damaged drives only slow the ship, and a damaged
+    /// telepopper on a body or in the cargo bay is refused by the caller with its own warning, so
+    /// neither is checked here.
     /// </summary>
     class ActionUtil
     {
@@ -20,7 +21,8 @@ namespace Game
         /// <summary>
         /// The ids are 1, 2 and 3 for piloting across the cosmos, within a system and over a body,
         /// then the Constant.ACTION_* and Constant.TOKEN_ACTION_* values. Any other action, such as
-        /// beaming cargo or mining, only needs someone aboard, and slot 0 always holds the captain.
+        /// beaming cargo or mining, only needs someone aboard, and the commander in slot 0 can
+        /// never be dismissed.
         /// </summary>
         public static bool CanPerform(int action)
         {

@@ -38,7 +38,8 @@ namespace Game
                     break;
                 case StoryConstant.HAVE_BOUGHT_STUFF:
                     // The ship hovers over a mine. Over ground a mine cannot work, which only an
-                    // unlimited build allows, the player is told once and the stage stays.
+                    // unlimited build allows, the stage stays and the player is told, unless that
+                    // is already the latest transmission.
                     if (GameState.transientAirTile == 105)
                     {
                         if (TileUtil.TileIsMinable(GameState.transientGroundTile))
