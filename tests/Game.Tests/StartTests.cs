@@ -1,0 +1,30 @@
+using System;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void AKeyOnTheSplashBringsTheHostedProcessorToTheMenu()
+        {
+            byte mode = ProgramState.mode;
+            try
+            {
+                ProgramState.mode = GameMode.Splash;
+                Input input = new Input();
+                Processor processor = new Processor(input, new Beeper());
+
+                input.Press(new ConsoleKeyInfo(' ', ConsoleKey.Spacebar, false, false, false));
+                input.Reset();
+                processor.ProcessFromUnity();
+
+                Assert.Equal(GameMode.Menu, ProgramState.mode);
+            }
+            finally
+            {
+                ProgramState.mode = mode;
+            }
+        }
+    }
+}
