@@ -140,7 +140,7 @@ namespace Game
 				BeamIn(currentEntity);
 				
 			else if(input.oKey)
-				return;
+				BeamOut();
 				
 			else if(input.gKey)
 				Grab(currentEntity);

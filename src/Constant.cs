@@ -186,6 +186,14 @@ namespace Game
         public const short PETROOP_UPGRADE_REQUIREMENT = 10;
 
         /// <summary>
+        /// Engineering turns this much fuel from the cargo bay into one petroop once its count
+        /// of cosmos ticks (about a second each) is reached; the fuel pump add-on counts double.
+        /// </summary>
+        public const byte TILE_FUEL = 138;
+        public const short FUEL_CONVERSION_AMOUNT = 5;
+        public const int FUEL_CONVERSION_TICKS = 60;
+
+        /// <summary>
         /// Add-on codes as GameState.addons holds them; the three thrusters only set the engine
         /// colour and are never stored.
         /// </summary>
@@ -236,21 +244,23 @@ namespace Game
         };
 
         /// <summary>
-        /// What can be built on a body and its cost, in the order of the build menu.
+        /// What can be built on a body and its cost, in the order of the build menu. The opening
+        /// colony (a mine, a dwelling, a sunlight absorber, roads, conduits, a refinery and yards)
+        /// is paid for by the starting cargo and the shopping list of story0B.
         /// </summary>
         public static readonly BuildTemplate[] BUILD_MENU =
         {
             new BuildTemplate(109, new byte[,] { { 134, 1 } }),
-            new BuildTemplate(192, new byte[,] { { 33, 1 } }),
+            new BuildTemplate(192, new byte[,] { { 133, 1 } }),
             new BuildTemplate(196, new byte[,] { { 135, 1 } }),
             new BuildTemplate(95, new byte[,] { { 130, 1 } }),
             new BuildTemplate(94, new byte[,] { { 96, 2 } }),
-            new BuildTemplate(103, new byte[,] { { 134, 2 }, { 132, 2 }, { 139, 1 } }),
+            new BuildTemplate(103, new byte[,] { { 134, 2 }, { 132, 2 }, { 129, 4 }, { 128, 1 } }),
             new BuildTemplate(110, new byte[,] { { 136, 2 }, { 135, 1 } }),
             new BuildTemplate(111, new byte[,] { { 130, 2 }, { 131, 1 }, { 135, 1 } }),
             new BuildTemplate(105, new byte[,] { { 134, 3 }, { 132, 2 }, { 135, 1 } }),
             new BuildTemplate(106, new byte[,] { { 134, 2 }, { 132, 2 }, { 139, 1 }, { 135, 1 } }),
-            new BuildTemplate(107, new byte[,] { { 130, 2 }, { 132, 3 }, { 135, 2 } }),
+            new BuildTemplate(107, new byte[,] { { 38, 3 }, { 132, 3 }, { 135, 2 }, { 143, 1 } }),
             new BuildTemplate(108, new byte[,] { { 130, 3 }, { 132, 3 }, { 135, 2 }, { 139, 1 } }),
             new BuildTemplate(122, new byte[,] { { 139, 4 }, { 132, 2 }, { 96, 2 } }),
             new BuildTemplate(123, new byte[,] { { 134, 3 }, { 141, 2 }, { 129, 2 } }),
@@ -283,6 +293,8 @@ namespace Game
             new ShopItem(136, 50, 25),
             new ShopItem(141, 30, 15),
             new ShopItem(143, 45, 22),
+            new ShopItem(133, 30, 15),
+            new ShopItem(38, 66, 33),
             new ShopItem(131, 60, 30),
             new ShopItem(96, 10, 5),
             new ShopItem(138, 30, 15),
@@ -509,6 +521,7 @@ namespace Game
         /// Glyph and colour of every tile id, and past 255 of the particle types: 256 and 257
         /// drifting dust, 258 to 261 red, white, yellow and blue star corona. Oxorine (15) is the
         /// clear air over planets, so its colour is transparent and the ground shows through.
+        /// Structures and power (127, a Z) have the glyphs the database's pages show beside them.
         /// </summary>
         public static readonly char[] AIR_CHARACTERS = new char[262];
         public static readonly byte[] AIR_FRONT_COLOURS = new byte[262];
@@ -741,7 +754,7 @@ namespace Game
                 (107, 107, 'A', 12), (108, 108, '∩', 13), (109, 109, '▒', 8), (110, 110, '≡', 9),
                 (111, 111, 'Ω', 12), (112, 112, '◘', 4), (113, 113, 'ì', 10), (121, 121, '⌂', 15),
                 (122, 122, '∩', 10), (123, 123, 'ß', 13), (124, 124, '8', 11), (125, 125, '♦', 9),
-                (126, 126, 'ƒ', 14), (127, 127, '+', 14),
+                (126, 126, 'ƒ', 14), (127, 127, 'Z', 14),
                 (128, 143, '▬', 7), (144, 144, '♦', 13),
                 (192, 192, '═', 7), (196, 196, '│', 14), (204, 204, '☻', 12), (205, 205, '○', 4),
                 (206, 206, 'O', 7), (207, 207, 'O', 9), (212, 212, '◙', 13), (213, 213, 'Φ', 11),

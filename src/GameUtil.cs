@@ -543,6 +543,25 @@ namespace Game {
                 GameState.galaxyAngle -= 360.0F;
             if(GameState.galaxyAngle < 0.0F)
                 GameState.galaxyAngle += 360.0F;
+
+            ConvertFuel();
+        }
+
+        /// <summary>
+        /// While engineering's conversion is on, the tank has room and the cargo bay holds enough
+        /// fuel, the ticks count up to the next petroop.
+        /// </summary>
+        private static void ConvertFuel() {
+            if(!GameState.convertFuelToPetroop || GameState.petroop >= GameState.maxPetroop || InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_FUEL) < Constant.FUEL_CONVERSION_AMOUNT)
+                return;
+
+            GameState.fuelConversionTicks += AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.FuelPump) ? 2 : 1;
+            if(GameState.fuelConversionTicks >= Constant.FUEL_CONVERSION_TICKS) {
+                GameState.fuelConversionTicks = 0;
+                InventoryUtil.Take(GameState.inventory, Constant.TILE_FUEL, Constant.FUEL_CONVERSION_AMOUNT);
+                GameState.petroop++;
+                ProgramUtil.SetMessage(ProgramState.language.GetText("fuelConvertSuccess", Constant.FUEL_CONVERSION_AMOUNT, ProgramState.language.GetTileName(Constant.TILE_FUEL)));
+            }
         }
 
         public static void CheckCosmosForActiveTiles() {

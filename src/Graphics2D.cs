@@ -418,20 +418,22 @@ namespace Game
         }
 
         /// <summary>
-        /// The ship for directions 0 up, 1 right, 2 down, 3 left.
+        /// The ship for directions 0 up, 1 right, 2 down, 3 left. The direction is shared with the
+        /// system view's twelve steps, so one kept from there is taken modulo 4.
         /// </summary>
         public static char GetArrow4(int direction)
         {
-            return "▲►▼◄"[direction];
+            return "▲►▼◄"[direction % 4];
         }
 
         /// <summary>
-        /// The ship for twelve directions of 30 degrees, clockwise from 0 up; 12 is up again, as
-        /// a heading rounded to the nearest step can reach 360 degrees.
+        /// The ship for twelve directions of 30 degrees, clockwise from 0 up. A heading rounded
+        /// to the nearest step can reach 12, and the orbiting heading, turned 180 degrees, goes
+        /// below 0 and wraps in the byte it is kept in, so the step is read signed, modulo 12.
         /// </summary>
         public static char GetArrow12(int direction)
         {
-            return "▲◥◥►◢◢▼◣◣◄◤◤▲"[direction];
+            return "▲◥◥►◢◢▼◣◣◄◤◤"[((sbyte)direction % 12 + 12) % 12];
         }
 
         /// <summary>

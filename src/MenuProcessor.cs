@@ -12,6 +12,8 @@ namespace Game {
         public MenuProcessor(Input input, Beeper beeper) {
             this.input = input;
             this.beeper = beeper;
+            // The buttons start just below the screen; ProcessTimers slides them up into place.
+            ProgramState.menuButtonPosition = ProgramState.screenHeight;
         }
 
         /// <summary>
@@ -537,6 +539,7 @@ namespace Game {
                         devImageString += colourCode.ToString() + ",";
                     }
                 }
+                Console.Error.WriteLine(devImageString);
             }
         }
 

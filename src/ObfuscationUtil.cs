@@ -112,33 +112,33 @@ namespace Game
         }
 
         /// <summary>
-        /// Builds the result by string concatenation, which is quadratic in length; an empty input
-        /// returns an empty string.
+        /// Builds the result in a StringBuilder, so a long save line takes time in proportion to its
+        /// length; an empty input returns an empty string.
         /// </summary>
         public static string Obfuscate(string toObfuscate)
         {
             // Use a set of representative substitution codes to transform obfuscatable characters, build up a string with those results and return the obfuscated result
-            string obfuscated = "";
+            var obfuscated = new global::System.Text.StringBuilder();
 
             foreach (char c in toObfuscate)
             {
-                obfuscated += obfuscator.GetB("" + c);
+                obfuscated.Append(obfuscator.GetB("" + c));
             }
 
-            return obfuscated;
+            return obfuscated.ToString();
         }
 
         public static string Deobfuscate(string toDeobfuscate)
         {
             // Use a set of representative substitution codes to transform obfuscated characters back, build up a string with those results and return the deobfuscated result
-            string deobfuscated = "";
+            var deobfuscated = new global::System.Text.StringBuilder();
 
             foreach (char c in toDeobfuscate)
             {
-                deobfuscated += obfuscator.GetA("" + c);
+                deobfuscated.Append(obfuscator.GetA("" + c));
             }
 
-            return deobfuscated;
+            return deobfuscated.ToString();
         }
 
         /// <summary>

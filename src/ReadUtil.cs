@@ -24,14 +24,23 @@ namespace Game
         }
 
         /// <summary>
-        /// Reads only the plain first line WriteUtil writes; the name is the file's name.
+        /// Reads only the plain first line WriteUtil writes; the name is the file's name. A file
+        /// that is not a save is listed with no version or date, so that playing it is refused
+        /// with the error beep instead of stopping the menu.
         /// </summary>
         public static CosmosInfo GetCosmosInfo(string fullFileName, string fileName)
         {
-            string[] header = ReadHeader(File.ReadLines(fullFileName).First());
+            try
+            {
+                string[] header = ReadHeader(File.ReadLines(fullFileName).First());
 
-            return new CosmosInfo(Path.GetFileNameWithoutExtension(fileName), header[0],
-                ProgramUtil.GetPrettyDate(long.Parse(header[1])), ProgramUtil.ParseBool(header[2]));
+                return new CosmosInfo(Path.GetFileNameWithoutExtension(fileName), header[0],
+                    ProgramUtil.GetPrettyDate(long.Parse(header[1])), ProgramUtil.ParseBool(header[2]));
+            }
+            catch (Exception)
+            {
+                return new CosmosInfo(Path.GetFileNameWithoutExtension(fileName), "", "", false);
+            }
         }
 
         /// <summary>

@@ -781,6 +781,7 @@ class StationProcessor {
         GameState.jobIndex = workIndex;
         GameState.conversation = new Transmission(frame, -1, -1, 
             -1, -1, details);
+        GameState.conversationCanBeRecruited = false;
     }
 
     /**

@@ -223,8 +223,6 @@ namespace Game {
                     }
                     Graphics2D.DrawRightText(ProgramState.language.GetText("leave"), 73, (short)(27 + GameState.conversation.lineCount), 'l');
 
-                    // Hand-in sits on the same row and column as recruit, so the two overlap if
-                    // both a job and recruitment apply at once.
                     if (GameState.jobIndex > -1) {
                         Graphics2D.DrawText(ProgramState.language.GetText("handIn"), 11, (short)(27 + GameState.conversation.lineCount), 'h');
                     }

@@ -201,7 +201,12 @@ namespace Game {
                     case 6:
                         GameUtil.Transition(GameState.location, 4);
                         break;
-                    case 7: // Asteroid Field
+                    // Bodies with a map: asteroid field, moon, planet, gas giant and station.
+                    case 1:
+                    case 2:
+                    case 3:
+                    case 4:
+                    case 7:
                         ParticleUtil.ClearParticles();
                         GameUtil.Transition(2, GameState.perspective);
                         // The ship resumes at the last position it had inside this body, and the

@@ -12,20 +12,26 @@ namespace Game
 
         /// <summary>
         /// Road (192) and conduit (196) glyphs by which neighbours join them: bit 1 north, 2 east,
-        /// 4 south, 8 west.
+        /// 4 south, 8 west. Roads are double lines and conduits single, as the database's
+        /// infrastructure page draws them; one joined to nothing keeps its own glyph.
         /// </summary>
-        private const string RoadCharacters = "·│─└││┌├─┘─┴┐┤┬┼";
-        private const string ConduitCharacters = "·║═╚║║╔╠═╝═╩╗╣╦╬";
+        private const string RoadCharacters = "═║═╚║║╔╠═╝═╩╗╣╦╬";
+        private const string ConduitCharacters = "│││└││┌├─┘─┴┐┤┬┼";
 
         /// <summary>
         /// Draws cell x, z of a map at drawX + x, drawY + z: the ground tile, then the air tile
         /// over it. worldX is the map column the cell came from (planets show one half of a wider
         /// map), used for neighbours and the fluid ripple. A cell with neither tile is space and is
-        /// left for the background.
+        /// left for the background. Roads and conduits are built into the ground layer, and flat
+        /// worlds hand their ground in as air, so both are joined to their neighbours.
         /// </summary>
         public static void DrawAirOnGround(Entity entity, byte air, byte ground, int drawX, int drawY, int x, int z, int worldX, bool lit, short groundColour)
         {
-            if (ground != 0)
+            if (ground == 192 || ground == 196)
+            {
+                Graphics2D.DrawCharacter(lit ? Constant.AIR_FRONT_COLOURS[ground] : DarkColour, lit ? groundColour : (short)0, GetConnectedCharacter(entity, ground, worldX, z), drawX + x, drawY + z);
+            }
+            else if (ground != 0)
             {
                 DrawNormalGroundTile(ground, drawX + x, drawY + z, worldX, z, groundColour, lit);
             }
@@ -55,11 +61,12 @@ namespace Game
         }
 
         /// <summary>
-        /// Draws the tile's glyph only, over whatever is behind it.
+        /// Draws the tile's glyph only, over whatever is behind it. A transparent tile, the clear
+        /// oxorine over planets, stays transparent by night too, so the dimmed ground shows.
         /// </summary>
         public static void DrawNormalAirTile(byte tile, int x, int y, int tileX, int tileZ, bool lit)
         {
-            Graphics2D.DrawCharacter(lit ? Constant.AIR_FRONT_COLOURS[tile] : DarkColour, GetCharacter(tile, tileX, tileZ), x, y);
+            Graphics2D.DrawCharacter(lit || Constant.AIR_FRONT_COLOURS[tile] == Graphics2D.Transparent ? Constant.AIR_FRONT_COLOURS[tile] : DarkColour, GetCharacter(tile, tileX, tileZ), x, y);
         }
 
         public static void DrawNormalGroundTile(byte tile, int x, int y, int tileX, int tileZ, short groundColour, bool lit)
@@ -79,7 +86,8 @@ namespace Game
 
         /// <summary>
         /// The oxorine seas (15 and 17), which ships can cross, show a ripple that moves over the
-        /// map as the fluid frames step: one cell in every 8 by 5 block.
+        /// map as the fluid frames step: one cell in every 8 by 5 block. Clear oxorine (15) is
+        /// transparent, so only the polluted sea shows it.
         /// </summary>
         private static char GetCharacter(byte tile, int tileX, int tileZ)
         {

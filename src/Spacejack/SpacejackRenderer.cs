@@ -14,9 +14,9 @@ namespace Game.Spacejack
             int y = ProgramState.midScreenY;
 
             Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, x - 50, y - 19, x + 50, y + 19);
-            ImageDrawUtil.DrawCharacterFrame(leftFrame, x - 62, y - 4);
+            ImageDrawUtil.DrawCharacterFrame(leftFrame, x - 58, y - 4);
             ImageDrawUtil.DrawCharacterFrame(topFrame, x - 3, y - 28);
-            ImageDrawUtil.DrawCharacterFrame(rightFrame, x + 56, y - 4);
+            ImageDrawUtil.DrawCharacterFrame(rightFrame, x + 52, y - 4);
 
             // The deck stays in the middle of the table until the round is over.
             if (mode < 6)

@@ -12,6 +12,8 @@ namespace Game.Tests
             try
             {
                 ProgramState.mode = GameMode.Splash;
+                // Where the start puts the splash box: just off the right edge.
+                ProgramState.creditsSplashPosition1 = ProgramState.screenWidth + 7;
                 Input input = new Input();
                 Processor processor = new Processor(input, new Beeper());
 
@@ -24,6 +26,7 @@ namespace Game.Tests
             finally
             {
                 ProgramState.mode = mode;
+                ProgramState.keyLock = false;
             }
         }
     }
