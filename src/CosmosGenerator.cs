@@ -308,6 +308,7 @@ namespace Game
             }
 
             AddSurface(entity, vegetation, hives);
+            ShapeSphere(entity);
         }
 
         /// <summary>
@@ -319,6 +320,31 @@ namespace Game
             Walk(entity, 99, entity.GetWidth() / 16, 400, ANY_GROUND);
             Walk(entity, 98, entity.GetWidth() / 16, 40, 99);
             AddSurface(entity, vegetation, hives);
+            ShapeSphere(entity);
+        }
+
+        /// <summary>
+        /// Each side of a moon or planet is a disc, as BodyRenderer draws it inside its atmosphere:
+        /// cells outside the oval of the side's width and depth are space (0).
+        /// </summary>
+        private static void ShapeSphere(Entity entity)
+        {
+            double radiusX = entity.GetEditableWidth() / 2.0;
+            double radiusZ = entity.GetEditableDepth() / 2.0;
+
+            for (int x = 0; x < entity.GetWidth(); x++)
+            {
+                for (int z = 0; z < entity.GetEditableDepth(); z++)
+                {
+                    double offsetX = (x % entity.GetEditableWidth() + 0.5 - radiusX) / radiusX;
+                    double offsetZ = (z + 0.5 - radiusZ) / radiusZ;
+                    if (offsetX * offsetX + offsetZ * offsetZ > 1)
+                    {
+                        entity.SetGroundRaw(x, z, 0);
+                        entity.SetAirRaw(x, z, 0);
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -329,7 +355,15 @@ namespace Game
         {
             for (int side = 0; side < (bothSides ? 2 : 1); side++)
             {
-                entity.SetAirRaw(side * entity.GetEditableWidth() + random.Next(entity.GetEditableWidth()), random.Next(entity.GetEditableDepth()), 126);
+                int x;
+                int z;
+                do
+                {
+                    x = side * entity.GetEditableWidth() + random.Next(entity.GetEditableWidth());
+                    z = random.Next(entity.GetEditableDepth());
+                }
+                while (entity.GetGroundRaw(x, z) == 0);
+                entity.SetAirRaw(x, z, 126);
             }
         }
 

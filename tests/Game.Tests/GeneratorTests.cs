@@ -105,8 +105,11 @@ namespace Game
                     {
                         byte ground = planet.GetGroundRaw(x, z);
                         byte air = planet.GetAirRaw(x, z);
-                        // A planet's surface has ground everywhere.
-                        Assert.NotEqual(0, ground);
+                        // Each side is a disc: ground at its centre and space at its corners.
+                        bool centre = x % 128 == 64 && z == 32;
+                        bool corner = x % 128 == 0 && z == 0;
+                        Assert.True(!centre || ground != 0);
+                        Assert.True(!corner || ground == 0);
                         Assert.NotEqual(ground.ToString(), ProgramState.language.GetTileName(ground));
                         Assert.NotEqual(air.ToString(), ProgramState.language.GetTileName(air));
                         if (planet == water)
