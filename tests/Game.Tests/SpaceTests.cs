@@ -57,8 +57,13 @@ namespace Game.Tests
             GameState.systemAvailable = false;
             GameState.storyPoint = 0;
             GameState.viewingTransmission = 0;
+            GameState.shipDirection = 0;
+            GameState.transientGroundTile = 0;
+            GameState.transientAirTile = 0;
             GameState.lastLeftBridgeChatIndex = 0;
             GameUtil.ResetBridge();
+            ProgramState.message = null;
+            ProgramState.warning = null;
         }
 
         private void Press(char character, ConsoleKey key)
@@ -84,33 +89,31 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A system of type 12 (a yellow dwarf) at the map's origin holding the given bodies.
+        /// A system with a star at the map's origin holding the given bodies.
         /// </summary>
         private static System SystemOf(params Entity[] entities)
         {
-            return new System("Home", 12, 0, 0, 0) { entities = entities };
+            return new System("Home", SystemType.Standard, 0, 0, 0) { entities = entities };
         }
 
         /// <summary>
         /// Puts the ship in orbit of entity 0 and presses i, as the player does once the ship is
         /// there.
         /// </summary>
-        private SystemProcessor ZoomIntoFirstEntity()
+        private void ZoomIntoFirstEntity()
         {
             GameState.location = Location.System;
             GameState.inEntity = 0;
             GameState.bodyAvailable = true;
-            var processor = new SystemProcessor(input, beeper);
             Press('i');
-            processor.Process();
-            return processor;
+            new SystemProcessor(input, beeper).Process();
         }
 
         [Fact]
         public void ArrowJumpsToTheLinkedSystemAndIEntersItOnArrival()
         {
-            UseCosmos(new System("Home", 12, 0, 0, 0) { e = 1, entities = new Entity[0] },
-                      new System("Next", 12, 0, 1, 0) { w = 0, entities = new Entity[0] });
+            UseCosmos(new System("Home", SystemType.Standard, 0, 0, 0) { e = 1, entities = new Entity[0] },
+                      new System("Next", SystemType.Standard, 0, 1, 0) { w = 0, entities = new Entity[0] });
             GameState.location = Location.Cosmos;
             GameState.cosmosPosX = 0;
             GameState.cosmosPosZ = 0;
@@ -185,7 +188,7 @@ namespace Game.Tests
         public void WormHoleJumpPullsTheShipToTheNextWormHoleSystem()
         {
             UseCosmos(new System("Here", 3, 0, 0, 0) { entities = new Entity[0] },
-                      new System("Star", 12, 0, 1, 0) { entities = new Entity[0] },
+                      new System("Star", SystemType.Standard, 0, 1, 0) { entities = new Entity[0] },
                       new System("There", 3, 0, 2, 0) { entities = new Entity[0] });
             GameState.location = Location.System;
             GameState.addons[0] = (byte)Constant.AddonType.WormHole;
@@ -210,7 +213,7 @@ namespace Game.Tests
         [Fact]
         public void VisitingATransmissionLeavesTheSystemForTheMap()
         {
-            UseCosmos(new System("Home", 12, 0, 7, 3) { entities = new Entity[0] });
+            UseCosmos(new System("Home", SystemType.Standard, 0, 7, 3) { entities = new Entity[0] });
             GameState.location = Location.System;
             GameUtil.SendTransmission(0, "Hello");
 
@@ -240,7 +243,7 @@ namespace Game.Tests
             Assert.True(GameState.actionStations);
             Assert.True(GameState.parkingOrbit);
             Assert.Equal(Constant.SHIP_PAUSE, ship.varB);
-            Assert.Equal(ProgramState.language.GetText("pirateTransmission", "CSV Test"), Assert.Single(GameState.transmissions).text);
+            Assert.Equal(ProgramState.language.GetText("pirateTransmission", ship.name), Assert.Single(GameState.transmissions).text);
             Assert.Equal(new[] { Text("scanShip"), Text("hailedTransmission"), Text("jamShip") }, GameState.leftBridgeChat[..3]);
 
             Press('w');
@@ -301,6 +304,8 @@ namespace Game.Tests
         {
             short screenWidth = ProgramState.screenWidth;
             short screenHeight = ProgramState.screenHeight;
+            short midScreenX = ProgramState.midScreenX;
+            short midScreenY = ProgramState.midScreenY;
             try
             {
                 ProgramState.screenWidth = 120;
@@ -333,6 +338,8 @@ namespace Game.Tests
             {
                 ProgramState.screenWidth = screenWidth;
                 ProgramState.screenHeight = screenHeight;
+                ProgramState.midScreenX = midScreenX;
+                ProgramState.midScreenY = midScreenY;
                 Graphics2D.screenBuffer = null;
             }
         }
