@@ -25,6 +25,7 @@ namespace Game.Tests
             ProgramState.obfuscatePlayerData = false;
             ProgramState.autosaveInterval = Constant.AUTOSAVE_SHORT;
             ProgramState.keyLock = false;
+            ProgramState.transitionStage = 0;
             ProgramState.message = ProgramState.warning = null;
             // Keeps the cosmos simulation from running during these ticks.
             GameState.cosmosTick = 1000;
