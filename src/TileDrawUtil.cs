@@ -16,7 +16,7 @@ namespace Game
         /// infrastructure page draws them; one joined to nothing keeps its own glyph.
         /// </summary>
         private const string RoadCharacters = "═║═╚║║╔╠═╝═╩╗╣╦╬";
-        private const string ConduitCharacters = "│││└││┌├─┘─┴┐┤┬┼";
+        private const string ConduitCharacters = "││─└││┌├─┘─┴┐┤┬┼";
 
         /// <summary>
         /// Draws cell x, z of a map at drawX + x, drawY + z: the ground tile, then the air tile
