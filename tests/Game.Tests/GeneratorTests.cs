@@ -88,7 +88,7 @@ namespace Game
         }
 
         [Fact]
-        public void PlanetMapsCoverTheWholeMapWithNamedTiles()
+        public void PlanetMapsAreDiscsOfNamedTiles()
         {
             var barren = new Entity("Barren", EntityType.Planet, EntitySubtype.None, 50, 135);
             CosmosGenerator.GenerateBarrenPlanetMap(barren, true, true);
