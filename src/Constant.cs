@@ -327,13 +327,10 @@ namespace Game
         /// <summary>
         /// Columns of WORK_OPTIONS: the item asked for, how many, the species of the delegate
         /// (as GameUtil.GetRandomFrame takes it), the chits paid and the rating the job raises.
+        /// Only the last is read by name.
         /// </summary>
         public enum WorkOptionsProperties : byte
         {
-            Item = 0,
-            Amount = 1,
-            Species = 2,
-            Reward = 3,
             BarType = 4
         }
 

@@ -2,9 +2,9 @@ namespace Game
 {
     /// <summary>
     /// Values of Entity.type, the kind of body in a system. Types 1 to 4 carry a tile map (named
-    /// here by map size: midget 64 by 32, dwarf 128 by 32 a side, small town 128 by 64, big town
-    /// 256 by 64 a side); the ground refilled under removed air is rock on dwarfs (Ship) and soil
-    /// on big towns (CargoBay).
+    /// here by map size: midget 64 by 32, dwarf two sides of 64 by 32, small town 128 by 64, big
+    /// town two sides of 128 by 64); the ground a tytopop's gas turns grass, trees, roads and
+    /// conduits into is rock on dwarfs (Ship) and soil on big towns (CargoBay).
     /// </summary>
     static class EntityType
     {

@@ -101,7 +101,8 @@ namespace Game
         }
 
         /// <summary>
-        /// Rows are written as "a,b;" in the way entity inventories are, so empty slots collapse.
+        /// Rows are written as "a,b;", the form ObfuscationUtil.Collapse shortens, so empty slots
+        /// collapse.
         /// </summary>
         private static string SerialiseGrid<T>(T[,] grid)
         {
