@@ -22,7 +22,6 @@ namespace Game
             {
                 Libc.setlocale(Libc.LC_ALL, "");
             }
-            ProgramState.isWindows = OperatingSystem.IsWindows();
             // "dev" opens the menu's image editor and "item" its item viewer.
             ProgramState.devMode = Array.IndexOf(args, "dev") > -1;
             ProgramState.itemMode = Array.IndexOf(args, "item") > -1;
