@@ -881,9 +881,10 @@ namespace Game
         /// </param>
         private void SearchYardForResource( Entity entity, int x, int z, short resource, byte empty )
         {
-            // Recursion stops at any non-yard ground or any cell already visited. The ground check
-            // runs before the map lookup, so the map is only read on yard tiles.
-            if( entity.GetGroundRaw( x, z ) != 109 ||
+            // Recursion stops at any non-yard ground, outside the map included (it reads as 0), or
+            // any cell already visited. The ground check runs before the map lookup, so the map is
+            // only read on yard tiles.
+            if( entity.GetGround( x, z ) != 109 ||
                 GameState.floodFillMap[x, z] )
             {
                 return;

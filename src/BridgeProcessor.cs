@@ -140,7 +140,7 @@ namespace Game
 				BeamIn(currentEntity);
 				
 			else if(input.oKey)
-				BeamOut();
+				return;
 				
 			else if(input.gKey)
 				Grab(currentEntity);

@@ -7,8 +7,8 @@ namespace Game
     /// <summary>
     /// The keys seen by the current processor tick. Presses arrive on the reading thread and wait
     /// in a queue; Reset, run at the end of every tick, clears the keys that tick saw and takes in
-    /// the waiting ones, so each press is seen by exactly the one tick after it arrives and never
-    /// changes while a tick runs.
+    /// the waiting ones, so each press is seen by exactly one tick, the first after it arrives that
+    /// has not taken the same key, and never changes while a tick runs.
     /// </summary>
     class Input
     {
@@ -111,11 +111,12 @@ namespace Game
             ctrlUpKey = false;
             ctrlDownKey = false;
 
-            // Taking stops after a typed character, so characters typed faster than the ticks
-            // run each get a tick of their own instead of overwriting one another.
+            // Taking stops after a typed character or before a key already taken, so presses that
+            // come faster than the ticks run each get a tick of their own instead of merging.
+            var taken = new HashSet<ConsoleKey>();
             lock (pressed)
             {
-                while (pressed.Count > 0 && typedCharacter == '\0')
+                while (pressed.Count > 0 && typedCharacter == '\0' && taken.Add(pressed.Peek().Key))
                 {
                     Take(pressed.Dequeue());
                 }

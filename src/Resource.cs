@@ -242,9 +242,9 @@ namespace Game
             Constant.BUILDING_IMAGES.Add(112, incinerator);
             Constant.BUILDING_IMAGES.Add(113, picker);
 
-            // Holds 255 entries, indexes 0 to 254. Unlisted ids, including 0 and 254, stay null.
-            // An item id must be below 255 and have an image loaded here before it is drawn.
-            items = new short[255][,];
+            // Holds 256 entries, one for every byte id 0 to 255. Unlisted ids, including 0, 254 and
+            // 255, stay null. An item id must have an image loaded here before it is drawn.
+            items = new short[256][,];
             //Minerals
             items[1] = ReadUtil.LoadImage("item/lithrogen");
             items[2] = ReadUtil.LoadImage("item/calcygen");

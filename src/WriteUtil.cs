@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Game
@@ -60,7 +61,8 @@ namespace Game
                     GameState.actionStations, GameState.suppliedMineFlag, GameState.suppliedRefineryFlag,
                     GameState.location, GameState.perspective, GameState.cosmosPosX, GameState.cosmosPosZ,
                     GameState.systemPosX, GameState.systemPosZ, GameState.bodyPosX, GameState.bodyPosZ,
-                    GameState.inSystem, GameState.inEntity, GameState.targetEntity, GameState.flipSide,
+                    GameState.inSystem, GetSavedEntityIndex(GameState.inEntity),
+                    GetSavedEntityIndex(GameState.targetEntity), GameState.flipSide,
                     GameState.room
                 }),
                 "headline:" + GameState.headline,
@@ -98,6 +100,15 @@ namespace Game
 
             Directory.CreateDirectory(SAVE_FOLDER);
             File.WriteAllLines(GetCosmosPath(GameState.cosmosName), lines);
+        }
+
+        /// <summary>
+        /// An entity index of the current system as it reads back: System.Serialise leaves the
+        /// empty slots out, so each one before the index moves it up a place. -1 stays -1.
+        /// </summary>
+        private static int GetSavedEntityIndex(int index)
+        {
+            return index - GameState.systems[GameState.inSystem].entities.Take(index).Count(entity => entity == null);
         }
 
         /// <summary>

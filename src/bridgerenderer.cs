@@ -553,7 +553,6 @@ namespace Game
             ImageDrawUtil.DrawTrafficLight(GameState.shields, ProgramState.midScreenX - 29, ProgramState.midScreenY + 12);
             Graphics2D.DrawText(ProgramState.language.GetText("shields"), ProgramState.midScreenX - 27, ProgramState.midScreenY + 12, 'l');
             Graphics2D.DrawText(ProgramState.language.GetText("beamIn", name), ProgramState.midScreenX - 27, ProgramState.midScreenY + 13, 'i');
-            Graphics2D.DrawText(ProgramState.language.GetText("beamOut", name), ProgramState.midScreenX - 27, ProgramState.midScreenY + 14, 'o');
             // The grab option appears only with a current entity, an available body, add-on 1 and
             // an entity of type 5 or 10.
             if (current != null && GameState.bodyAvailable && AttributeUtil.Contains(GameState.addons, 1))

@@ -59,10 +59,13 @@ namespace Game.Tests
             Assert.Equal(new[] { "Error loading scene: [scene/none]" }, ReadUtil.LoadScene("scene/none"));
         }
 
-        [Fact]
-        public void ResourcesLoadFromTheShippedFolder()
+        /// <summary>
+        /// Loads res/ as the game does when it starts in the repository root, the folder holding
+        /// it. Load adds the building images under fixed keys, which a second Load would repeat,
+        /// so they are cleared first.
+        /// </summary>
+        private static void LoadShippedResources()
         {
-            // The game starts in the repository root, the folder holding res/.
             string root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "res")))
             {
@@ -70,12 +73,18 @@ namespace Game.Tests
             }
 
             Directory.SetCurrentDirectory(root);
-            string error = ProgramState.language.GetText("errorLoadingScene", "").TrimEnd('[', ']');
             Constant.BUILDING_IMAGES.Clear();
+            Resource.Load();
+        }
+
+        [Fact]
+        public void ResourcesLoadFromTheShippedFolder()
+        {
+            string error = ProgramState.language.GetText("errorLoadingScene", "").TrimEnd('[', ']');
             try
             {
                 // A missing image file throws here.
-                Resource.Load();
+                LoadShippedResources();
 
                 Assert.Equal(32, Resource.textures[47].bitmap.GetLength(1));
                 foreach (var field in typeof(Resource).GetFields().Where(field => field.FieldType == typeof(string[])))
@@ -85,8 +94,37 @@ namespace Game.Tests
             }
             finally
             {
-                // Load adds the building images under fixed keys, which a second Load would repeat.
                 Constant.BUILDING_IMAGES.Clear();
+            }
+        }
+
+        [Fact]
+        public void ItemViewerSteppedToTheLastByteIdDrawsIt()
+        {
+            var input = new Input();
+            var menu = new MenuProcessor(input, new Beeper());
+            ProgramState.itemMode = true;
+            ProgramState.debugItem = 254;
+            ProgramState.screenWidth = 120;
+            ProgramState.screenHeight = 60;
+            Graphics2D.ClearScreenBuffer();
+            GameState.menuSystem = new System("Menu Land", SystemType.Standard, 0, 0, 0);
+            GameState.menuPlanet = new Entity("Menu Prime", EntityType.Planet, EntitySubtype.None, 50, 135);
+            GameState.planetCloudMap ??= new bool[320, 80];
+            try
+            {
+                LoadShippedResources();
+                input.Press(new ConsoleKeyInfo('\0', ConsoleKey.RightArrow, false, false, false));
+                input.Reset();
+                menu.Process();
+
+                Assert.Equal(255, ProgramState.debugItem);
+                new MenuRenderer().Draw();
+            }
+            finally
+            {
+                Constant.BUILDING_IMAGES.Clear();
+                ProgramState.itemMode = false;
             }
         }
     }

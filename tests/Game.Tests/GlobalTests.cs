@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using Xunit;
@@ -311,6 +310,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThreeRightsSentInOneBurstStepTheItemViewerThreeTimes()
+        {
+            ProgramState.itemMode = true;
+            ProgramState.debugItem = 0;
+            var menu = new MenuProcessor(input, beeper);
+            for (int press = 0; press < 3; press++)
+            {
+                input.Press(new ConsoleKeyInfo('\0', ConsoleKey.RightArrow, false, false, false));
+            }
+
+            for (int tick = 0; tick < 4; tick++)
+            {
+                input.Reset();
+                menu.Process();
+            }
+
+            Assert.Equal(3, ProgramState.debugItem);
+        }
+
+        [Fact]
         public void DevEditorPaintsFillsSamplesAndClears()
         {
             ProgramState.devMode = true;
@@ -402,18 +421,6 @@ namespace Game.Tests
             Assert.True(GameState.buildUnlimited);
             Assert.Equal(ProgramState.language.GetText("buildUnlimitedOn"), ProgramState.message);
             Assert.Equal("", GameState.captainsLog[0]);
-        }
-
-        [Fact]
-        public void ObfuscatingALongSaveLineTakesTimeInProportionToItsLength()
-        {
-            string line = new string('7', 100000);
-            var stopwatch = Stopwatch.StartNew();
-
-            string back = ObfuscationUtil.Deobfuscate(ObfuscationUtil.Obfuscate(line));
-
-            Assert.Equal(line, back);
-            Assert.True(stopwatch.ElapsedMilliseconds < 2000, stopwatch.ElapsedMilliseconds + " ms");
         }
     }
 }

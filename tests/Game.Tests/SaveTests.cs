@@ -87,6 +87,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AReloadAfterAnEarlierBodyIsDestroyedOpensOnTheSameBody()
+        {
+            ProgramState.obfuscatePlayerData = false;
+            MakeCosmos("Funnelled");
+            Entity[] entities = GameState.systems[0].entities;
+            GameState.systems[0].entities = new[] { null, entities[0], entities[1] };
+            GameState.inSystem = 0;
+            GameState.inEntity = 1;
+            GameState.targetEntity = 2;
+
+            WriteUtil.GetNewSaveThread().RunSynchronously();
+            Assert.True(ReadUtil.LoadCosmos("Funnelled"));
+
+            entities = GameState.systems[0].entities;
+            Assert.Equal(("Rock Junk", "Scrap"), (entities[GameState.inEntity].name, entities[GameState.targetEntity].name));
+        }
+
+        [Fact]
         public void DamagedSaveFailsToLoad()
         {
             ProgramState.obfuscatePlayerData = false;

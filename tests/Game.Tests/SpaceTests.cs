@@ -266,7 +266,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HeartIsBeamedInAndBeamingOutAnswers()
+        public void HeartIsBeamedIntoTheCargo()
         {
             UseCosmos(SystemOf(new Entity("Glowing heart", Constant.BLIP_HEART, 0, 40, 0)));
             ZoomIntoFirstEntity();
@@ -279,11 +279,6 @@ namespace Game.Tests
 
             Assert.Null(GameState.systems[0].entities[0]);
             Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_ID_FABRIBLADE));
-
-            Press('o');
-            bridge.Process();
-
-            Assert.Equal(Text("comingSoon"), GameState.leftBridgeChat[0]);
         }
 
         [Fact]

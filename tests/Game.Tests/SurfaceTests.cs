@@ -240,6 +240,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CollectingFromAYardAtTheMapsCornerTakesAllItsResource()
+        {
+            foreach (int x in new[] { 0, 1 })
+            {
+                moon.SetGroundRaw(x, 0, 109);
+                moon.SetAirRaw(x, 0, 4);
+            }
+            StandOn(0, 0);
+
+            Press(ConsoleKey.L, 'l');
+
+            Assert.Equal((0, 0), (moon.GetAirRaw(0, 0), moon.GetAirRaw(1, 0)));
+            Assert.Equal(2, InventoryUtil.GetAmount(GameState.inventory, 4));
+        }
+
+        [Fact]
         public void ABiosphereRaisesScienceAndTourismUntilItIsRemoved()
         {
             InventoryUtil.Give(GameState.inventory, 139, 4);
