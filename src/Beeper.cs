@@ -6,9 +6,9 @@ namespace Game
     /// </summary>
     class Beeper
     {
-        public bool running = false;
+        public volatile bool running = false;
         public bool on = false;
-        public bool beep = false;
+        public volatile bool beep = false;
         public int tone;
         public int time;
 
@@ -23,10 +23,11 @@ namespace Game
             {
                 if(beep)
                 {
-                    // Blocks this loop for time milliseconds. Console.Beep is supported on Windows
-                    // only and rejects tones outside 37 to 32767 Hz.
-                    global::System.Console.Beep(tone, time);
+                    // Cleared first, so a request made while this one plays is kept for the next
+                    // pass. Blocks this loop for time milliseconds. Console.Beep is supported on
+                    // Windows only and rejects tones outside 37 to 32767 Hz.
                     beep = false;
+                    global::System.Console.Beep(tone, time);
                 }
             }
         }

@@ -2605,10 +2605,9 @@ namespace Game
 
                 Transmission transmission = GameUtil.GetCurrentTransmission();
 
-                // No warning is sent when there is no current transmission, or when the current
-                // one is already this warning. This avoids repeating it while deconstructing again
-                // and again.
-                if( transmission != null && !transmission.text.Equals(
+                // No warning is sent when the current transmission is already this warning. This
+                // avoids repeating it while deconstructing again and again.
+                if( transmission == null || !transmission.text.Equals(
                     ProgramState.language.GetText( "spaceStationDamage" ) ) )
                 {
                     GameUtil.SendTransmission( 5,

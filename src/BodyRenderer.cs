@@ -1039,7 +1039,7 @@ namespace Game
                     SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * (Math.PI / 180)) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
                     // The star glyph sits on the second trailing sphere and uses the same phase,
                     // so the two move together.
-                    Graphics2D.DrawCharacter(ProgramState.flash ? (byte)Constant.Colour.purple : (byte)Constant.Colour.blue, '\u263c', boxDisplayCentreX + 3, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * (Math.PI / 180)) + 0.5f));
+                    Graphics2D.DrawCharacter(ProgramState.flash ? (byte)Constant.Colour.purple : (byte)Constant.Colour.blue, '\u263c', boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * (Math.PI / 180)) + 0.5f));
                     SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 30) * (Math.PI / 180)) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
                     SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 40) * (Math.PI / 180)) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
                     break;

@@ -27,9 +27,9 @@ namespace Game {
 
     private void ProcessInteractingWithBody() {
       Entity entity = GameUtil.GetCurrentEntity();
-      // Only these four body types have a tile grid to beam onto; any other entity skips beaming
-      // entirely.
-      if (GameState.location == Constant.PERSPECTIVE_CARGO && (entity.type == Constant.ENTITY_SOLAR || entity.type == Constant.ENTITY_LAND || entity.type == Constant.ENTITY_ASTEROID || entity.type == Constant.ENTITY_SPACE_STATION)) {
+      // Only these four body types have a tile grid to beam onto; any other entity, or none,
+      // skips beaming entirely.
+      if (GameState.location == Constant.PERSPECTIVE_CARGO && entity != null && (entity.type == Constant.ENTITY_SOLAR || entity.type == Constant.ENTITY_LAND || entity.type == Constant.ENTITY_ASTEROID || entity.type == Constant.ENTITY_SPACE_STATION)) {
         int playerTileX, playerTileZ;
         switch (entity.type) {
           // Unreachable given the type check above, but it gives both tiles a definite value so

@@ -99,7 +99,7 @@ namespace Game
             if (ActionUtil.CanPerform(ControlId.DOWN) && GameState.location == Location.SURFACE)
             {
                 Entity entity = GameUtil.GetCurrentEntity();
-                if (entity.type == EntityType.DWARF || entity.type == EntityType.MIDGET || entity.type == EntityType.SMALLTOWN || entity.type == EntityType.BIGTOWN)
+                if (entity != null && (entity.type == EntityType.DWARF || entity.type == EntityType.MIDGET || entity.type == EntityType.SMALLTOWN || entity.type == EntityType.BIGTOWN))
                     if (GameState.inSystem != SystemId.POOKA || GameState.inEntity != 0)
                         if (GameState.inSystem != GameState.lintorianSystem && GameState.inSystem != GameState.beeboopSystem && GameState.inSystem != GameState.grogSystem)
                             if (GameState.inventory[GameState.cargoChoice, 0] != 0 && GameState.inventory[GameState.cargoChoice, 1] > 0)

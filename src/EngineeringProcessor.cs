@@ -21,7 +21,7 @@ namespace Game {
 
     private void ProcessPerspectiveControls() {
       if (input.bKey) {
-        // B targets this same room.
+        // PERSPECTIVE_ENGINEERING holds the bridge, the room B opens (see Constant).
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
       } else if (input.cKey) {
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_CARGO);

@@ -410,7 +410,9 @@ namespace Game {
           }
           case 108: {
             PickResource(entity, groundTile, airTile, x, z);
-            if (TileUtil.UseResource(entity, x, z, 97, empty) &&
+            if (GameState.pickedResource > -1 &&
+                !TileUtil.TileIsPassable( (byte) GameState.pickedResource) &&
+                TileUtil.UseResource(entity, x, z, 97, empty) &&
                 TileUtil.UseResource(entity, x, z, 127, empty)
             ) {
               GameUtil.FindLocationToPlace(entity, x, z, 109);
@@ -946,10 +948,8 @@ namespace Game {
             break;
           }
         }
+        lastTransitionUpdate = currentTime;
       }
-      // Updated on every call, not just when a step runs, so any single gap of under 10 ms skips
-      // the step entirely.
-      lastTransitionUpdate = currentTime;
     }
     
     public void ProcessDestructionTimer(Beeper beeper, long currentTime) {

@@ -525,13 +525,15 @@ namespace Game {
 		/// Moves the map one column to the left in place, with the last column taken from column 0.
 		/// </summary>
 		public static void ProcessClouds(ref bool[,] cloudMap, int width, int height) {
-            for(int z = 0; z < height; z++)
+            for(int z = 0; z < height; z++) {
+                bool first = cloudMap[0, z];
                 for(int x = 0; x < width; x++) {
                     if(x < width - 1)
                         cloudMap[x, z] = cloudMap[x + 1, z];
                     else
-                        cloudMap[width - 1, z] = cloudMap[0, z];
+                        cloudMap[width - 1, z] = first;
                 }
+            }
         }
 
         public static void ProcessCosmos() {
@@ -616,6 +618,9 @@ namespace Game {
             if(GameState.firstUnusedActiveTile == GameState.lastActiveTile) {
                 GameState.lastActiveTile++;
                 GameState.firstUnusedActiveTile = GameState.lastActiveTile;
+            } else {
+                // A reused hole moves the free slot on to the next hole, or to the end.
+                UpdateFirstFreeActiveTile();
             }
         }
 

@@ -17,7 +17,7 @@ namespace Game
             int x = 0;
             int z = 0;
             // Loop counters live outside the for so the overflow warning can report the tile where
-            // the limit was hit.
+            // the limit was hit; both have stepped once past it when the loops end.
             for (; x < 20 && !nodeOverflow; x++)
             {
                 z = 0;
@@ -155,7 +155,7 @@ namespace Game
             // geometry stays in place.
             if (nodeOverflow)
             {
-                ProgramUtil.SetWarning(ProgramState.language.GetText("errorNodeOverflow", x, z));
+                ProgramUtil.SetWarning(ProgramState.language.GetText("errorNodeOverflow", x - 1, z - 1));
                 GameState.recalculating3dGeometry = false;
                 return;
             }

@@ -20,7 +20,7 @@ namespace Game {
 
     private void ProcessPerspectiveControls() {
       if (input.bKey) {
-        // Leaving for engineering clears both bridge chat logs, six lines each.
+        // Going to the bridge clears both bridge chat logs, six lines each.
         GameState.leftBridgeChat = new string[6];
         GameState.rightBridgeChat = new string[6];
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);

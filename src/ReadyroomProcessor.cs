@@ -24,7 +24,7 @@ namespace Game {
       } else if (input.eKey) {
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
       } else if (input.uKey) {
-        // U targets this same room.
+        // PERSPECTIVE_READYROOM holds the crew quarters, the room U opens (see Constant).
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_READYROOM);
       } else if (input.vKey) {
         if (!GameState.destructionSystemOn) {

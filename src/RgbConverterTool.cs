@@ -3,8 +3,9 @@ using System;
 namespace Game
 {
     /// <summary>
-    /// Turns lines of space-separated RGB triples into 16-colour palette indexes. Each index
-    /// accepts two RGB variants of the same colour.
+    /// Turns lines of space-separated RGB triples into 16-colour palette indexes, written a row a
+    /// line to the error stream as the dev editor writes its image. Each index accepts two RGB
+    /// variants of the same colour.
     /// </summary>
     internal class RgbConverterTool
     {
@@ -89,6 +90,7 @@ namespace Game
                             break;
                     }
                 }
+                Console.Error.WriteLine(replacedLine);
             }
         }
     }

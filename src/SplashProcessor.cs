@@ -27,7 +27,7 @@ namespace Game
             }
 
             long now = ProgramUtil.GetMillis();
-            // The motion steps every 30 ms. Position 1 moves left by 4 until it passes
+            // The motion steps every 30 ms. Position 1 moves left by 4 until it reaches
             // -midScreenX. Then position 2 moves left by 8 from midScreenX until it also passes.
             // Then the splash finishes.
             if (now >= this.lastMoveTime + 30)
@@ -37,7 +37,7 @@ namespace Game
                     ProgramState.creditsSplashPosition2 = ProgramState.midScreenX;
                     ProgramState.creditsSplashPosition1 -= 4;
                 }
-                else if (ProgramState.creditsSplashPosition1 < -ProgramState.midScreenX)
+                else if (ProgramState.creditsSplashPosition1 <= -ProgramState.midScreenX)
                 {
                     if (ProgramState.creditsSplashPosition2 > -ProgramState.midScreenX)
                     {

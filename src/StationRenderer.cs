@@ -137,9 +137,9 @@ namespace Game {
                 }
 
                 if (GameState.stationTorusAngle >= 270 && GameState.stationTorusAngle <= 300) {
-                    // The bar's name key is picked from five variants by inEntity % 5, for example
-                    // inEntity 7 gives "bar2".
-                    ShowOnScreenPrompt(ProgramState.language.GetText("bar" + (GameState.inEntity % 5).ToString()), Constant.BAR_KEY);
+                    // The bar's name key is picked from six variants by inEntity % 6, for example
+                    // inEntity 7 gives "bar1", as the bar's own title does.
+                    ShowOnScreenPrompt(ProgramState.language.GetText("bar" + (GameState.inEntity % 6).ToString()), Constant.BAR_KEY);
                 }
 
                 if (GameState.stationTorusAngle >= 320 && GameState.stationTorusAngle <= 345) {
@@ -181,8 +181,6 @@ namespace Game {
 
             if (ProgramState.showUi) {
                 if(GameState.conversation == null) {
-                    // The bar title here uses inEntity % 6, so it is not the same key as the hub
-                    // prompt, which uses % 5.
                     DrawShop(ProgramState.language.GetText("bar" + (GameState.inEntity % 6)));
 
                     Graphics2D.DrawText(ProgramState.language.GetText("talk"), (int)ProgramState.midScreenX - 39, (short)(ProgramState.midScreenY + 10), 't');

@@ -57,7 +57,8 @@ namespace Game {
                         beeper.BeepMessage();
 
                         // Selection wraps: up from the first entity, or from -1 when nothing is
-                        // selected, goes to the last; down from the last goes back to 0.
+                        // selected, goes to the last; down from the last goes back to 0, or to -1
+                        // in a system with no bodies.
                         if (GameState.targetEntity > 0) {
                             GameState.targetEntity--;
                         }
@@ -72,7 +73,7 @@ namespace Game {
                             GameState.targetEntity++;
                         }
                         else {
-                            GameState.targetEntity = 0;
+                            GameState.targetEntity = inSystem.entities.Length > 0 ? 0 : -1;
                         }
                     }
                 }

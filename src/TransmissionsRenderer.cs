@@ -108,8 +108,7 @@ namespace Game
                     }
                 }
 
-                // This dereferences transmissions without the null check used above.
-                if (GameState.transmissions.Count > 0)
+                if (GameState.transmissions != null && GameState.transmissions.Count > 0)
                 {
                     Graphics2D.DrawText(ProgramState.language.GetText("transmission", GameState.viewingTransmission + 1, GameState.transmissions.Count), 11, 17 + lineCount);
                     if (GameState.transmissions.Count > 1)

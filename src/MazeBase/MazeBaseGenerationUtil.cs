@@ -592,10 +592,11 @@ namespace Game.MazeBase
                         bool nonWallBehind = MiniGameUtil.WallIsPassable(GameState.wall3dTiles[i, k - 1]);
                         bool nonWallInFront = MiniGameUtil.WallIsPassable(GameState.wall3dTiles[i, k + 1]);
 
-                        bool doorLeft = MiniGameUtil.WallIsDoor(GameState.wall3dTiles[i - 1, k]);
-                        bool doorRight = MiniGameUtil.WallIsDoor(GameState.wall3dTiles[i + 1, k]);
-                        bool doorBehind = MiniGameUtil.WallIsDoor(GameState.wall3dTiles[i, k - 1]);
-                        bool doorInFront = MiniGameUtil.WallIsDoor(GameState.wall3dTiles[i, k + 1]);
+                        // Doors are still only marked in temporaryTiles at this point.
+                        bool doorLeft = MiniGameUtil.WallIsDoor(temporaryTiles[i - 1, k]);
+                        bool doorRight = MiniGameUtil.WallIsDoor(temporaryTiles[i + 1, k]);
+                        bool doorBehind = MiniGameUtil.WallIsDoor(temporaryTiles[i, k - 1]);
+                        bool doorInFront = MiniGameUtil.WallIsDoor(temporaryTiles[i, k + 1]);
 
                         //has to be no doors nearby				
 

@@ -266,6 +266,14 @@ namespace Game.Tests
             splash.Process();
 
             Assert.Equal(GameMode.Intro, ProgramState.mode);
+
+            // Position 1 may land on -midScreenX exactly, as its steps of 4 do when the middle is
+            // a multiple of 4.
+            ProgramState.mode = GameMode.Splash;
+            ProgramState.creditsSplashPosition1 = -ProgramState.midScreenX;
+            new SplashProcessor(input).Process();
+
+            Assert.Equal(GameMode.Intro, ProgramState.mode);
         }
 
         [Fact]
@@ -371,6 +379,8 @@ namespace Game.Tests
                 Console.SetError(rows);
                 Press(ConsoleKey.O);
                 new MenuProcessor(input, beeper).Process();
+                // The RGB converter writes its rows the same way.
+                RgbConverterTool.Convert("0 0 255 242 242 242");
             }
             finally
             {
@@ -378,9 +388,10 @@ namespace Game.Tests
             }
 
             string[] lines = rows.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(32, lines.Length);
+            Assert.Equal(33, lines.Length);
             Assert.StartsWith("0, ,0,", lines[0]);
             Assert.StartsWith("0,0,12,", lines[31]);
+            Assert.Equal("1,15,", lines[32]);
         }
 
         [Fact]

@@ -146,6 +146,15 @@ namespace Game.Tests
                 (1, Perspective.Overview), (2, Perspective.Overview), (3, Perspective.Engineering),
                 (2, Perspective.Engineering), (1, Perspective.Engineering), (0, Perspective.Engineering)
             }, seen);
+
+            // Calls closer together than a step still move the doors once 10 ms have passed.
+            GameUtil.Transition(Location.Cosmos, Perspective.CargoBay);
+            for (int i = 0; i < 400 && ProgramState.transitionStage != 0; i++)
+            {
+                Thread.Sleep(1);
+                game.Process();
+            }
+            Assert.Equal((0, Perspective.CargoBay), (ProgramState.transitionStage, GameState.perspective));
         }
 
         [Fact]
@@ -206,6 +215,8 @@ namespace Game.Tests
         {
             InventoryUtil.Give(GameState.inventory, 132, 10);
             var cargoBay = new CargoBayProcessor(input, beeper);
+            // Over a body with no current entity there is nothing to beam onto.
+            GameState.location = Location.Body;
 
             Press('m');
             cargoBay.Process();

@@ -165,6 +165,15 @@ namespace Game.Tests
             Assert.Equal(Location.Body, GameState.location);
             Assert.Equal(5, GameState.bodyPosX);
             Assert.Equal(-3, GameState.bodyPosZ);
+
+            // In a system with no bodies, down selects nothing, so there is nothing to flag.
+            UseCosmos(SystemOf());
+            GameState.location = Location.System;
+            Press('\0', ConsoleKey.DownArrow);
+            processor.Process();
+            Press('f');
+            processor.Process();
+            Assert.Equal(-1, GameState.targetEntity);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using Xunit;
 
 namespace Game.Tests
@@ -28,6 +29,15 @@ namespace Game.Tests
                 ProgramState.mode = mode;
                 ProgramState.keyLock = false;
             }
+        }
+
+        [Fact]
+        public void TheStartsLocaleCallLeavesTheNameItGetsToTheCLibrary()
+        {
+            // The C locale's name is the library's own static text, which it must never free.
+            string locale = Marshal.PtrToStringAnsi(Libc.setlocale(Libc.LC_ALL, null));
+            Assert.Equal("C", Marshal.PtrToStringAnsi(Libc.setlocale(Libc.LC_ALL, "C")));
+            Libc.setlocale(Libc.LC_ALL, locale);
         }
     }
 }

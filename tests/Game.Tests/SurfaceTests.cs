@@ -25,6 +25,8 @@ namespace Game.Tests
         private readonly bool showUi = ProgramState.showUi;
         private readonly Entity home = new Entity("Home", 3, 1, 40, 0);
         private readonly Entity moon = new Entity("Moon", 2, 0, 60, 0);
+        // A pass of the colony, one second of its active tiles.
+        private static readonly MethodInfo processActiveTiles = typeof(GameProcessor).GetMethod("ProcessActiveTiles", BindingFlags.NonPublic | BindingFlags.Instance);
 
         public SurfaceTests()
         {
@@ -209,6 +211,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DeconstructingOnAStationIsFinedAndWarnedOfWithNoTransmissionOpen()
+        {
+            var dock = new Entity("Dock", 7, 0, 70, 0);
+            dock.SetGroundRaw(16, 8, 104);
+            GameState.systems[0].entities[1] = dock;
+            GameState.bodyPosX = GameState.bodyPosZ = 0;
+
+            Press(ConsoleKey.T, 't');
+
+            Assert.Equal(250, GameState.fine);
+            Assert.Equal(ProgramState.language.GetText("spaceStationDamage"), GameState.transmissions[^1].text);
+        }
+
+        [Fact]
         public void MiningOreGivesOneOfItWhenTheCountdownEnds()
         {
             moon.SetGroundRaw(12, 14, 4);
@@ -307,7 +323,6 @@ namespace Game.Tests
             moon.SetGroundRaw(11, 11, 196);
             moon.SetAirRaw(11, 12, 110);
             GameUtil.CheckCosmosForActiveTiles();
-            MethodInfo processActiveTiles = typeof(GameProcessor).GetMethod("ProcessActiveTiles", BindingFlags.NonPublic | BindingFlags.Instance);
             var game = new GameProcessor(input, new Beeper());
             var story = new StoryProcessor();
 
@@ -327,6 +342,34 @@ namespace Game.Tests
             story.Process();
             Assert.Equal(StoryConstant.INTRO_COMPLETE, GameState.storyPoint);
             Assert.Equal(ProgramState.language.GetText("story5"), GameState.transmissions[^1].text);
+        }
+
+        [Fact]
+        public void ASmelterWithNothingToRefineKeepsItsSuppliesAndFreedSlotsTakeEveryNewTile()
+        {
+            // A smelter with a worker and power beside it and its yard, but no ore in reach.
+            moon.SetAirRaw(20, 20, 108);
+            moon.SetGroundRaw(21, 20, 109);
+            moon.SetAirRaw(19, 20, 97);
+            moon.SetAirRaw(20, 19, 127);
+            moon.SetAirRaw(30, 20, 108);
+            GameUtil.CheckCosmosForActiveTiles();
+            var game = new GameProcessor(input, new Beeper());
+
+            processActiveTiles.Invoke(game, null);
+
+            Assert.Equal((97, 127, 0), (moon.GetAirRaw(19, 20), moon.GetAirRaw(20, 19), moon.GetAirRaw(21, 20)));
+
+            // The second smelter is taken away, which frees its slot; two built after it both stay
+            // active.
+            moon.SetAirRaw(30, 20, 0);
+            processActiveTiles.Invoke(game, null);
+            moon.SetAirRaw(31, 20, 108);
+            moon.SetAirRaw(32, 20, 108);
+            GameUtil.CheckCosmosForActiveTiles();
+
+            Assert.True(GameUtil.TileIsInActiveTiles(0, 1, 31, 20));
+            Assert.True(GameUtil.TileIsInActiveTiles(0, 1, 32, 20));
         }
 
         [Fact]
