@@ -323,22 +323,22 @@ namespace Game
 
                     for (int x = 0; x < width; x++) // Main body tiles.
                     {
-                        // With flipSide set, the second half of the world's columns is shown. x2
+                        // With flipSide set, the second half of the world's columns is shown. cloudX
                         // takes the opposite half of the cloud map. The cloud test in the lit flag
                         // then darkens ground lying under the front clouds.
-                        int x1 = x + (GameState.flipSide ? width : 0);
-                        int x2 = x + (GameState.flipSide ? 0 : halfCloudMapWidth);
+                        int worldX = x + (GameState.flipSide ? width : 0);
+                        int cloudX = x + (GameState.flipSide ? 0 : halfCloudMapWidth);
 
                         for (int z = 0; z < height; z++)
                         {
                             // The second pair of tests lets the lit band wrap past column 0 or
                             // totalWidth. A band with sunMin below zero or sunMax above totalWidth
                             // still lights the columns on the far side.
-                            bool lit = x1 > sunMin && x1 < sunMax || (x1 > totalWidth + sunMin || x1 < sunMax - totalWidth);
+                            bool lit = worldX > sunMin && worldX < sunMax || (worldX > totalWidth + sunMin || worldX < sunMax - totalWidth);
                             // The three conditions are combined with non-short-circuit &, so the
-                            // cloud map is always read. x2 * scx and z must stay inside the cloud
+                            // cloud map is always read. cloudX * scx and z must stay inside the cloud
                             // map.
-                            TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(x1, z), entity.GetGroundRaw(x1, z), drawX, drawY, x, z, x1, systemLit & lit & !cloudMap[(int)(x2 * scx), (int)(z * scz)], groundColour);
+                            TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(worldX, z), entity.GetGroundRaw(worldX, z), drawX, drawY, x, z, worldX, systemLit & lit & !cloudMap[(int)(cloudX * scx), (int)(z * scz)], groundColour);
                         }
                     }
 
@@ -473,14 +473,14 @@ namespace Game
                     // The rear pass reads the opposite half of the cloud map from the front pass.
                     // flipSide swaps which half each pass uses, so turning the world round swaps
                     // which clouds show in front.
-                    int simpleX = x + ((GameState.flipSide != front) ? halfCloudMapWidth : 0);
+                    int cloudX = x + ((GameState.flipSide != front) ? halfCloudMapWidth : 0);
                     // This is the horizontal distance from the disc centre. On a planet,
                     // quarterCloudMapWidth is 80, so x = 0 gives 80 and x = 80 gives 0.
                     int xOffset = (quarterCloudMapWidth - x);
                     int xOffsetSq = xOffset * xOffset;
                     for (int z = 0; z < cloudMapDepth; z++)
                     {
-                        bool hasAir = false;
+                        bool dense = false;
 
                         // The depth offset is doubled, so the cloud disc is half as tall in cells
                         // as it is wide. On a planet, halfCloudMapDepth is 40, so z = 0 gives an
@@ -488,21 +488,21 @@ namespace Game
                         int depthOffset = (halfCloudMapDepth - z) * 2;
                         int depthOffsetSq = depthOffset * depthOffset;
 
-                        if (xOffsetSq + depthOffsetSq < fullSphereSize && cloudMap[simpleX, z])
+                        if (xOffsetSq + depthOffsetSq < fullSphereSize && cloudMap[cloudX, z])
                         {
                             // A cell counts as dense only when all four neighbours are also cloud.
                             // The bounds tests run first, so the edge rows and columns are never
                             // indexed outside the map and always get the thinner glyph.
-                            if (simpleX > 0 && simpleX < cloudMapWidth - 1 && z > 0 && z < cloudMapDepth - 1 && cloudMap[simpleX - 1, z] && cloudMap[simpleX + 1, z] && cloudMap[simpleX, z - 1] && cloudMap[simpleX, z + 1])
+                            if (cloudX > 0 && cloudX < cloudMapWidth - 1 && z > 0 && z < cloudMapDepth - 1 && cloudMap[cloudX - 1, z] && cloudMap[cloudX + 1, z] && cloudMap[cloudX, z - 1] && cloudMap[cloudX, z + 1])
                             {
-                                hasAir = true;
+                                dense = true;
                             }
 
                             // The rear pass is drawn mirrored, with the column running from drawX
                             // + halfCloudMapWidth back towards drawX. This makes rear clouds
                             // appear to move the opposite way to the front ones. Front clouds use
                             // denser glyphs than rear ones.
-                            Graphics2D.DrawCharacter(systemLit && ((simpleX <= sunMin || simpleX >= sunMax) && (simpleX <= totalWidth + sunMin && simpleX >= sunMax - totalWidth)) ? (front ? litFrontCloudColour : litRearCloudColour) : (front ? dimFrontCloudColour : dimRearCloudColour), front ? (hasAir ? '\u2588' : '\u2593') : (hasAir ? '\u2593' : '\u2592'), front ? drawX + x : drawX + halfCloudMapWidth - x, drawZ + z);
+                            Graphics2D.DrawCharacter(systemLit && ((cloudX <= sunMin || cloudX >= sunMax) && (cloudX <= totalWidth + sunMin && cloudX >= sunMax - totalWidth)) ? (front ? litFrontCloudColour : litRearCloudColour) : (front ? dimFrontCloudColour : dimRearCloudColour), front ? (dense ? '\u2588' : '\u2593') : (dense ? '\u2593' : '\u2592'), front ? drawX + x : drawX + halfCloudMapWidth - x, drawZ + z);
                         }
                     }
                 }

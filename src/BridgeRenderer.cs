@@ -186,9 +186,9 @@ namespace Game
                     case 7:
                         int screenX = GameState.bridgeDrawOffsetX - 30;
                         int screenY = GameState.bridgeDrawOffsetY - 18;
-                        // Connector drawing is turned off for system types 1, 3 and 7. It only
-                        // takes effect when both this flag and the quadrant test agree.
-                        bool railish = system.type != 1 && system.type != 7 && system.type != 3;
+                        // Systems of types 1, 3 and 7 leave the city unlit. A cell is lit only
+                        // when both this flag and the quadrant test agree.
+                        bool systemLit = system.type != 1 && system.type != 7 && system.type != 3;
 
                         // find sun position
                         byte directionOfStar;
@@ -218,8 +218,8 @@ namespace Game
                         {
                             for (int inY = 0; inY < entity.GetEditableDepth(); inY++)
                             {
-                                bool viewingConnecter;
-                                // The connector flag depends on the neighbouring column on the
+                                bool lit;
+                                // The lit flag depends on the neighbouring column on the
                                 // side the quadrant selects. Quadrants 1 and 2 need ground next
                                 // door. Quadrants 3 and 0 need empty ground or the grid edge next
                                 // door.
@@ -228,36 +228,36 @@ namespace Game
                                     case 1:
                                         // The inX != 0 test short-circuits before the read at inX
                                         // - 1, so column 0 never reads column -1.
-                                        viewingConnecter = inX != 0 && entity.GetGroundRaw(inX - 1, inY) != 0;
+                                        lit = inX != 0 && entity.GetGroundRaw(inX - 1, inY) != 0;
                                         break;
 
                                     case 2:
                                         // Column 31 is treated as the right edge here. This
                                         // assumes the editable width is 32, so that inX + 1 stays
                                         // in range.
-                                        viewingConnecter = inX != 31 && entity.GetGroundRaw(inX + 1, inY) != 0;
+                                        lit = inX != 31 && entity.GetGroundRaw(inX + 1, inY) != 0;
                                         break;
 
                                     case 3:
                                         // At the left edge there is no neighbour, so it counts as
                                         // empty and the flag is set.
-                                        viewingConnecter = inX == 0 || entity.GetGroundRaw(inX - 1, inY) == 0;
+                                        lit = inX == 0 || entity.GetGroundRaw(inX - 1, inY) == 0;
                                         break;
 
                                     default:
                                         // At column 31 there is no right neighbour, so it counts
                                         // as empty and the flag is set.
-                                        viewingConnecter = inX == 31 || entity.GetGroundRaw(inX + 1, inY) == 0;
+                                        lit = inX == 31 || entity.GetGroundRaw(inX + 1, inY) == 0;
                                         break;
                                 }
 
                                 // get ground at coordinates
                                 byte ground = entity.GetGroundRaw(inX, inY);
                                 // A ground value of 0 means an empty cell, so nothing is drawn.
-                                // Only the connector lookups read neighbouring cells.
+                                // Only the lit lookups read neighbouring cells.
                                 if (ground > 0)
                                 {
-                                    TileDrawUtil.DrawAirOnGround(entity, ground, 134, screenX, screenY, inX, inY, inX, (railish && viewingConnecter), 8);
+                                    TileDrawUtil.DrawAirOnGround(entity, ground, 134, screenX, screenY, inX, inY, inX, (systemLit && lit), 8);
                                 }
                             }
                         }

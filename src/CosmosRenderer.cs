@@ -166,10 +166,10 @@ namespace Game
             // that system.
             var inSystemPosX = inSystem.x - GameState.cosmosPosX + ProgramState.midScreenX;
             var inSystemPosZ = inSystem.z - GameState.cosmosPosZ + ProgramState.midScreenY;
-            var isInWarpHole = false;
+            var atCurrentSystem = false;
             if (inSystemPosX == ProgramState.midScreenX && inSystemPosZ == ProgramState.midScreenY)
             {
-                isInWarpHole = true;
+                atCurrentSystem = true;
             }
             else
             {
@@ -180,7 +180,7 @@ namespace Game
             // When docked and the UI is shown, routes out of the current system are redrawn in
             // colour 1 with an arrow at each midpoint. The arrow shows the direction key for that
             // neighbour.
-            if (isInWarpHole && ProgramState.showUi)
+            if (atCurrentSystem && ProgramState.showUi)
             {
                 // The index is compared with > -1 and the slot checked for null before it is read.
                 // Only an index over the array length would still throw.
@@ -268,7 +268,7 @@ namespace Game
 
             // The current system's name is drawn below-right of it on flash frames only, so it
             // blinks. It is drawn after the systems so nothing covers it.
-            if (isInWarpHole && ProgramState.showUi && ProgramState.flash)
+            if (atCurrentSystem && ProgramState.showUi && ProgramState.flash)
             {
                 inSystem = GameUtil.GetCurrentSystem();
                 var systemPosX = inSystem.x - GameState.cosmosPosX + ProgramState.midScreenX;

@@ -14,7 +14,7 @@ namespace Game
         private EngineeringRenderer engineeringRenderer;
         private StationRenderer stationRenderer;
         private ReadyroomRenderer readyroomRenderer;
-        private QuartersRenderer quartersRendererer;
+        private QuartersRenderer quartersRenderer;
         private CosmosRenderer cosmosRenderer;
         private SystemRenderer systemRenderer;
         private BodyRenderer bodyRenderer;
@@ -29,7 +29,7 @@ namespace Game
             this.engineeringRenderer = new EngineeringRenderer();
             this.stationRenderer = new StationRenderer();
             this.readyroomRenderer = new ReadyroomRenderer();
-            this.quartersRendererer = new QuartersRenderer();
+            this.quartersRenderer = new QuartersRenderer();
             this.cosmosRenderer = new CosmosRenderer();
             this.systemRenderer = new SystemRenderer();
             this.bodyRenderer = new BodyRenderer();
@@ -69,7 +69,7 @@ namespace Game
                     }
                 case Perspective.Quarters:
                     {
-                        this.quartersRendererer.Draw();
+                        this.quartersRenderer.Draw();
                         break;
                     }
 

@@ -122,10 +122,10 @@ namespace Game
 
                 // Frames are held to at least 50 ms, about 20 per second; a frame that takes
                 // longer is not slept at all.
-                int sleepTime = (int)(ProgramUtil.GetMillis() - currentTime);
-                if (sleepTime < 50)
+                int frameTime = (int)(ProgramUtil.GetMillis() - currentTime);
+                if (frameTime < 50)
                 {
-                    Thread.Sleep(50 - sleepTime);
+                    Thread.Sleep(50 - frameTime);
                 }
             }
         }

@@ -496,8 +496,8 @@ namespace Game {
 
             Graphics2D.DrawColouredText(ProgramState.language.GetText("buyHelp"), Constant.INVERTED_NEUTRAL_COLOUR, (int)ProgramState.midScreenX - 19, (short)(ProgramState.midScreenY + 6));
 
-            string sellHelpText2 = ProgramState.language.GetText("sellHelp");
-            Graphics2D.DrawColouredText(sellHelpText2, Constant.INVERTED_NEUTRAL_COLOUR, (int)ProgramState.midScreenX + 18 - sellHelpText2.Length, (short)(ProgramState.midScreenY + 6));
+            string sellHelpText = ProgramState.language.GetText("sellHelp");
+            Graphics2D.DrawColouredText(sellHelpText, Constant.INVERTED_NEUTRAL_COLOUR, (int)ProgramState.midScreenX + 18 - sellHelpText.Length, (short)(ProgramState.midScreenY + 6));
 
             Graphics2D.DrawLine(15, (int)ProgramState.midScreenX - 39, (short)(ProgramState.midScreenY + 8), (short)(ProgramState.midScreenX + 18), (short)(ProgramState.midScreenY + 8));
             Graphics2D.DrawRightText(ProgramState.language.GetText("leave"), (short)(ProgramState.midScreenX + 18), (short)(ProgramState.midScreenY + 10), 'l');

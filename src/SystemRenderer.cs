@@ -177,9 +177,9 @@ namespace Game
                                 }
 
                                 // If the type has no entry in the map, TryGetValue leaves
-                                // pCharacter as '\0'.
-                                Constant.ENTITY_CHARACTERS.TryGetValue(entity.type, out char pCharacter);
-                                Graphics2D.DrawCharacter((short)15, pCharacter, drawX, drawY);
+                                // character as '\0'.
+                                Constant.ENTITY_CHARACTERS.TryGetValue(entity.type, out char character);
+                                Graphics2D.DrawCharacter((short)15, character, drawX, drawY);
 
                                 if (ProgramState.showUi)
                                 {
@@ -523,7 +523,7 @@ namespace Game
                 if (entity != null)
                 {
                     bool isPirate = GameUtil.IsEntityPiratePort(inSystem, entity);
-                    Constant.ENTITY_CHARACTERS.TryGetValue(entity.type, out char pCharacter);
+                    Constant.ENTITY_CHARACTERS.TryGetValue(entity.type, out char character);
 
                     // The transmission is looked up again for each listed entity. It is the same
                     // for every row.
@@ -539,7 +539,7 @@ namespace Game
                     }
 
                     // Pirate ports blink to colour 4 only on tile frame 0.
-                    Graphics2D.DrawCharacter(isPirate && GameState.tileFrame == 0 ? (short)4 : (short)15, pCharacter, ProgramState.screenWidth - 4 - entity.name.Length - 1, 2 + i);
+                    Graphics2D.DrawCharacter(isPirate && GameState.tileFrame == 0 ? (short)4 : (short)15, character, ProgramState.screenWidth - 4 - entity.name.Length - 1, 2 + i);
 
                     if (entity.flag > 0)
                     {
