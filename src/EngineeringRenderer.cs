@@ -92,12 +92,11 @@ namespace Game
                 Graphics2D.DrawCharacter(13, 0, '█', ProgramState.midScreenX + i - 19, ProgramState.midScreenY + 11);
             Graphics2D.DrawText(GameState.petroop + "/" + GameState.maxPetroop, ProgramState.midScreenX + GameState.maxPetroop * 2 - 18, ProgramState.midScreenY + 11);
             Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 13, ProgramState.midScreenX + 19, ProgramState.midScreenY + 13);
-            // The upgrade offer is hidden once maxPetroop reaches 15. The cost shown is a fixed 10
-            // of tile 130.
+            // The upgrade offer is hidden once maxPetroop reaches 15.
             if (GameState.maxPetroop < 15 && ActionUtil.CanPerform(ControlId.UPGRADE_PETROOP))
             {
                 Graphics2D.DrawText(ProgramState.language.GetText("upgradePetroop"), ProgramState.midScreenX -19, ProgramState.midScreenY + 14, 'g');
-                Graphics2D.DrawText("(" + ProgramState.language.GetTileName(130) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 15);
+                Graphics2D.DrawText("(" + ProgramState.language.GetTileName(Constant.TILE_PETROOP) + " x" + Constant.PETROOP_UPGRADE_REQUIREMENT + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 15);
             }
             ImageDrawUtil.DrawTrafficLight(GameState.convertFuelToPetroop, ProgramState.midScreenX - 19, ProgramState.midScreenY + 16);
             // The toggle text is always shown, but carries its hotkey only when the action can be
@@ -106,7 +105,7 @@ namespace Game
                 Graphics2D.DrawText(ProgramState.language.GetText(GameState.convertFuelToPetroop ? "convertFuelOn" : "convertFuelOff"), ProgramState.midScreenX - 17, ProgramState.midScreenY + 16, 'f');
             else
                 Graphics2D.DrawText(ProgramState.language.GetText(GameState.convertFuelToPetroop ? "convertFuelOn" : "convertFuelOff"), ProgramState.midScreenX - 17, ProgramState.midScreenY + 16);
-            Graphics2D.DrawText("(" + ProgramState.language.GetTileName(138) + " x" + 5 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 17);
+            Graphics2D.DrawText("(" + ProgramState.language.GetTileName(Constant.TILE_FUEL) + " x" + Constant.FUEL_CONVERSION_AMOUNT + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 17);
 
             if (GameState.destructionSystemOn && GameState.destructionCountdown > 0)
             {
