@@ -553,9 +553,9 @@ namespace Game
             ImageDrawUtil.DrawTrafficLight(GameState.shields, ProgramState.midScreenX - 29, ProgramState.midScreenY + 12);
             Graphics2D.DrawText(ProgramState.language.GetText("shields"), ProgramState.midScreenX - 27, ProgramState.midScreenY + 12, 'l');
             Graphics2D.DrawText(ProgramState.language.GetText("beamIn", name), ProgramState.midScreenX - 27, ProgramState.midScreenY + 13, 'i');
-            // The grab option appears only with a current entity, an available body, add-on 1 and
+            // The grab option appears only with a current entity, an available body, the grabber and
             // an entity of type 5 or 10.
-            if (current != null && GameState.bodyAvailable && AttributeUtil.Contains(GameState.addons, 1))
+            if (current != null && GameState.bodyAvailable && AttributeUtil.Contains(GameState.addons, Constant.ADDON_BEAMER))
             {
                 if (current.type == 5 || current.type == 10)
                 {

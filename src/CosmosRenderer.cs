@@ -409,9 +409,9 @@ namespace Game
             Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, 0, ProgramState.screenHeight - 7,
                 16, ProgramState.screenHeight);
             
-            // Worm-hole travel is only offered in type 3 systems, and only when addon 2 is
-            // installed.
-            if (inSystem.type == 3 && AttributeUtil.Contains(GameState.addons, 2))
+            // Worm-hole travel is only offered in type 3 systems, and only when the worm hole
+            // add-on is installed.
+            if (inSystem.type == 3 && AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.WormHole))
             {
                 Graphics2D.DrawText(ProgramState.language.GetText("wormHoleTravel"),
                     1, ProgramState.screenHeight - 6, 'h');

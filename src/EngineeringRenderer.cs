@@ -48,22 +48,22 @@ namespace Game
             for (short i = 0; i < GameState.addons.Length; i++)
                 switch (GameState.addons[i])
                 {
-                    case 1:
+                    case (byte)Constant.AddonType.Grabber:
                         Graphics2D.DrawText(ProgramState.language.GetText("grabberAddon"), ProgramState.midScreenX - 17, ProgramState.midScreenY + i - 2);
                         break;
-                    case 2:
+                    case (byte)Constant.AddonType.WormHole:
                         Graphics2D.DrawText(ProgramState.language.GetText("wormHoleAddon"), ProgramState.midScreenX - 17, ProgramState.midScreenY + i - 2);
                         break;
-                    case 6:
+                    case (byte)Constant.AddonType.Zoom:
                         Graphics2D.DrawText(ProgramState.language.GetText("zoomDriveAddon"), ProgramState.midScreenX - 17, ProgramState.midScreenY + i - 2);
                         break;
-                    case 7:
+                    case (byte)Constant.AddonType.RadiationCompensator:
                         Graphics2D.DrawText(ProgramState.language.GetText("radiationCompensatorAddon"), ProgramState.midScreenX - 17, ProgramState.midScreenY + i - 2);
                         break;
-                    case 8:
+                    case (byte)Constant.AddonType.FuelPump:
                         Graphics2D.DrawText(ProgramState.language.GetText("fuelPumpAddon"), ProgramState.midScreenX - 17, ProgramState.midScreenY + i - 2);
                         break;
-                    case 9:
+                    case (byte)Constant.AddonType.ZippEngine:
                         Graphics2D.DrawText(ProgramState.language.GetText("zippEngineAddon"), ProgramState.midScreenX - 17, ProgramState.midScreenY + i - 2);
                         break;
                 }

@@ -609,8 +609,8 @@ namespace Game
         {
             Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, 0, ProgramState.screenHeight - 8, 16, ProgramState.screenHeight);
 
-            // Worm hole travel is offered only in type 3 systems and only when addon 2 is owned.
-            if (inSystem.type == 3 && AttributeUtil.Contains(GameState.addons, 2))
+            // Worm hole travel is offered only in type 3 systems and only with the worm hole add-on.
+            if (inSystem.type == 3 && AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.WormHole))
             {
                 Graphics2D.DrawText(ProgramState.language.GetText("wormHoleTravel"), 1, ProgramState.screenHeight - 7, 'h');
             }

@@ -60,7 +60,7 @@ namespace Game
                     
                     // inSystem is used as an index here without a -1 check, so this path expects
                     // the ship to be in a system.
-                    if (GameState.shipComponents[(int)ComponentType.RadioReceiver] || (GameUtil.SystemHasInterference(GameState.systems[GameState.inSystem]) && AttributeUtil.Contains(GameState.addons, 7) == false))
+                    if (GameState.shipComponents[(int)ComponentType.RadioReceiver] || (GameUtil.SystemHasInterference(GameState.systems[GameState.inSystem]) && AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.RadiationCompensator) == false))
                     {
                         // interference
                         string transmissionWithStatic = "";
