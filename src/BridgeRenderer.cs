@@ -82,8 +82,7 @@ namespace Game
                 // entity type in entity switch
                 switch (entity.type)
                 {
-                    // ships, remember this screen is also the ASM
-                    case 1:
+                    case Constant.BLIP_ROCKS:
                         SpaceDrawUtil.DrawSphere(7, 8, GameState.bridgeDrawOffsetX - 20, GameState.bridgeDrawOffsetY - 9, 5, 135, 10);
                         SpaceDrawUtil.DrawSphere(7, 8, GameState.bridgeDrawOffsetX - 25, GameState.bridgeDrawOffsetY - 7, 5, 135, 10);
                         SpaceDrawUtil.DrawSphere(7, 8, GameState.bridgeDrawOffsetX + 14, GameState.bridgeDrawOffsetY - 15, 3, 135, 10);
@@ -93,13 +92,11 @@ namespace Game
                         SpaceDrawUtil.DrawSphere(7, 8, GameState.bridgeDrawOffsetX + 35, GameState.bridgeDrawOffsetY - 20, 5, 135, 10);
                         break;
 
-                    // ASM
-                    case 2:
+                    case Constant.BLIP_MOON:
                         SpaceDrawUtil.DrawSphere(7, 8, GameState.bridgeDrawOffsetX - 30, GameState.bridgeDrawOffsetY - 10, 12, 135, 10);
                         break;
 
-                    // planet
-                    case 3:
+                    case Constant.BLIP_PLANET:
                         switch (entity.subType)
                         {
                             // rocky
@@ -137,8 +134,7 @@ namespace Game
                         
                         break;
 
-                    // star
-                    case 4:
+                    case Constant.BLIP_GAS_GIANT:
                         SpaceDrawUtil.DrawSphere(10, 2, GameState.bridgeDrawOffsetX - 30, GameState.bridgeDrawOffsetY - 10, 20, 135, 10);
 
                         Graphics2D.DrawText("≡≡≡", GameState.bridgeDrawOffsetX - 10, GameState.bridgeDrawOffsetY - 13);
@@ -151,7 +147,7 @@ namespace Game
                         break;
 
                     // satellite
-                    case 5:
+                    case Constant.BLIP_MATERIAL:
                         Graphics2D.DrawRoundedBox(7, GameState.bridgeDrawOffsetX - 5, GameState.bridgeDrawOffsetY - 13, GameState.bridgeDrawOffsetX + 8, GameState.bridgeDrawOffsetY - 7);
                         Graphics2D.DrawRoundedBox(8, GameState.bridgeDrawOffsetX - 6, GameState.bridgeDrawOffsetY - 12, GameState.bridgeDrawOffsetX + 7, GameState.bridgeDrawOffsetY - 6);
                         // Each satellite index uses two consecutive scrap-string seeds, 2n and 2n
@@ -161,9 +157,8 @@ namespace Game
                         Graphics2D.DrawText(GameUtil.GetRandomScrapString((GameState.inEntity * 2) + 1), GameState.bridgeDrawOffsetX - 5, GameState.bridgeDrawOffsetY - 9);
                         break;
 
-                    // gate
-                    case 6:
-                        // When varB is 0 the gate is drawn as nested boxes. Otherwise the ship
+                    case Constant.BLIP_SHIP:
+                        // When varB is 0 the ship is drawn as nested boxes. Otherwise the ship
                         // scene and the pirate frame are drawn over it.
                         if (entity.varB == 0)
                         {
@@ -182,8 +177,7 @@ namespace Game
                         }
                         break;
 
-                    // city
-                    case 7:
+                    case Constant.BLIP_STATION:
                         int screenX = GameState.bridgeDrawOffsetX - 30;
                         int screenY = GameState.bridgeDrawOffsetY - 18;
                         // Systems of types 1, 3 and 7 leave the city unlit. A cell is lit only
@@ -264,7 +258,7 @@ namespace Game
                         break;
 
                     // the Egg
-                    case 8:
+                    case Constant.BLIP_WORM:
                         SpaceDrawUtil.DrawFilledCircle(12, GameState.bridgeDrawOffsetX + 23, GameState.bridgeDrawOffsetY - 15, 6);
                         SpaceDrawUtil.DrawFilledCircle(4, GameState.bridgeDrawOffsetX + 24, GameState.bridgeDrawOffsetY - 14, 6);
 
@@ -311,7 +305,7 @@ namespace Game
                         break;
 
                     // Ahab's Egg
-                    case 9:
+                    case Constant.BLIP_WHALE:
                         SpaceDrawUtil.DrawFilledCircle(9, GameState.bridgeDrawOffsetX + 23, GameState.bridgeDrawOffsetY - 15, 6);
                         SpaceDrawUtil.DrawFilledCircle(8, GameState.bridgeDrawOffsetX + 24, GameState.bridgeDrawOffsetY - 14, 6);
 
@@ -333,7 +327,7 @@ namespace Game
                         break;
 
                     // cracked Egg
-                    case 10:
+                    case Constant.BLIP_HEART:
                         SpaceDrawUtil.DrawFilledCircle(ProgramState.flash ? (short)3 : (short)9, GameState.bridgeDrawOffsetX + 5, GameState.bridgeDrawOffsetY - 10, 3);
                         break;
                 }
@@ -554,10 +548,10 @@ namespace Game
             Graphics2D.DrawText(ProgramState.language.GetText("shields"), ProgramState.midScreenX - 27, ProgramState.midScreenY + 12, 'l');
             Graphics2D.DrawText(ProgramState.language.GetText("beamIn", name), ProgramState.midScreenX - 27, ProgramState.midScreenY + 13, 'i');
             // The grab option appears only with a current entity, an available body, the grabber and
-            // an entity of type 5 or 10.
+            // material or a heart.
             if (current != null && GameState.bodyAvailable && AttributeUtil.Contains(GameState.addons, Constant.ADDON_BEAMER))
             {
-                if (current.type == 5 || current.type == 10)
+                if (current.type == Constant.BLIP_MATERIAL || current.type == Constant.BLIP_HEART)
                 {
                     Graphics2D.DrawText(ProgramState.language.GetText("grab", name), ProgramState.midScreenX - 27, ProgramState.midScreenY + 15, 'g');
                 }
