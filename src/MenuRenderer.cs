@@ -46,7 +46,7 @@ namespace Game
                 {
                     // Each window's contents wait until windowScale passes 0.9, so nothing is
                     // drawn inside a window that is still opening.
-                    case 1:
+                    case Constant.MENU_PLAY:
                         Graphics2D.DrawWindow(ProgramState.language.GetText("chooseCosmos"), ProgramState.actionInterfaceColour, 10, 10, 
                             ProgramState.screenWidth - 10, ProgramState.screenHeight - 10);
                         if (GameState.windowScale > 0.9f)
@@ -54,7 +54,7 @@ namespace Game
                             DrawCosmosList();
                         }
                         break;
-                    case 2:
+                    case Constant.MENU_GENERATION:
                         Graphics2D.DrawWindow(ProgramState.language.GetText("generateCosmos"), ProgramState.actionInterfaceColour, 10, 10,
                             ProgramState.screenWidth - 10, ProgramState.screenHeight - 10);
                         if (GameState.windowScale > 0.9f)
@@ -62,7 +62,7 @@ namespace Game
                             DrawGeneration();
                         }
                         break;
-                    case 4:
+                    case Constant.MENU_OPTIONS:
                         Graphics2D.DrawWindow(ProgramState.language.GetText("options"), ProgramState.actionInterfaceColour, 10, 10, 
                             ProgramState.screenWidth - 10, ProgramState.screenHeight - 10);
                         if (GameState.windowScale > 0.9f)
@@ -70,7 +70,7 @@ namespace Game
                             DrawOptions();
                         }
                         break;
-                    case 3:
+                    case Constant.MENU_CREDITS:
                         Graphics2D.DrawWindow(ProgramState.language.GetText("credits"), ProgramState.actionInterfaceColour, 10, 10, 
                             ProgramState.screenWidth - 10, ProgramState.screenHeight - 10);
                         if (GameState.windowScale > 0.9f)
@@ -78,7 +78,7 @@ namespace Game
                             DrawCredits();
                         }
                         break;
-                    case 5:
+                    case Constant.MENU_CONFIRM_DELETE:
                         Graphics2D.DrawWindow(ProgramState.language.GetText("confirmDelete"), ProgramState.actionInterfaceColour, 10, 10, 
                             ProgramState.screenWidth - 10, ProgramState.screenHeight - 10);
                         if (GameState.windowScale > 0.9f)
@@ -89,15 +89,15 @@ namespace Game
                     // Mode 0 and any unknown mode show the base menu with no window, only the hint
                     // line near the bottom.
                     default:
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("discord"), ProgramState.midScreenX, ProgramState.screenHeight - 4 - 2, 'd');
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("discord"), ProgramState.midScreenX, ProgramState.screenHeight - Constant.MENU_TITLE_BUTTON_OFFSET - 2, 'd');
                         break;
                 }
 
             // The version label and credit line sit on the row just above the bottom four-row
             // band; the other texts use offsets from that same band.
-            Graphics2D.DrawText("v0.96", 0, ProgramState.screenHeight - 4 - 1);
+            Graphics2D.DrawText("v0.96", 0, ProgramState.screenHeight - Constant.MENU_TITLE_BUTTON_OFFSET - 1);
             Graphics2D.DrawRightText(ProgramState.language.GetText("credits1") + " " +
-                ProgramState.language.GetText("credits2"), ProgramState.screenWidth - 1, ProgramState.screenHeight - 4 - 1);
+                ProgramState.language.GetText("credits2"), ProgramState.screenWidth - 1, ProgramState.screenHeight - Constant.MENU_TITLE_BUTTON_OFFSET - 1);
         }
 
         /// <summary>
@@ -223,32 +223,32 @@ namespace Game
             ImageDrawUtil.DrawImage(Resource.title, ProgramState.midScreenX - 32, (int)ProgramState.menuTitlePosition);
             if (ProgramState.squished)
             {
-                Graphics2D.DrawCentreText(ProgramState.language.GetText("squishedHelp1"), ProgramState.midScreenX, ProgramState.screenHeight - 4 - 4);
-                Graphics2D.DrawCentreText(ProgramState.language.GetText("squishedHelp2"), ProgramState.midScreenX, ProgramState.screenHeight - 4 - 3);
+                Graphics2D.DrawCentreText(ProgramState.language.GetText("squishedHelp1"), ProgramState.midScreenX, ProgramState.screenHeight - Constant.MENU_TITLE_BUTTON_OFFSET - 4);
+                Graphics2D.DrawCentreText(ProgramState.language.GetText("squishedHelp2"), ProgramState.midScreenX, ProgramState.screenHeight - Constant.MENU_TITLE_BUTTON_OFFSET - 3);
             }
             switch (ProgramState.menuMode)
             {
-                case 1:
+                case Constant.MENU_PLAY:
                     Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour),
                         ProgramState.language.GetText("generation"), 'g', 30, (int)ProgramState.menuButtonPosition);
                     Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour),
                         ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition);
                     break;
-                case 2:
+                case Constant.MENU_GENERATION:
                     Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour),
                         ProgramState.language.GetText("play"), 'p', 0, (int)ProgramState.menuButtonPosition);
                     Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour),
                         ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition);
                     break;
-                case 3:
+                case Constant.MENU_CREDITS:
                     Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour),
                         ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition);
                     break;
-                case 4:
+                case Constant.MENU_OPTIONS:
                     Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour),
                         ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition);
                     break;
-                case 5:
+                case Constant.MENU_CONFIRM_DELETE:
                     Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour),
                         ProgramState.language.GetText("leave"), 'l', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition); ;
                     break;
