@@ -246,10 +246,10 @@ namespace Game
                 short colour = 0;
                 switch (system.spaceColour)
                 {
-                    case 0: colour = 0; break;
-                    case 1: colour = 1; break;
-                    case 2: colour = 8; break;
-                    case 3: colour = 5; break;
+                    case Constant.SPACE_BLACK: colour = 0; break;
+                    case Constant.SPACE_BLUE: colour = 1; break;
+                    case Constant.SPACE_GREEN: colour = 8; break;
+                    case Constant.SPACE_PURPLE: colour = 5; break;
                 }
                 
                 // The system holding the current transmission blinks its background between 1 and

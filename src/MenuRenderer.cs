@@ -174,7 +174,7 @@ namespace Game
                 int mapX = x + (front ? 160 : 0);
                 int distanceX = (80 - x) * (80 - x);
 
-                for (int y = 0; y < 80; y++)
+                for (int y = 0; y < Constant.DEFAULT_CLOUD_MAP_HEIGHT; y++)
                 {
                     bool shade = false;
                     // Doubling the vertical distance makes the 160x80 area test as a circle,
@@ -189,7 +189,7 @@ namespace Game
                             // A cell is shaded only if all four neighbours are cloud; the bounds
                             // test skips edge cells so the neighbour reads stay inside the 320x80
                             // map.
-                            if (mapX > 0 && mapX < 319 && y > 0 && y < 79 &&
+                            if (mapX > 0 && mapX < Constant.PLANET_CLOUD_MAP_WIDTH - 1 && y > 0 && y < Constant.DEFAULT_CLOUD_MAP_HEIGHT - 1 &&
                                 GameState.planetCloudMap[mapX - 1, y] && GameState.planetCloudMap[mapX + 1, y] &&
                                 GameState.planetCloudMap[mapX, y - 1] && GameState.planetCloudMap[mapX, y + 1])
                             {
@@ -462,9 +462,9 @@ namespace Game
                         {
                             // Autosave counts as on only when the interval is over 10000; any
                             // value up to 10000 shows as off.
-                            ImageDrawUtil.DrawTrafficLight(ProgramState.autosaveInterval > 10000,
+                            ImageDrawUtil.DrawTrafficLight(ProgramState.autosaveInterval > Constant.AUTOSAVE_SHORT,
                                 ProgramState.midScreenX + 3, ProgramState.midScreenY + count * 2 - 8);
-                            Graphics2D.DrawText(GetOnOffString(ProgramState.autosaveInterval > 10000), ProgramState.midScreenX + 5, ProgramState.midScreenY + count * 2 - 8);
+                            Graphics2D.DrawText(GetOnOffString(ProgramState.autosaveInterval > Constant.AUTOSAVE_SHORT), ProgramState.midScreenX + 5, ProgramState.midScreenY + count * 2 - 8);
                             break;
                         }
                     case "obfuscateSave":

@@ -522,8 +522,8 @@ namespace Game {
             // flag makes it blink.
             Graphics2D.DrawText(ProgramState.language.GetText("transmissions") + (GameState.flashTransmission ? "" : Constant.TRANSMISSION_ICON), ProgramState.screenWidth - 15, ProgramState.screenHeight - 6, Constant.RADIO_KEY);
 
-            // The walk hint is shown only when the room value is 5.
-            if (GameState.room == 5) {
+            // The walk hint is shown only in the main room.
+            if (GameState.room == Constant.STATION_MAIN_ROOM) {
                 Graphics2D.DrawText(ProgramState.language.GetText("walk"), ProgramState.screenWidth - 15, ProgramState.screenHeight - 2);
             }
         }

@@ -18,13 +18,13 @@ namespace Game
                 default:
                     ProgramState.wipeColour = 0;
                     break;
-                case 1:
+                case Constant.SPACE_BLUE:
                     ProgramState.wipeColour = 1;
                     break;
-                case 2:
+                case Constant.SPACE_GREEN:
                     ProgramState.wipeColour = 8;
                     break;
-                case 3:
+                case Constant.SPACE_PURPLE:
                     ProgramState.wipeColour = 5;
                     break;
             }
@@ -434,9 +434,9 @@ namespace Game
                 {
                     if (particle.ticks > 0)
                     {
-                        if (particle.dir == 8)
+                        if (particle.dir == Constant.CENTRE)
                         {
-                            // For particles with dir 8, the colour fades to lowColour during their
+                            // For centre particles, the colour fades to lowColour during their
                             // last 3 ticks.
                             Graphics2D.DrawCharacter(particle.ticks < 4 ? particle.lowColour : particle.colour, '■',
                                 ProgramState.midScreenX + particle.x - GameState.systemPosX, ProgramState.midScreenY + particle.y - GameState.systemPosZ);
