@@ -1025,23 +1025,23 @@ namespace Game
                     // Each trailing sphere moves by sin of a phase-shifted angle, so its row
                     // changes by at most one. Adding 0.5 before the int cast rounds positive
                     // values.
-                    SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + Math.Sin((GameState.wormAngle + 30) * (Math.PI / 180)) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormAngle + 60) * (Math.PI / 180)) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + Math.Sin((GameState.wormAngle + 90) * (Math.PI / 180)) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + Math.Sin((GameState.wormAngle + 120) * (Math.PI / 180)) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + Math.Sin((GameState.wormAngle + 30) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormAngle + 60) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + Math.Sin((GameState.wormAngle + 90) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + Math.Sin((GameState.wormAngle + 120) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
                     Graphics2D.DrawCharacter((byte)Constant.Colour.grey, ProgramState.wipeColour, '\u25c4', boxDisplayCentreX - 3, boxDisplayCentreY - 1);
                     Graphics2D.DrawCharacter((byte)Constant.Colour.grey, ProgramState.wipeColour, '\u25c4', boxDisplayCentreX - 3, boxDisplayCentreY);
                     break;
 
                 case Constant.ENTITY_WHITE_HOLE:
                     SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX, boxDisplayCentreY, 2, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 10) * (Math.PI / 180)) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * (Math.PI / 180)) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 10) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
                     // The star glyph sits on the second trailing sphere and uses the same phase,
                     // so the two move together.
-                    Graphics2D.DrawCharacter(ProgramState.flash ? (byte)Constant.Colour.purple : (byte)Constant.Colour.blue, '\u263c', boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * (Math.PI / 180)) + 0.5f));
-                    SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 30) * (Math.PI / 180)) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 40) * (Math.PI / 180)) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
+                    Graphics2D.DrawCharacter(ProgramState.flash ? (byte)Constant.Colour.purple : (byte)Constant.Colour.blue, '\u263c', boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f));
+                    SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 30) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 40) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
                     break;
 
                 default:

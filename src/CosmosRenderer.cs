@@ -449,8 +449,8 @@ namespace Game
                     // of it are scaled by the full screen size, so the point lands well past the
                     // edge, and the clamps below pull it onto the border row or column.
                     var angle = ProgramUtil.ATanFull(systemPosX - ProgramState.midScreenX, systemPosZ - ProgramState.midScreenY);
-                    var drawPosX = (int) (ProgramState.midScreenX - Math.Sin(angle * (Math.PI / 180)) * ProgramState.screenWidth);
-                    var drawPosY = (int) (ProgramState.midScreenY - Math.Cos(angle * (Math.PI / 180)) * ProgramState.screenHeight);
+                    var drawPosX = (int) (ProgramState.midScreenX - Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * ProgramState.screenWidth);
+                    var drawPosY = (int) (ProgramState.midScreenY - Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * ProgramState.screenHeight);
                     if (drawPosX < 0)
                     {
                         drawPosX = 0;

@@ -376,10 +376,10 @@ namespace Game
                                 // a whole row. Sin is at most 1, so a segment moves at most one
                                 // row up or down. For example, an angle of 60 plus 30 gives sin
                                 // 90° = 1, so that segment sits one row lower.
-                                SpaceDrawUtil.DrawSphere(12, 4, drawX + 3, (int)(drawY + Math.Sin(((GameState.wormAngle + 30) * (Math.PI / 180))) +0.5), 2, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(12, 4, drawX + 6, (int)(drawY + Math.Sin(((GameState.wormAngle + 60) * (Math.PI / 180))) +0.5), 2, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(12, 4, drawX + 9, (int)(drawY + Math.Sin(((GameState.wormAngle + 90) * (Math.PI / 180))) +0.5), 2, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(12, 4, drawX + 12, (int)(drawY + Math.Sin(((GameState.wormAngle + 120) * (Math.PI / 180))) +0.5), 2, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(12, 4, drawX + 3, (int)(drawY + Math.Sin(((GameState.wormAngle + 30) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(12, 4, drawX + 6, (int)(drawY + Math.Sin(((GameState.wormAngle + 60) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(12, 4, drawX + 9, (int)(drawY + Math.Sin(((GameState.wormAngle + 90) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(12, 4, drawX + 12, (int)(drawY + Math.Sin(((GameState.wormAngle + 120) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
 
                                 Graphics2D.DrawCharacter((short)7, ProgramState.wipeColour, '◄', drawX - 3, drawY - 1);
                                 Graphics2D.DrawCharacter((short)7, ProgramState.wipeColour, '◄', drawX - 3, drawY);
@@ -402,15 +402,15 @@ namespace Game
                                 }
 
                                 SpaceDrawUtil.DrawSphere(8, 5, drawX, drawY, 2, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(8, 9, drawX + 3, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 10) * (Math.PI / 180))) +0.5), 3, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(8, 5, drawX + 6, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 20) * (Math.PI / 180))) +0.5), 3, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(8, 9, drawX + 3, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 10) * Constant.DEGREES_TO_RADIANS)) +0.5), 3, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(8, 5, drawX + 6, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS)) +0.5), 3, entity.angle, entity.distance / 10);
                                 // The star character is drawn at the same bobbed row as the
                                 // segment at +6, but in column +3, so it overlaps the second
                                 // segment.
-                                Graphics2D.DrawCharacter(ProgramState.flash ? (short)3 : (short)9, '☼', drawX + 3, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 20) * (Math.PI / 180))) +0.5));
+                                Graphics2D.DrawCharacter(ProgramState.flash ? (short)3 : (short)9, '☼', drawX + 3, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS)) +0.5));
 
-                                SpaceDrawUtil.DrawSphere(8, 9, drawX + 9, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 30) * (Math.PI / 180))) +0.5), 2, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(8, 5, drawX + 12, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 40) * (Math.PI / 180))) +0.5), 2, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(8, 9, drawX + 9, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 30) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(8, 5, drawX + 12, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 40) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
 
                                 if (ProgramState.showUi)
                                 {
