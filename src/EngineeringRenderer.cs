@@ -34,10 +34,10 @@ namespace Game
             // A damaged component has a true entry in shipComponents, so true means damaged. The
             // tag blinks with the flash and is placed just after the translated name, starting
             // from its length.
-            if (GameState.shipComponents[(int)ComponentType.COSMOS_DRIVE]    && ProgramState.flash) Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX + ProgramState.language.GetText("cosmosDrive").Length - 16, ProgramState.midScreenY - 6);
-            if (GameState.shipComponents[(int)ComponentType.SYSTEM_DRIVE]    && ProgramState.flash) Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX + ProgramState.language.GetText("systemDrive").Length - 16, ProgramState.midScreenY - 5);
-            if (GameState.shipComponents[(int)ComponentType.COMMUNICATIONS] && ProgramState.flash) Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX + ProgramState.language.GetText("communications").Length - 16, ProgramState.midScreenY - 4);
-            if (GameState.shipComponents[(int)ComponentType.TELEPOPPER]      && ProgramState.flash) Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX + ProgramState.language.GetText("telepopper").Length - 16, ProgramState.midScreenY - 3);
+            if (GameState.shipComponents[ComponentType.COSMOS_DRIVE]    && ProgramState.flash) Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX + ProgramState.language.GetText("cosmosDrive").Length - 16, ProgramState.midScreenY - 6);
+            if (GameState.shipComponents[ComponentType.SYSTEM_DRIVE]    && ProgramState.flash) Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX + ProgramState.language.GetText("systemDrive").Length - 16, ProgramState.midScreenY - 5);
+            if (GameState.shipComponents[ComponentType.COMMUNICATIONS] && ProgramState.flash) Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX + ProgramState.language.GetText("communications").Length - 16, ProgramState.midScreenY - 4);
+            if (GameState.shipComponents[ComponentType.TELEPOPPER]      && ProgramState.flash) Graphics2D.DrawColouredText(ProgramState.language.GetText("damaged"), 4, ProgramState.midScreenX + ProgramState.language.GetText("telepopper").Length - 16, ProgramState.midScreenY - 3);
 
             // componentChoice is an offset from the first component row; choices 0–3 are
             // components and higher values land on add-on rows.

@@ -125,7 +125,7 @@ namespace Game
             // The null check lets this run before any save has started.
             if (WriteUtil.saveThread != null && WriteUtil.saveThread.Status == TaskStatus.Running)
             {
-                Graphics2D.DrawButton(ProgramState.language.GetText("autosaving"), ProgramState.actionInterfaceColour, (int)(ProgramState.midScreenX - 5), 1, 2);
+                Graphics2D.DrawButton(ProgramState.language.GetText("autosaving"), ProgramState.actionInterfaceColour, ProgramState.midScreenX - 5, 1, 2);
             }
             
             if (ProgramState.showDebug == true)

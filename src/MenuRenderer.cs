@@ -142,7 +142,7 @@ namespace Game
                     // The second and third tests catch the dark band when it wraps past either end
                     // of the 256-column map.
                     bool night = (xPos > leftRightEdge && xPos < rightLeftEdge) || xPos > sourceWidth + leftRightEdge || xPos < rightLeftEdge - sourceWidth;
-                    bool cloud = GameState.planetCloudMap[(int)(mapX * 1), (int)(y * 1)];
+                    bool cloud = GameState.planetCloudMap[mapX, y];
 
                     TileDrawUtil.DrawScaledAirOnGround(entity, entity.GetAirRaw(xPos, y), entity.GetGroundRaw(xPos, y),
                         orbitX, orbitY, x, y, xPos, night && !cloud, soilColour, ProgramState.menuZoom);
@@ -291,9 +291,9 @@ namespace Game
                     }
                 }
 
-                if (Resource.items[(int)ProgramState.debugItem] != null)
+                if (Resource.items[ProgramState.debugItem] != null)
                 {
-                    ImageDrawUtil.DrawImage(Resource.items[(int)ProgramState.debugItem], 0, 0);
+                    ImageDrawUtil.DrawImage(Resource.items[ProgramState.debugItem], 0, 0);
                     Graphics2D.DrawText(ProgramState.language.GetTileName(ProgramState.debugItem), 0, 7);
                 }
             }
@@ -448,7 +448,7 @@ namespace Game
                         {
                             if (ProgramState.availableLanguages.Count > 0)
                             {
-                                string language = ProgramState.availableLanguages[(int)ProgramState.languageSelector];
+                                string language = ProgramState.availableLanguages[ProgramState.languageSelector];
                                 Graphics2D.DrawText(language, ProgramState.midScreenX + 3, ProgramState.midScreenY + count * 2 - 8);
                                 ImageDrawUtil.DrawFlag(language, ProgramState.midScreenX + ProgramState.halfMidScreenX, ProgramState.midScreenY + count * 2 - 9);
                             }

@@ -45,7 +45,7 @@ namespace Game
         {
             // Each frame clears the buffer, draws the current mode, then the overlays, so the
             // overlays are always on top.
-            while (ProgramState.mode != (int)GameMode.Close)
+            while (ProgramState.mode != GameMode.Close)
             {
                 long currentTime = ProgramUtil.GetMillis();
                 Graphics2D.ClearScreenBuffer();
@@ -53,37 +53,37 @@ namespace Game
 
                 switch (ProgramState.mode)
                 {
-                    case (int)GameMode.Load:
+                    case GameMode.Load:
                         {
                             savingRenderer.Draw();
                             break;
                         }
-                    case (int)GameMode.Splash:
+                    case GameMode.Splash:
                         {
                             splashRenderer.Draw();
                             break;
                         }
-                    case (int)GameMode.Menu:
+                    case GameMode.Menu:
                         {
                             menuRenderer.Draw();
                             break;
                         }
-                    case (int)GameMode.Game:
+                    case GameMode.Game:
                         {
                             gameRenderer.Draw();
                             break;
                         }
-                    case (int)GameMode.Intro:
+                    case GameMode.Intro:
                         {
                             introRenderer.Draw();
                             break;
                         }
-                    case (int)GameMode.Cutscene:
+                    case GameMode.Cutscene:
                         {
                             cutsceneRenderer.Draw();
                             break;
                         }
-                    case (int)GameMode.Close:
+                    case GameMode.Close:
                         {
                             break;
                         }
@@ -101,7 +101,7 @@ namespace Game
                 }
                 // Splash and saving screens never show status texts. A warning draws over a
                 // message at the same spot.
-                if (ProgramState.mode != (int)GameMode.Splash && ProgramState.mode != (int)GameMode.Load)
+                if (ProgramState.mode != GameMode.Splash && ProgramState.mode != GameMode.Load)
                 {
                     if (ProgramState.message != null)
                     {

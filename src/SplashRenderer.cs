@@ -21,8 +21,8 @@ namespace Game
                     // Box spans seven columns either side of the splash position, so it is fifteen
                     // wide and five rows tall.
                     Graphics2D.DrawRoundedBox(9, ProgramState.creditsSplashPosition - 7, ProgramState.midScreenY - 2, ProgramState.creditsSplashPosition + 7, ProgramState.midScreenY + 2);
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("credits1"), (int)ProgramState.creditsSplashPosition, ProgramState.midScreenY - 1);
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("credits2"), (int)ProgramState.creditsSplashPosition, ProgramState.midScreenY);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("credits1"), ProgramState.creditsSplashPosition, ProgramState.midScreenY - 1);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("credits2"), ProgramState.creditsSplashPosition, ProgramState.midScreenY);
                 }
             }
         }
