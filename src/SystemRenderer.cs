@@ -118,9 +118,9 @@ namespace Game
                     Entity entity = inSystem.entities[i];
                     if (entity != null)
                     {
-                        // Only type 6 entities with a target get a connecting line. This runs
+                        // Only ships with a target get a connecting line. This runs
                         // before DrawEntities, so the line lies under both end bodies.
-                        if (entity.type == 6 && entity.target != null)
+                        if (entity.type == Constant.BLIP_SHIP && entity.target != null)
                         {
                             int x = entity.x - GameState.systemPosX + ProgramState.midScreenX;
                             int y = entity.z - GameState.systemPosZ + ProgramState.midScreenY;
@@ -137,9 +137,9 @@ namespace Game
         private void DrawEntities(System inSystem)
         {
             Transmission selectedTransmission = GameUtil.GetCurrentTransmission();
-            // System types 1, 7 and 3 draw planets and stations as flat filled circles instead of
-            // shaded spheres. Type 7 and type 3 are also the types the UI titles as nebula and
-            // worm hole.
+            // System types 1, 7 and 3 draw moons, planets and gas giants as flat filled circles
+            // instead of shaded spheres. Type 7 and type 3 are also the types the UI titles as
+            // nebula and worm hole.
             bool drawThreeDimensionalObject = inSystem.type != 1 && inSystem.type != 7 && inSystem.type != 3;
             if (inSystem.entities.Length > 0)
             {
@@ -192,7 +192,7 @@ namespace Game
                                 }
 
                                 break;
-                            case 1:
+                            case Constant.BLIP_ROCKS:
                                 if (ProgramState.flash && selectedTransmission != null && selectedTransmission.systemIndex == GameState.inSystem && selectedTransmission.entityIndex == i && ProgramState.showUi)
                                 {
                                     Graphics2D.DrawCharacter((short)1, '►', drawX - 2, drawY);
@@ -226,7 +226,7 @@ namespace Game
                                     Graphics2D.DrawColouredText(entity.name, 10, drawX + 2, drawY + 2);
                                 }
                                 break;
-                            case 2:
+                            case Constant.BLIP_MOON:
                                 if (ProgramState.flash && selectedTransmission != null && selectedTransmission.systemIndex == GameState.inSystem && selectedTransmission.entityIndex == i && ProgramState.showUi)
                                 {
                                     SpaceDrawUtil.DrawFilledCircle(1, drawX, drawY, 9);
@@ -254,7 +254,7 @@ namespace Game
                                 }
 
                                 break;
-                            case 3:
+                            case Constant.BLIP_PLANET:
 
                                 if (ProgramState.flash && selectedTransmission != null && selectedTransmission.systemIndex == GameState.inSystem && selectedTransmission.entityIndex == i && ProgramState.showUi)
                                 {
@@ -331,7 +331,7 @@ namespace Game
                                     Graphics2D.DrawColouredText(entity.name, 10, drawX + 1, drawY + 1);
                                 }
                                 break;
-                            case 4:
+                            case Constant.BLIP_GAS_GIANT:
                                 if (ProgramState.flash && selectedTransmission != null && selectedTransmission.systemIndex == GameState.inSystem && selectedTransmission.entityIndex == i && ProgramState.showUi)
                                 {
                                     SpaceDrawUtil.DrawFilledCircle(1, drawX, drawY, 13);
@@ -346,7 +346,7 @@ namespace Game
                                     SpaceDrawUtil.DrawFilledCircle(2, drawX, drawY, 11);
                                 }
 
-                                // The ring of radius 19 is drawn after the station body and
+                                // The ring of radius 19 is drawn after the gas giant and
                                 // outside it. The label is then drawn over it.
                                 SpaceDrawUtil.DrawCircle((short)15, drawX, drawY, 19, '≡');
 
@@ -360,7 +360,7 @@ namespace Game
                                     Graphics2D.DrawColouredText(entity.name, 15, drawX + 1, drawY + 1);
                                 }
                                 break;
-                            case 8:
+                            case Constant.BLIP_WORM:
                                 if (ProgramState.flash && selectedTransmission != null && selectedTransmission.systemIndex == GameState.inSystem && selectedTransmission.entityIndex == i && ProgramState.showUi)
                                 {
                                     // The markers span from -5 to +16, matching the width of the
@@ -392,7 +392,7 @@ namespace Game
                                     }
                                 }
                                 break;
-                            case 9:
+                            case Constant.BLIP_WHALE:
                                 if (ProgramState.flash && selectedTransmission != null && selectedTransmission.systemIndex == GameState.inSystem && selectedTransmission.entityIndex == i && ProgramState.showUi)
                                 {
                                     Graphics2D.DrawCharacter((short)1, '►', drawX - 5, drawY);
