@@ -370,8 +370,6 @@ namespace Game
 
                 if (this.random.Next(10) == 0)
                 {
-                    // GetRandomFrame(3) picks the pirate's frame. The field note gives its range
-                    // as 0..2.
                     this.pirate = GameUtil.GetRandomFrame(3);
                 }
 

@@ -127,7 +127,7 @@ namespace Game
                                         groundPosY = GameState.bodyPosZ + 32;
                                         break;
                                     default:
-                                        groundPosX = groundPosY = 0; // NOTE never used
+                                        groundPosX = groundPosY = 0; // never used
                                         break;
 
                                 }

@@ -151,7 +151,7 @@ namespace Game
             Graphics2D.DrawText("Camera3D: " + GameState.camera3dX + "," + GameState.camera3dY + "," + GameState.camera3dZ, 0, 11);
             Graphics2D.DrawText("Angle3D: " + GameState.camera3dAngleX + "," + GameState.camera3dAngleY, 0, 12);
             Graphics2D.DrawText("Detail3D: " + ProgramState.language.GetText(ProgramUtil.GetDetail3dName(GameState.detail3dLevel)), 0, 13);
-            // 8192 is shown only as a fixed divisor for the readout.
+            // 8192 is the number of active-tile slots.
             Graphics2D.DrawText("ActiveTileIndex: " + GameState.lastActiveTile + "/" + 8192, 0, 14);
             Graphics2D.DrawText("FloodFillResets: " + GameState.floodFillResets, 0, 15);
             Graphics2D.DrawText("FuelConversionTicks: " + GameState.fuelConversionTicks, 0, 16);
