@@ -22,16 +22,16 @@ namespace Game
                             {
                                 if (GameState.cutsceneFrame % 2 == 0)
                                 {
-                                    ImageDrawUtil.DrawImage(slide.image1, (int)ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
+                                    ImageDrawUtil.DrawImage(slide.image1, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
                                 }
                                 else
                                 {
-                                    ImageDrawUtil.DrawImage(slide.image2, (int)ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
+                                    ImageDrawUtil.DrawImage(slide.image2, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
                                 }
                             }
-                            Graphics2D.DrawCentreText(slide.topLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
-                            Graphics2D.DrawCentreText(slide.middleLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
-                            Graphics2D.DrawCentreText(slide.bottomLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
+                            Graphics2D.DrawCentreText(slide.topLine, ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                            Graphics2D.DrawCentreText(slide.middleLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
+                            Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
                             break;
                         }
                     // This needs all three images. One missing means no image at all.
@@ -43,24 +43,24 @@ namespace Game
                                 {
                                     case 0:
                                         {
-                                            ImageDrawUtil.DrawImage(slide.image1, (int)ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
+                                            ImageDrawUtil.DrawImage(slide.image1, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
                                             break;
                                         }
                                     case 1:
                                         {
-                                            ImageDrawUtil.DrawImage(slide.image2, (int)ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
+                                            ImageDrawUtil.DrawImage(slide.image2, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
                                             break;
                                         }
                                     case 2:
                                         {
-                                            ImageDrawUtil.DrawImage(slide.image3, (int)ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
+                                            ImageDrawUtil.DrawImage(slide.image3, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
                                             break;
                                         }
                                 }
                             }
-                            Graphics2D.DrawCentreText(slide.topLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
-                            Graphics2D.DrawCentreText(slide.middleLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
-                            Graphics2D.DrawCentreText(slide.bottomLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
+                            Graphics2D.DrawCentreText(slide.topLine, ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                            Graphics2D.DrawCentreText(slide.middleLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
+                            Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
                             break;
                         }
                     case 3: // image 1 and image 2 are side-by-side
@@ -69,15 +69,15 @@ namespace Game
                             // pair sits side by side around the centre.
                             if (slide.hasImage2 == true)
                             {
-                                ImageDrawUtil.DrawImage(slide.image2, (int)ProgramState.midScreenX - 6, ProgramState.midScreenY - 6);
+                                ImageDrawUtil.DrawImage(slide.image2, ProgramState.midScreenX - 6, ProgramState.midScreenY - 6);
                             }
                             if (slide.hasImage1 == true)
                             {
-                                ImageDrawUtil.DrawImage(slide.image1, (int)ProgramState.midScreenX - 26, ProgramState.midScreenY - 6);
+                                ImageDrawUtil.DrawImage(slide.image1, ProgramState.midScreenX - 26, ProgramState.midScreenY - 6);
                             }
-                            Graphics2D.DrawCentreText(slide.topLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
-                            Graphics2D.DrawCentreText(slide.middleLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
-                            Graphics2D.DrawCentreText(slide.bottomLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
+                            Graphics2D.DrawCentreText(slide.topLine, ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                            Graphics2D.DrawCentreText(slide.middleLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
+                            Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
                             break;
                         }
                     case 0: // image 1 only
@@ -85,11 +85,11 @@ namespace Game
                         {
                             if (slide.hasImage1 == true)
                             {
-                                ImageDrawUtil.DrawImage(slide.image1, (int)ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
+                                ImageDrawUtil.DrawImage(slide.image1, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
                             }
-                            Graphics2D.DrawCentreText(slide.topLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
-                            Graphics2D.DrawCentreText(slide.middleLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
-                            Graphics2D.DrawCentreText(slide.bottomLine, (int)ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
+                            Graphics2D.DrawCentreText(slide.topLine, ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                            Graphics2D.DrawCentreText(slide.middleLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 1);
+                            Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, ProgramState.midScreenY + 8 + 2);
                             break;
                         }
                 }
