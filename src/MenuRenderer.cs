@@ -101,8 +101,8 @@ namespace Game
         }
 
         /// <summary>
-        /// Draws a 128x64 slice of the planet's 256-wide map at a fixed spot, shading night columns
-        /// unless a cloud covers that cell.
+        /// Draws a 128x64 slice of the planet's 256-wide map at a fixed spot, lighting the day
+        /// columns unless a cloud covers that cell.
         /// </summary>
         private void DrawPlanet(Entity entity)
         {
@@ -134,18 +134,18 @@ namespace Game
             {
                 int xPos = x;
                 // The cloud map is read from column 160 on, the same half used by the front
-                // clouds, so night is only lifted where front clouds are drawn.
+                // clouds, so only ground under front clouds is darkened.
                 int mapX = x + 160;
 
                 for (int y = 0; y < destinationHeight; y++)
                 {
-                    // The second and third tests catch the dark band when it wraps past either end
+                    // The second and third tests catch the lit band when it wraps past either end
                     // of the 256-column map.
-                    bool night = (xPos > leftRightEdge && xPos < rightLeftEdge) || xPos > sourceWidth + leftRightEdge || xPos < rightLeftEdge - sourceWidth;
+                    bool lit = (xPos > leftRightEdge && xPos < rightLeftEdge) || xPos > sourceWidth + leftRightEdge || xPos < rightLeftEdge - sourceWidth;
                     bool cloud = GameState.planetCloudMap[mapX, y];
 
                     TileDrawUtil.DrawScaledAirOnGround(entity, entity.GetAirRaw(xPos, y), entity.GetGroundRaw(xPos, y),
-                        orbitX, orbitY, x, y, xPos, night && !cloud, soilColour, ProgramState.menuZoom);
+                        orbitX, orbitY, x, y, xPos, lit && !cloud, soilColour, ProgramState.menuZoom);
                 }
             }
         }
