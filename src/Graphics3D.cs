@@ -462,14 +462,14 @@ namespace Game
                     startY = lineStartY;
                 }
 
-                double xx = endX - startX;
-                double yy = endY - startY;
+                double spanX = endX - startX;
+                double spanY = endY - startY;
 
-                if (xx < yy)
+                if (spanX < spanY)
                 {
                     for (int lineY = startY; lineY < endY; lineY++)
                     {
-                        SetPixel(colour, (int) (startX + xx * (lineY - startY) / yy), lineY);
+                        SetPixel(colour, (int) (startX + spanX * (lineY - startY) / spanY), lineY);
                     }
 
                     return;
@@ -477,7 +477,7 @@ namespace Game
 
                 for (int lineX = startX; lineX < endX; lineX++)
                 {
-                    SetPixel(colour, lineX, (int) (startY + yy * (lineX - startX) / xx));
+                    SetPixel(colour, lineX, (int) (startY + spanY * (lineX - startX) / spanX));
                 }
             }
         }
@@ -539,8 +539,8 @@ namespace Game
                     if (x >= 0 && x < screenWidth && screenYEnd < shardBuffer[x].Distance)
                     {
                         //work out distance from the shard origin
-                        double screenWdith = screenXEnd - screenXStart;
-                        int textureX = (int) ((x - screenXStart) / screenWdith * 32);
+                        double shardWidth = screenXEnd - screenXStart;
+                        int textureX = (int) ((x - screenXStart) / shardWidth * 32);
                         shardBuffer[x] = new BufferedShard(screenYEnd, textureX, textureIndex, worldY);
                     }
                 }
@@ -560,15 +560,15 @@ namespace Game
                 }
 
                 //too complex a calculation to put into array index
-                int xx = (int) (screenYStart + screenYY * (x - screenXStart) / screenXX);
-                if (xx >= shardBuffer[x].Distance)
+                int distance = (int) (screenYStart + screenYY * (x - screenXStart) / screenXX);
+                if (distance >= shardBuffer[x].Distance)
                 {
                     continue;
                 }
 
                 double shardWidth = screenXEnd - screenXStart;
                 int textureX = (int) ((x - screenXStart) / shardWidth * 32);
-                shardBuffer[x] = new BufferedShard(xx, textureX, textureIndex, worldY);
+                shardBuffer[x] = new BufferedShard(distance, textureX, textureIndex, worldY);
             }
         }
 
@@ -627,13 +627,13 @@ namespace Game
          */
         public static void DrawTextureShard(ref BufferedShard[] buffer, int screenX)
         {
-            BufferedShard yy = buffer[screenX];
-            int shardTopY = CapShardHeight(yy.Distance);
+            BufferedShard shard = buffer[screenX];
+            int shardTopY = CapShardHeight(shard.Distance);
             // Shards are symmetric about the middle, because the bottom is the mirror of the
             // stored top. Both ends are clamped to ±200 so extremely near faces cannot produce
             // huge loops.
-            int shardBottomY = CapShardHeight(screenHeight - yy.Distance);
-            int shardOffsetY = yy.Height;
+            int shardBottomY = CapShardHeight(screenHeight - shard.Distance);
+            int shardOffsetY = shard.Height;
             // A shard with no height collapses to one black pixel.
             if (shardTopY == shardBottomY)
             {
@@ -641,8 +641,8 @@ namespace Game
                 return;
             }
 
-            Texture texture = Resource.textures[yy.TextureId];
-            int textureX = yy.TextureX;
+            Texture texture = Resource.textures[shard.TextureId];
+            int textureX = shard.TextureX;
 
             for (int y = shardTopY; y < shardBottomY; y++)
             {
