@@ -757,20 +757,20 @@ namespace Game
             // Rows ...
             for (int y = 2; y <= midScreenY; y++)
             {
-                double aa = (double) y / midScreenY;
-                // Dividing by aa projects the bottom-row edge points outward. Half-way up the
-                // lower half, with aa = 0.5, reaches twice the distance.
-                double terminatorLeftZ = (terminatorBottomLeftZ - playerZ) / aa + playerZ;
-                double terminatorLeftX = (terminatorBottomLeftX - playerX) / aa + playerX;
-                double terminatorRightZ = (terminatorBottomRightZ - playerZ) / aa + playerZ;
-                double terminatorRightX = (terminatorBottomRightX - playerX) / aa + playerX;
+                double rowFraction = (double) y / midScreenY;
+                // Dividing by rowFraction projects the bottom-row edge points outward. Half-way up
+                // the lower half, with rowFraction = 0.5, reaches twice the distance.
+                double terminatorLeftZ = (terminatorBottomLeftZ - playerZ) / rowFraction + playerZ;
+                double terminatorLeftX = (terminatorBottomLeftX - playerX) / rowFraction + playerX;
+                double terminatorRightZ = (terminatorBottomRightZ - playerZ) / rowFraction + playerZ;
+                double terminatorRightX = (terminatorBottomRightX - playerX) / rowFraction + playerX;
 
                 // Columns ...
-                for (int xx = 0; xx < screenWidth; xx++)
+                for (int x = 0; x < screenWidth; x++)
                 {
-                    double bb = (double) xx / screenWidth;
-                    double tZ = (terminatorRightZ - terminatorLeftZ) * bb + terminatorLeftZ;
-                    double tX = (terminatorRightX - terminatorLeftX) * bb + terminatorLeftX;
+                    double columnFraction = (double) x / screenWidth;
+                    double tZ = (terminatorRightZ - terminatorLeftZ) * columnFraction + terminatorLeftZ;
+                    double tX = (terminatorRightX - terminatorLeftX) * columnFraction + terminatorLeftX;
                     // Samples outside the 0 to 160 square are skipped, so both pixels for that
                     // spot keep what was drawn before.
                     if (tZ < 0 || tX < 0 || tZ >= 160 || tX >= 160)
@@ -779,23 +779,23 @@ namespace Game
                     }
 
                     // Each tile covers 8 units. The second index comes from Z, the first from X.
-                    int indexX = (int) (tZ / 8);
-                    int indexY = (int) (tX / 8);
-                    short ceilingBlock = GameState.ceiling3dTiles[indexY, indexX];
+                    int tileZ = (int) (tZ / 8);
+                    int tileX = (int) (tX / 8);
+                    short ceilingBlock = GameState.ceiling3dTiles[tileX, tileZ];
 
-                    bool shouldDither = GetDitherState(xx + (int) ((GameState.camera3dX + GameState.camera3dZ +
+                    bool shouldDither = GetDitherState(x + (int) ((GameState.camera3dX + GameState.camera3dZ +
                                                                     GameState.camera3dAngleY) % 2),
                         screenHeight - (y * 2), 16);
                     // Spots past the dither fade are painted black on both the floor and the
                     // mirrored ceiling row, and no texture is sampled for them.
                     if (!shouldDither)
                     {
-                        SetPixel(0, xx, y + midScreenY);
-                        SetPixel(0, xx, midScreenY - y);
+                        SetPixel(0, x, y + midScreenY);
+                        SetPixel(0, x, midScreenY - y);
                         continue;
                     }
 
-                    short floorIndex = GameState.floor3dTiles[indexY, indexX];
+                    short floorIndex = GameState.floor3dTiles[tileX, tileZ];
                     // Tile 0 has no floor, and the background drawn earlier is left visible there.
                     if (floorIndex > 0)
                     {
@@ -820,7 +820,7 @@ namespace Game
                             tileSampleY = (int) (floorSampleV * 32);
                         }
 
-                        SetPixel(floorTexture.bitmap[tileSampleX, tileSampleY], xx, y + midScreenY);
+                        SetPixel(floorTexture.bitmap[tileSampleX, tileSampleY], x, y + midScreenY);
                     }
 
                     if (ceilingBlock <= 0)
@@ -844,7 +844,7 @@ namespace Game
                         ceilingSampleY = (int) (ceilingSampleV * 32);
                     }
 
-                    SetPixel(ceilingTexture.bitmap[ceilingSampleX, ceilingSampleY], xx, midScreenY - y);
+                    SetPixel(ceilingTexture.bitmap[ceilingSampleX, ceilingSampleY], x, midScreenY - y);
                 }
             }
         }
