@@ -18,12 +18,12 @@ namespace Game
         /**
          * Allocates space for buffers, sets up screen dimensions & offsets.
          */
-        public static void SetUp(int sw, int sh, int offX, int offY)
+        public static void SetUp(int width, int height, int offX, int offY)
         {
             // The pixel buffer is twice the console size in each direction, because every console
             // character packs a 2x2 block of pixels.
-            screenWidth = sw * 2;
-            screenHeight = sh * 2;
+            screenWidth = width * 2;
+            screenHeight = height * 2;
             screenBuffer = new short[screenWidth, screenHeight];
             midScreenX = screenWidth / 2;
             midScreenY = screenHeight / 2;
