@@ -68,7 +68,7 @@ namespace Game
                     //interestingly it won't bork with sqrt, but it bloats the CPU a bit
                     //perhaps some work can be done in reducing calcs on this
                     node.horizontalScale =
-                        Math.Sin((180 + node.angleToNode) * (Math.PI / 180));
+                        Math.Sin((180 + node.angleToNode) * Constant.DEGREES_TO_RADIANS);
                     double distFromCamera = Math.Sqrt((GameState.camera3dX - nodeX) * (GameState.camera3dX - nodeX) +
                                                       (GameState.camera3dZ - nodeZ) * (GameState.camera3dZ - nodeZ));
                     node.distance = distFromCamera * Math.Cos(node.horizontalScale);
@@ -743,9 +743,9 @@ namespace Game
             double playerZ = GameState.camera3dZ + 4;
             // The two edge rays sit 0.5853975 radians to each side of the heading. The 0.001
             // degree nudge keeps the angle off exact multiples.
-            double floorTerminatorAngleLeft = (GameState.camera3dAngleY + 0.001) * (Math.PI / 180) -
+            double floorTerminatorAngleLeft = (GameState.camera3dAngleY + 0.001) * Constant.DEGREES_TO_RADIANS -
                                               0.5853975;
-            double floorTerminatorAngleRight = (GameState.camera3dAngleY + 0.001) * (Math.PI / 180) +
+            double floorTerminatorAngleRight = (GameState.camera3dAngleY + 0.001) * Constant.DEGREES_TO_RADIANS +
                                                0.5853975;
             // These are the floor points under the bottom screen row, 7.68 units out along each
             // edge ray.

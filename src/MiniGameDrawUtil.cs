@@ -26,10 +26,10 @@ namespace Game
 
                 for (int i = 1; i <= currentRadius; i++)
                 {
-                    var shiftX = (int)(Math.Sin((angle + theta) * (Math.PI / 180)) * i);
+                    var shiftX = (int)(Math.Sin((angle + theta) * Constant.DEGREES_TO_RADIANS) * i);
                     // Vertical extent is halved to make up for console cells being about twice as
                     // tall as they are wide; negative cosine puts angle 0 pointing up.
-                    var shiftY = (int)(-Math.Cos((angle + theta) * (Math.PI / 180)) * i * 0.5);
+                    var shiftY = (int)(-Math.Cos((angle + theta) * Constant.DEGREES_TO_RADIANS) * i * 0.5);
 
                     if (x + shiftX >= leftBound &&
                         x + shiftX < rightBound &&

@@ -139,10 +139,9 @@ namespace Game
             // Step a particle along the angle by steps from radius down to -radius (coords)
             for (int m = radius; m >= -radius; m--)
             {
-                int x = (int) (Math.Cos(theta * 0.017453292519943295) * m);
-                // 0.0174... converts degrees to radians; z is halved, which flattens the line into
-                // an ellipse. At theta 90 and m 10, z = 5.
-                int z = (int) (Math.Sin(theta * 0.017453292519943295) * m * 0.5f);
+                int x = (int) (Math.Cos(theta * Constant.DEGREES_TO_RADIANS) * m);
+                // z is halved, which flattens the line into an ellipse. At theta 90 and m 10, z = 5.
+                int z = (int) (Math.Sin(theta * Constant.DEGREES_TO_RADIANS) * m * 0.5f);
 
                 // Apply a particle for this step of the line
                 EmitGravityParticle(x, z, windX, windZ, ticks, type);

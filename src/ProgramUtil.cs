@@ -50,7 +50,7 @@ namespace Game
         {
             // Atan2 result in degrees is -180..180; adding 180 shifts it to 0..360. Arguments are
             // passed as (adjacent, opposite), the reverse of the usual (y, x).
-            return 180 + Math.Atan2(adjacent, opposite) / (Math.PI / 180);
+            return 180 + Math.Atan2(adjacent, opposite) / Constant.DEGREES_TO_RADIANS;
         }
 
         public static int WrapValue(int angle)

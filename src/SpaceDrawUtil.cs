@@ -86,8 +86,8 @@ namespace Game
             for (int angle = 0; angle < 360; angle++)
             {
                 Graphics2D.DrawCharacter(frontColour, backColour, character,
-                    x + (int)Math.Round(Math.Sin(angle * (Math.PI / 180)) * radius),
-                    y + (int)Math.Round(-Math.Cos(angle * (Math.PI / 180)) * radius * 0.5));
+                    x + (int)Math.Round(Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * radius),
+                    y + (int)Math.Round(-Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * radius * 0.5));
             }
         }
 
@@ -100,8 +100,8 @@ namespace Game
         /// </summary>
         public static void DrawSphere(short lightColour, short darkColour, int x, int y, int radius, double angle, double shading)
         {
-            double lightX = -Math.Sin(angle * (Math.PI / 180));
-            double lightY = Math.Cos(angle * (Math.PI / 180));
+            double lightX = -Math.Sin(angle * Constant.DEGREES_TO_RADIANS);
+            double lightY = Math.Cos(angle * Constant.DEGREES_TO_RADIANS);
 
             foreach (Coordinates2D cell in GetCircle(radius))
             {
@@ -152,7 +152,7 @@ namespace Game
         {
             foreach (Coordinates2D cell in GetCircle(radius))
             {
-                double wave = Math.Sin((cell.X * 6 + angle) * (Math.PI / 180)) * turbulence * 4;
+                double wave = Math.Sin((cell.X * 6 + angle) * Constant.DEGREES_TO_RADIANS) * turbulence * 4;
                 short colour = Math.Abs((int)Math.Floor((cell.Y + wave) / 4)) % 2 == 0 ? colour1 : colour2;
                 Graphics2D.DrawCharacter(colour, colour, '█', x + cell.X, y + cell.Y);
             }
@@ -182,8 +182,8 @@ namespace Game
                             byte first = binaryMembers[i];
                             byte second = binaryMembers[j];
                             double separation = (centreRadii[first] + centreRadii[second]) * scale / 2 + 2;
-                            int offsetX = (int)(Math.Cos(GameState.pulsarAngle * (Math.PI / 180)) * separation);
-                            int offsetY = (int)(Math.Sin(GameState.pulsarAngle * (Math.PI / 180)) * separation / 2);
+                            int offsetX = (int)(Math.Cos(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * separation);
+                            int offsetY = (int)(Math.Sin(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * separation / 2);
                             DrawStar(first, x + offsetX, y + offsetY, scale);
                             DrawStar(second, x - offsetX, y - offsetY, scale);
                             return;
@@ -216,7 +216,7 @@ namespace Game
                 double distance = i / 3.0;
                 // Each step out winds the arm further round; the three stars per step fan out
                 // a little either side of the arm.
-                double theta = (angle + distance * 3 + (i % 3 - 1) * 8 + (i % 2) * 180) * (Math.PI / 180);
+                double theta = (angle + distance * 3 + (i % 3 - 1) * 8 + (i % 2) * 180) * Constant.DEGREES_TO_RADIANS;
                 Graphics2D.DrawCharacter(GetGalaxyColour(i % 7), ProgramState.wipeColour, GetGalaxyCharacter(i % 10),
                     x + (int)(Math.Sin(theta) * distance), y + (int)(-Math.Cos(theta) * distance * 0.5));
             }
@@ -277,7 +277,7 @@ namespace Game
         /// </summary>
         public static void DrawBackgroundPlanet()
         {
-            double angle = Graphics3D.AngleTo3D(new Coordinates3D(GameState.camera3dX, GameState.camera3dZ + 1000)) * (Math.PI / 180);
+            double angle = Graphics3D.AngleTo3D(new Coordinates3D(GameState.camera3dX, GameState.camera3dZ + 1000)) * Constant.DEGREES_TO_RADIANS;
 
             if (Math.Cos(angle) <= 0)
             {
