@@ -224,29 +224,29 @@ namespace Game {
         public static void AddRandomDamage(bool misuse) {
             switch(random.Next(4)) {
                 case 0:
-                    if(!GameState.shipComponents[0]) {
-                        GameState.shipComponents[0] = true;
+                    if(!GameState.shipComponents[ComponentType.COSMOS_DRIVE]) {
+                        GameState.shipComponents[ComponentType.COSMOS_DRIVE] = true;
 
                         ProgramUtil.SetWarning(ProgramState.language.GetText(misuse ? "damagedMisuseCosmosDrive" : "damagedUseCosmosDrive"));
                     }
                     break;
                 case 1:
-                    if(!GameState.shipComponents[1]) {
-                        GameState.shipComponents[1] = true;
+                    if(!GameState.shipComponents[ComponentType.SYSTEM_DRIVE]) {
+                        GameState.shipComponents[ComponentType.SYSTEM_DRIVE] = true;
 
                         ProgramUtil.SetWarning(ProgramState.language.GetText(misuse ? "damagedMisuseSystemDrive" : "damagedUseSystemDrive"));
                     }
                     break;
                 case 2:
-                    if(!GameState.shipComponents[2]) {
-                        GameState.shipComponents[2] = true;
+                    if(!GameState.shipComponents[ComponentType.COMMUNICATIONS]) {
+                        GameState.shipComponents[ComponentType.COMMUNICATIONS] = true;
 
                         ProgramUtil.SetWarning(ProgramState.language.GetText(misuse ? "damagedMisuseCommunications" : "damagedUseCommunications"));
                     }
                     break;
                 case 3:
-                    if(!GameState.shipComponents[3]) {
-                        GameState.shipComponents[3] = true;
+                    if(!GameState.shipComponents[ComponentType.TELEPOPPER]) {
+                        GameState.shipComponents[ComponentType.TELEPOPPER] = true;
 
                         ProgramUtil.SetWarning(ProgramState.language.GetText(misuse ? "damagedMisuseTelepopper" : "damagedUseTelepopper"));
                     }
