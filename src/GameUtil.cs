@@ -452,8 +452,8 @@ namespace Game {
             // Indexes systems by inSystem with no range check, so this must only run while inside
             // a system.
             if(GameState.transmissionsOpen && SystemHasInterference(GameState.systems[GameState.inSystem])) {
-                // Addon 7 changes the interference warning text.
-                if(AttributeUtil.Contains(GameState.addons, 7))
+                // The radiation compensator changes the interference warning text.
+                if(AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.RadiationCompensator))
                     ProgramUtil.SetWarning(ProgramState.language.GetText("interferenceNeutralised"));
                 else
                     ProgramUtil.SetWarning(ProgramState.language.GetText("interference"));
