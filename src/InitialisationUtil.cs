@@ -19,7 +19,7 @@ namespace Game {
 
             ProgramState.refreshLinuxTerminalOnDraw = true;
 
-            ProgramState.autosaveInterval = 600000; //(Every 10 mins)
+            ProgramState.autosaveInterval = Constant.AUTOSAVE_LONG; //(Every 10 mins)
 
             ProgramState.windowX = 400;
             ProgramState.windowY = 40;
@@ -75,8 +75,8 @@ namespace Game {
 
         public static void GenerateClouds() {
             GameState.moonCloudMap = GenerateClouds(160, 40, 32);
-            GameState.planetCloudMap = GenerateClouds(320, 80, 64);
-            GameState.gasGiantCloudMap = GenerateClouds(320, 80, 256);
+            GameState.planetCloudMap = GenerateClouds(Constant.PLANET_CLOUD_MAP_WIDTH, Constant.DEFAULT_CLOUD_MAP_HEIGHT, 64);
+            GameState.gasGiantCloudMap = GenerateClouds(Constant.PLANET_CLOUD_MAP_WIDTH, Constant.DEFAULT_CLOUD_MAP_HEIGHT, 256);
         }
 
         /// <summary>
