@@ -53,8 +53,8 @@ namespace Game
         public static void DrawingPlayingCardFront(byte card, int x, int y, bool sideways)
         {
             // Sideways cards swap the proportions: 14 by 5 rather than 10 by 7.
-            var cardWidth = sideways ? 14 : 10;
-            var cardHeight = sideways ? 5 : 7;
+            var cardWidth = sideways ? 14 : CARD_WIDTH;
+            var cardHeight = sideways ? 5 : CARD_HEIGHT;
 
             x -= cardWidth / 2;
             y -= cardHeight / 2;
@@ -143,8 +143,8 @@ namespace Game
 
         public static void DrawingPlayingCardBack(int x, int y, bool sideways, short colour)
         {
-            var cardWidth = sideways ? 14 : 10;
-            var cardHeight = sideways ? 5 : 7;
+            var cardWidth = sideways ? 14 : CARD_WIDTH;
+            var cardHeight = sideways ? 5 : CARD_HEIGHT;
 
             x -= cardWidth / 2;
             y -= cardHeight / 2;
