@@ -271,23 +271,23 @@ namespace Game
         /// </summary>
         private static void AddStationShopCorner(ref Map3D geometry, double x, double z, int nodeStart, byte texture1, byte texture2, byte direction)
         {
-            int _x = (int)(x / 2);
-            int _z = (int)(z / 2);
+            int tileX = (int)(x / 2);
+            int tileZ = (int)(z / 2);
             // A diamond of radius 2 around the point, plus a diagonal pair of nodes whose slope
             // depends on direction.
-            geometry.AddNode(x - 2, z, _x, _z);
-            geometry.AddNode(x, z - 2, _x, _z);
-            geometry.AddNode(x + 2, z, _x, _z);
-            geometry.AddNode(x, z + 2, _x, _z);
+            geometry.AddNode(x - 2, z, tileX, tileZ);
+            geometry.AddNode(x, z - 2, tileX, tileZ);
+            geometry.AddNode(x + 2, z, tileX, tileZ);
+            geometry.AddNode(x, z + 2, tileX, tileZ);
             if (direction == 0 || direction == 2)
             {
-                geometry.AddNode(x + 1, z - 1, _x, _z);
-                geometry.AddNode(x - 1, z + 1, _x, _z);
+                geometry.AddNode(x + 1, z - 1, tileX, tileZ);
+                geometry.AddNode(x - 1, z + 1, tileX, tileZ);
             }
             else
             {
-                geometry.AddNode(x + 1, z + 1, _x, _z);
-                geometry.AddNode(x - 1, z - 1, _x, _z);
+                geometry.AddNode(x + 1, z + 1, tileX, tileZ);
+                geometry.AddNode(x - 1, z - 1, tileX, tileZ);
             }
             geometry.AddFace(nodeStart, nodeStart + 1, direction == 0 ? texture2 : texture1);
             geometry.AddFace(nodeStart + 1, nodeStart + 2, direction == 1 ? texture2 : texture1);
