@@ -198,7 +198,7 @@ namespace Game
         }
 
         /// <summary>
-        /// Adds a one-tile square, corners at (x*2+-1, z*2+-1), in order NW, NE, SE, NW of south...
+        /// Adds a one-tile square, corners at (x*2+-1, z*2+-1), in order NW, NE, SE and SW,
         /// clockwise from the low corner. A side gets a face only when the neighbour in that
         /// direction is in range, has a wall value of at least 0, and has floor; the x&lt;19 and
         /// z&lt;19 checks keep the neighbour lookups inside the 20x20 arrays.
