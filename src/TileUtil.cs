@@ -254,17 +254,17 @@ namespace Game
                                 entity.hasChargedEnergyFunnel = false;
                                 for (int x = tileX-2; x <= tileX+2; x++)
                                         for (int z = tileZ-2; z <= tileZ+2; z++)
-                                                entity.SetAir(x, z, (byte)15);
+                                                entity.SetAir(x, z, 15);
                                 break;
 
                             case 214:
                                 for (int x = tileX-1; x <= tileX+1; x++)
                                         for (int z = tileZ-1; z <= tileZ+1; z++)
-                                                entity.SetAir(x, z, (byte)15);
+                                                entity.SetAir(x, z, 15);
                                 break;
 
                             default:
-                                entity.SetAirRaw(tileX, tileZ, (byte)15);
+                                entity.SetAirRaw(tileX, tileZ, 15);
                                 break;
                         }
                     }
