@@ -458,7 +458,7 @@ namespace Game
                 }
             }
 
-            entity.SetGroundRaw(entity.GetWidth() / 2, entity.GetEditableDepth() / 2, 104);
+            entity.SetGroundRaw(entity.GetWidth() / 2, entity.GetEditableDepth() / 2, Constant.TILE_GROUND_DOCK);
         }
 
         /// <summary>
