@@ -203,7 +203,7 @@ namespace Game
                 {
                     // 16 is the "nothing drawn" colour. SetPixel refuses to write it, and the
                     // packers swap it for the wipe colour or skip the cell entirely.
-                    screenBuffer[x, y] = 16;
+                    screenBuffer[x, y] = Graphics2D.Transparent;
                 }
             }
         }
@@ -246,27 +246,27 @@ namespace Game
 
                     // Cells with nothing drawn are left untouched, so whatever is already on the
                     // console shows through.
-                    if (zeroZero == 16 && zeroOne == 16 && oneZero == 16 && oneOne == 16)
+                    if (zeroZero == Graphics2D.Transparent && zeroOne == Graphics2D.Transparent && oneZero == Graphics2D.Transparent && oneOne == Graphics2D.Transparent)
                     {
                         continue;
                     }
 
-                    if (zeroZero == 16)
+                    if (zeroZero == Graphics2D.Transparent)
                     {
                         zeroZero = ProgramState.wipeColour;
                     }
 
-                    if (zeroOne == 16)
+                    if (zeroOne == Graphics2D.Transparent)
                     {
                         zeroOne = ProgramState.wipeColour;
                     }
 
-                    if (oneZero == 16)
+                    if (oneZero == Graphics2D.Transparent)
                     {
                         oneZero = ProgramState.wipeColour;
                     }
 
-                    if (oneOne == 16)
+                    if (oneOne == Graphics2D.Transparent)
                     {
                         oneOne = ProgramState.wipeColour;
                     }
@@ -318,19 +318,19 @@ namespace Game
                     short oneZero = screenBuffer[twoXX + 1, twoYY];
                     // This mode reads only three of the four pixels, and the bottom-right pixel
                     // never affects the chosen character.
-                    if (!(zeroZero == 16 && zeroOne == 16 && oneZero == 16))
+                    if (!(zeroZero == Graphics2D.Transparent && zeroOne == Graphics2D.Transparent && oneZero == Graphics2D.Transparent))
                     {
-                        if (zeroZero == 16)
+                        if (zeroZero == Graphics2D.Transparent)
                         {
                             zeroZero = ProgramState.wipeColour;
                         }
 
-                        if (zeroOne == 16)
+                        if (zeroOne == Graphics2D.Transparent)
                         {
                             zeroOne = ProgramState.wipeColour;
                         }
 
-                        if (oneZero == 16)
+                        if (oneZero == Graphics2D.Transparent)
                         {
                             oneZero = ProgramState.wipeColour;
                         }
@@ -382,14 +382,14 @@ namespace Game
 
                     // Chunky mode samples only the left pixel column of each cell, halving
                     // horizontal resolution.
-                    if (!(zeroZero == 16 && zeroOne == 16))
+                    if (!(zeroZero == Graphics2D.Transparent && zeroOne == Graphics2D.Transparent))
                     {
-                        if (zeroZero == 16)
+                        if (zeroZero == Graphics2D.Transparent)
                         {
                             zeroZero = ProgramState.wipeColour;
                         }
 
-                        if (zeroOne == 16)
+                        if (zeroOne == Graphics2D.Transparent)
                         {
                             zeroOne = ProgramState.wipeColour;
                         }
@@ -413,7 +413,7 @@ namespace Game
          */
         public static void SetPixel(short colour, int screenX, int screenY)
         {
-            if (screenX < 0 || screenX >= screenWidth || screenY < 0 || screenY >= screenHeight || colour == 16)
+            if (screenX < 0 || screenX >= screenWidth || screenY < 0 || screenY >= screenHeight || colour == Graphics2D.Transparent)
             {
                 return;
             }
@@ -657,7 +657,7 @@ namespace Game
                     ? texture.secondFrame[textureX % texture.width, textureY % texture.height]
                     : texture.bitmap[textureX % texture.width, textureY % texture.height];
                 // Colour 16 in a texture is transparent, so whatever lies behind shows through.
-                if (colour == 16)
+                if (colour == Graphics2D.Transparent)
                 {
                     continue;
                 }

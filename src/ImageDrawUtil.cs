@@ -49,11 +49,11 @@ namespace Game
                 for (int j = 0; j < height; j += 2)
                 {
                     short top = image[i, j];
-                    short bottom = j + 1 < height ? image[i, j + 1] : (short)16;
+                    short bottom = j + 1 < height ? image[i, j + 1] : Graphics2D.Transparent;
 
                     // Transparent (16) colours leave the cell's own, so a transparent bottom
                     // pixel keeps the background under the upper half.
-                    if (top == 16)
+                    if (top == Graphics2D.Transparent)
                     {
                         Graphics2D.DrawCharacter(bottom, '▄', x + i, y + j / 2);
                     }
@@ -78,7 +78,7 @@ namespace Game
                     int bufferX = (int)x + i;
                     int bufferY = (int)y + j;
 
-                    if (image[i, j] != 16 && bufferX >= 0 && bufferX < buffer.GetLength(0) && bufferY >= 0 && bufferY < buffer.GetLength(1))
+                    if (image[i, j] != Graphics2D.Transparent && bufferX >= 0 && bufferX < buffer.GetLength(0) && bufferY >= 0 && bufferY < buffer.GetLength(1))
                     {
                         buffer[bufferX, bufferY] = image[i, j];
                     }
@@ -233,7 +233,7 @@ namespace Game
         {
             for (short colour = 0; colour <= Constant.DEV_MAGENTA; colour++)
             {
-                if (colour < 16)
+                if (colour < Graphics2D.Transparent)
                 {
                     Graphics2D.DrawCharacter(colour, '█', 1, 10 + colour);
                 }

@@ -234,7 +234,7 @@ namespace Game
                 string[] cells = rows[y].Split(',');
                 for (int x = 0; x < width; x++)
                 {
-                    image[x, y] = string.IsNullOrWhiteSpace(cells[x]) ? (short)16 : short.Parse(cells[x]);
+                    image[x, y] = string.IsNullOrWhiteSpace(cells[x]) ? Graphics2D.Transparent : short.Parse(cells[x]);
                 }
             }
 
