@@ -181,7 +181,6 @@ namespace Game
             // Example: row 0,0,5 gives "0,2,5,1,".
             byte currentType = 0;
             var currentTypeCount = 0;
-            var serialisationCount = 0;
 
             for (var z = 0; z < depth; z++)
             {
@@ -196,7 +195,6 @@ namespace Game
                         serialisedMap += currentType + "," + currentTypeCount + ",";
                         currentType = map[x, z];
 
-                        serialisationCount++;
                         currentTypeCount = 1;
                     }
                 }
