@@ -243,7 +243,7 @@ namespace Game
 
         /// <summary>
         /// Reads the lines of res/NAME.txt for ImageDrawUtil.DrawScene. A missing scene becomes a
-        /// one-line scene of the errorLoadingScene text, so the gap shows on screen.
+        /// one-line scene of the errorLoadingScene text, so what is missing shows on screen.
         /// </summary>
         public static string[] LoadScene(string name)
         {
