@@ -74,7 +74,7 @@ namespace Game.MazeBase
             // centre.
             Dig(); // initial
 
-            for (int i = 0; i < 1000; i++)
+            for (int i = 0; i < MazeBaseConstant.MAP_DIG_ITERATIONS; i++)
             {
                 direction = (byte)random.Next(4);
 
@@ -480,7 +480,7 @@ namespace Game.MazeBase
         /// </summary>
         private static void AttemptToPlaceDoor(int iterations)
         {
-            if (iterations > 500 && random.Next(2) == 0)
+            if (iterations > MazeBaseConstant.HALF_MAP_DIG_ITERATIONS && random.Next(2) == 0)
             {
                 if (diggerX <= 15 && diggerX >= 5 && diggerZ <= 15 && diggerZ >= 5)
                 {
