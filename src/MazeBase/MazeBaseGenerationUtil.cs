@@ -346,7 +346,7 @@ namespace Game.MazeBase
 
             foreach (Entity3D entity in GameState.entities3d)
             {
-                if (entity != null && entity.type == 0)
+                if (entity != null && entity.type == MazeBaseConstant.ENT_POINTS)
                 {
                     Resource.textures[16].bitmap[25 - entity.tileX, entity.tileZ + 6] = 10;
                 }
@@ -470,7 +470,7 @@ namespace Game.MazeBase
                     }
                 }
 
-                MiniGameUtil.AddEntity(1, diggerX, diggerZ);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, diggerX, diggerZ);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Game.MazeBase
             // Points are type-0 entities, placed on open floor that holds no door or goal marker.
             if (GameState.wall3dTiles[i, k] == 0 && temporaryTiles[i, k] == 0 && random.Next(10) == 0 && placedPoints < MazeBaseConstant.POINTS_PER_LEVEL[MazeBaseGameState.level])
             {
-                MiniGameUtil.AddEntity(0, i, k);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_POINTS, i, k);
                 placedPoints++;
             }
         }
@@ -531,7 +531,7 @@ namespace Game.MazeBase
             // without passing a door placed outside the centre.
             if (GameState.wall3dTiles[i, k] == 0 && temporaryTiles[i, k] == 0 && i < 15 && i > 5 && k < 15 && k > 5 && i != 10 && k != 10 && random.Next(3) == 0 && placedKeys < placedDoors)
             {
-                MiniGameUtil.AddEntity(2, i, k);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_KEY, i, k);
                 placedKeys++;
             }
         }
@@ -647,19 +647,19 @@ namespace Game.MazeBase
                     {
                         if (GameState.wall3dTiles[i, k - 1] == 24 && GameState.wall3dTiles[i, k + 1] != 24)
                         {
-                            MiniGameUtil.AddEntity(1, i, k + 1);
+                            MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i, k + 1);
                         }
                         else if (GameState.wall3dTiles[i, k - 1] != 24 && GameState.wall3dTiles[i, k + 1] == 24)
                         {
-                            MiniGameUtil.AddEntity(1, i, k - 1);
+                            MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i, k - 1);
                         }
                         else if (GameState.wall3dTiles[i - 1, k] == 24 && GameState.wall3dTiles[i + 1, k] != 24)
                         {
-                            MiniGameUtil.AddEntity(1, i + 1, k);
+                            MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i + 1, k);
                         }
                         else if (GameState.wall3dTiles[i - 1, k] != 24 && GameState.wall3dTiles[i + 1, k] == 24)
                         {
-                            MiniGameUtil.AddEntity(1, i - 1, k);
+                            MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i - 1, k);
                         }
                     }
                 }
