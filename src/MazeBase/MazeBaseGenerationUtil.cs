@@ -354,7 +354,7 @@ namespace Game.MazeBase
 
             Resource.textures[16].bitmap[25 - GameState.player3dX, GameState.player3dZ + 6] = 6;
             GeometryUtil.CalculateGeometry(ref MazeBaseGameState.geometry);
-            MazeBaseGameState.state = 1;
+            MazeBaseGameState.state = MazeBaseConstant.STATE_GAME;
         }
 
         /// <summary>

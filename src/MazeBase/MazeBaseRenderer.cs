@@ -12,13 +12,13 @@ namespace Game.MazeBase
         {
             switch (MazeBaseGameState.state)
             {
-                case 0: // start
+                case MazeBaseConstant.STATE_MENU:
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("newGame"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY, 'n');
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb0"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 2);
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb1"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 3);
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb2"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 4);
                     break;
-                case 1: // play
+                case MazeBaseConstant.STATE_GAME:
 
                     // The 3D view is skipped while geometry is being rebuilt, so only the UI is
                     // drawn during that frame and a half-built geometry is never rendered.
@@ -29,7 +29,7 @@ namespace Game.MazeBase
 
                     DrawUi();
                     break;
-                case 2: // win
+                case MazeBaseConstant.STATE_WIN:
 
                     // DateTime.Today is local time, so the alternate win text on 1 April follows
                     // the player's clock.
@@ -72,7 +72,7 @@ namespace Game.MazeBase
 
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("back"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
                     break;
-                case 3: // lose
+                case MazeBaseConstant.STATE_LOSE:
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseLoseBlurb0"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY);
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseLoseBlurb1"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 2);
                     Graphics2D.DrawCentreText(ProgramState.language.GetText("back"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
