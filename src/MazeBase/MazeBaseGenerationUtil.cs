@@ -600,7 +600,7 @@ namespace Game.MazeBase
 
                         //has to be no doors nearby				
 
-                        if (random.Next((int)MazeBaseConstant.JEFFERIES_TUBE_CHANCE) == 0)
+                        if (random.Next(MazeBaseConstant.JEFFERIES_TUBE_CHANCE) == 0)
                         {
                             // A tube may touch open tiles on one or both open sides, but never a
                             // door.

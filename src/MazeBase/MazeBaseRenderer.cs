@@ -13,10 +13,10 @@ namespace Game.MazeBase
             switch (MazeBaseGameState.state)
             {
                 case MazeBaseConstant.STATE_MENU:
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("newGame"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY, 'n');
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb0"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 2);
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb1"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 3);
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb2"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 4);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("newGame"), ProgramState.midScreenX, ProgramState.midScreenY, 'n');
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb0"), ProgramState.midScreenX, ProgramState.midScreenY + 2);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb1"), ProgramState.midScreenX, ProgramState.midScreenY + 3);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseBlurb2"), ProgramState.midScreenX, ProgramState.midScreenY + 4);
                     break;
                 case MazeBaseConstant.STATE_GAME:
 
@@ -37,17 +37,17 @@ namespace Game.MazeBase
 
                     if (today.Month == 4 && today.Day == 1)
                     {
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb0"), (int)ProgramState.midScreenX, ProgramState.midScreenY - 6);
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb1"), (int)ProgramState.midScreenX, ProgramState.midScreenY - 4);
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb2"), (int)ProgramState.midScreenX, ProgramState.midScreenY - 3);
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb3"), (int)ProgramState.midScreenX, ProgramState.midScreenY - 1);
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb4"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY);
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb5"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 2);
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb6"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 3);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb0"), ProgramState.midScreenX, ProgramState.midScreenY - 6);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb1"), ProgramState.midScreenX, ProgramState.midScreenY - 4);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb2"), ProgramState.midScreenX, ProgramState.midScreenY - 3);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb3"), ProgramState.midScreenX, ProgramState.midScreenY - 1);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb4"), ProgramState.midScreenX, ProgramState.midScreenY);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb5"), ProgramState.midScreenX, ProgramState.midScreenY + 2);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinLolBlurb6"), ProgramState.midScreenX, ProgramState.midScreenY + 3);
                     }
                     else
                     {
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinBlurb"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinBlurb"), ProgramState.midScreenX, ProgramState.midScreenY);
                     }
 
                     // The maximum score is the sum of POINTS_PER_LEVEL over every level, so adding
@@ -60,22 +60,22 @@ namespace Game.MazeBase
                         totalPoints = totalPoints + points;
                     }
 
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseAliensSaved", new object[] { MazeBaseGameState.points.ToString() + "/" + totalPoints.ToString() }), (int)ProgramState.midScreenX, ProgramState.midScreenY + 8);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseAliensSaved", new object[] { MazeBaseGameState.points.ToString() + "/" + totalPoints.ToString() }), ProgramState.midScreenX, ProgramState.midScreenY + 8);
 
                     // The extra lines only appear when every collectible in every level was taken,
                     // an exact equality with the summed total.
                     if (totalPoints == MazeBaseGameState.points)
                     {
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinCookie0"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 10);
-                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinCookie1"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 11);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinCookie0"), ProgramState.midScreenX, ProgramState.midScreenY + 10);
+                        Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseWinCookie1"), ProgramState.midScreenX, ProgramState.midScreenY + 11);
                     }
 
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("back"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("back"), ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
                     break;
                 case MazeBaseConstant.STATE_LOSE:
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseLoseBlurb0"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY);
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseLoseBlurb1"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 2);
-                    Graphics2D.DrawCentreText(ProgramState.language.GetText("back"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseLoseBlurb0"), ProgramState.midScreenX, ProgramState.midScreenY);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("mazeBaseLoseBlurb1"), ProgramState.midScreenX, ProgramState.midScreenY + 2);
+                    Graphics2D.DrawCentreText(ProgramState.language.GetText("back"), ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
                     break;
             }
 
