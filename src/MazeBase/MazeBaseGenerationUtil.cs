@@ -338,7 +338,7 @@ namespace Game.MazeBase
                             Resource.textures[16].bitmap[25 - i, k + 6] = 5;
                             break;
                         default:
-                            Resource.textures[16].bitmap[25 - i, k + 6] = 15;
+                            Resource.textures[16].bitmap[25 - i, k + 6] = Colour.brightWhite;
                             break;
                     }
                 }

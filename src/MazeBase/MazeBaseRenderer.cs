@@ -102,10 +102,10 @@ namespace Game.MazeBase
                 Graphics2D.DrawRoundedBox(MazeBaseGameState.vignetteColour, ProgramState.midScreenX + 36, ProgramState.midScreenY - 20, ProgramState.midScreenX + 40, ProgramState.midScreenY + 20);
             }
 
-            Graphics2D.DrawRoundedBox(8, ProgramState.midScreenX - 40, ProgramState.midScreenY + 16, ProgramState.midScreenX + 40, ProgramState.midScreenY + 20);
+            Graphics2D.DrawRoundedBox(Colour.grey, ProgramState.midScreenX - 40, ProgramState.midScreenY + 16, ProgramState.midScreenX + 40, ProgramState.midScreenY + 20);
             Graphics2D.DrawRoundedBox(0, ProgramState.midScreenX - 4, ProgramState.midScreenY + 16, ProgramState.midScreenX + 4, ProgramState.midScreenY + 20);
             ImageDrawUtil.DrawCharacterFrame(MazeBaseGameState.playerFrame, ProgramState.midScreenX - 3, ProgramState.midScreenY + 16);
-            Graphics2D.DrawCharacter(4, 15, '+', ProgramState.midScreenX - 39, ProgramState.midScreenY + 17);
+            Graphics2D.DrawCharacter(4, Colour.brightWhite, '+', ProgramState.midScreenX - 39, ProgramState.midScreenY + 17);
 
             // The health bar is always 10 cells wide, so health above 10 is not shown and cells at
             // or past health are drawn blank.
@@ -147,7 +147,7 @@ namespace Game.MazeBase
             if (MazeBaseGameState.swordPosition > 0)
             {
                 Graphics2D.DrawRoundedBox(GameState.engineColour, ProgramState.midScreenX + 10, ProgramState.midScreenY + 16 - MazeBaseGameState.swordPosition, ProgramState.midScreenX + 20, ProgramState.midScreenY + 16);
-                Graphics2D.DrawRoundedBox(15, ProgramState.midScreenX + 12, ProgramState.midScreenY + 18 - MazeBaseGameState.swordPosition, ProgramState.midScreenX + 18, ProgramState.midScreenY + 16);
+                Graphics2D.DrawRoundedBox(Colour.brightWhite, ProgramState.midScreenX + 12, ProgramState.midScreenY + 18 - MazeBaseGameState.swordPosition, ProgramState.midScreenX + 18, ProgramState.midScreenY + 16);
             }
         }
     }
