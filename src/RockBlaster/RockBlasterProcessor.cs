@@ -53,8 +53,7 @@ namespace Game.RockBlaster
           RockBlasterGameState.shipDirection = 1;
         }
 
-        // The 250 ms cooldown matches BULLET_DELAY in value, but the literal is what takes effect.
-        if (input.spaceKey && currentTime >= this.lastBulletTime + 250)
+        if (input.spaceKey && currentTime >= this.lastBulletTime + RockBlasterConstant.BULLET_DELAY)
         {
           this.Fire();
           this.lastBulletTime = currentTime;
