@@ -15,11 +15,7 @@ namespace Game.RockBlaster
     public static int rockTicks = 0;
     public static int points = 0;
 
-    /// <summary>
-    /// Sizes match ROCK_BLASTER_BULLETS and ROCK_BLASTER_ROCKS, which ResetGame uses for later
-    /// arrays.
-    /// </summary>
-    public static Bullet[] bullets = new Bullet[64];
-    public static Rock[] rocks = new Rock[64];
+    public static Bullet[] bullets = new Bullet[RockBlasterConstant.ROCK_BLASTER_BULLETS];
+    public static Rock[] rocks = new Rock[RockBlasterConstant.ROCK_BLASTER_ROCKS];
   }
 }
