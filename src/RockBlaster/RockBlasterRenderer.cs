@@ -117,8 +117,8 @@ namespace Game.RockBlaster
       // The arcade scene is drawn after the game, so it overlays the playfield edges.
       ImageDrawUtil.DrawScene(Resource.arcadeScene);
       Graphics2D.DrawText(ProgramState.language.GetText("rockBlaster"), x, y);
-      Graphics2D.DrawRightText(ProgramState.language.GetText("score", RockBlasterGameState.points), x + 79, y);
-      Graphics2D.DrawRightText(ProgramState.language.GetText("highScore", GameState.rockBlasterHighScore), x + 79, y + 43);
+      Graphics2D.DrawRightText(ProgramState.language.GetText("score", RockBlasterGameState.points), x + RockBlasterConstant.ROCK_BLASTER_PLAY_AREA_WIDTH, y);
+      Graphics2D.DrawRightText(ProgramState.language.GetText("highScore", GameState.rockBlasterHighScore), x + RockBlasterConstant.ROCK_BLASTER_PLAY_AREA_WIDTH, y + 43);
       Graphics2D.DrawText(ProgramState.language.GetText("leave"), x, y + 43, 'l');
     }
   }
