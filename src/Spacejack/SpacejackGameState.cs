@@ -58,7 +58,7 @@ namespace Game.Spacejack
         public static Card[] playerRightHand;
 
         /// <summary>
-        /// The bet the player is choosing before placing it.
+        /// The patron who bets next while the others bet, 1 to 3.
         /// </summary>
         public static byte playerBetting;
         public static byte playerWon;

@@ -278,7 +278,7 @@ namespace Game.Spacejack
 
         /// <summary>
         /// Cards slide one cell towards their place every CARD_HORIZONTAL_MOVE_TICK across and
-        /// every CARD_VERTICAL_MOVE_TICK down, as cells are taller than they are wide.
+        /// every CARD_VERTICAL_MOVE_TICK up or down, as cells are taller than they are wide.
         /// </summary>
         private void MoveCards(long now)
         {
