@@ -50,7 +50,7 @@ namespace Game
             }
         }
 
-        public static void DrawingPlayingCardFront(byte card, int x, int y, bool sideways)
+        public static void DrawPlayingCardFront(byte card, int x, int y, bool sideways)
         {
             // Sideways cards swap the proportions: 14 by 5 rather than 10 by 7.
             var cardWidth = sideways ? 14 : CARD_WIDTH;
@@ -141,7 +141,7 @@ namespace Game
             }
         }
 
-        public static void DrawingPlayingCardBack(int x, int y, bool sideways, short colour)
+        public static void DrawPlayingCardBack(int x, int y, bool sideways, short colour)
         {
             var cardWidth = sideways ? 14 : CARD_WIDTH;
             var cardHeight = sideways ? 5 : CARD_HEIGHT;

@@ -21,7 +21,7 @@ namespace Game.Spacejack
             // The deck stays in the middle of the table until the round is over.
             if (mode < 6)
             {
-                MiniGameDrawUtil.DrawingPlayingCardBack(x, y, false, 4);
+                MiniGameDrawUtil.DrawPlayingCardBack(x, y, false, 4);
             }
 
             for (int i = 0; i < lastCard; i++)
@@ -30,11 +30,11 @@ namespace Game.Spacejack
 
                 if (card.shown)
                 {
-                    MiniGameDrawUtil.DrawingPlayingCardFront(card.face, card.x, card.y, card.sideways);
+                    MiniGameDrawUtil.DrawPlayingCardFront(card.face, card.x, card.y, card.sideways);
                 }
                 else
                 {
-                    MiniGameDrawUtil.DrawingPlayingCardBack(card.x, card.y, card.sideways, 4);
+                    MiniGameDrawUtil.DrawPlayingCardBack(card.x, card.y, card.sideways, 4);
                 }
             }
 
