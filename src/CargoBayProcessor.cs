@@ -86,13 +86,13 @@ namespace Game {
       if (input.bKey) {
         // Any room change drops a held cargo slot so a later swap cannot use a stale pick.
         GameState.pickedUpCargo = -1;
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
       } else if (input.eKey) {
         GameState.pickedUpCargo = -1;
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
       } else if (input.uKey) {
         GameState.pickedUpCargo = -1;
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_READYROOM);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_QUARTERS);
       } else if (input.vKey || input.cKey) {
         GameState.pickedUpCargo = -1;
         // The held slot is cleared even when the map is blocked and no transition happens.

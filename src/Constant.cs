@@ -5,8 +5,7 @@ namespace Game
     /// <summary>
     /// Fixed numbers, names and tables the game shares. Tile ids are those of the language's tile
     /// table, colours the codes 0 to 15 of its colour table (16 is transparent), and system types
-    /// the keys of its centre table. Some names do not say what their value is (for example
-    /// PERSPECTIVE_ENGINEERING is the room the b key opens, the bridge); the comments do.
+    /// the keys of its centre table.
     /// </summary>
     static class Constant
     {
@@ -16,10 +15,10 @@ namespace Game
         public const byte MODE_QUIT = GameMode.Close;
 
         public const byte PERSPECTIVE_MAP = Perspective.Overview;
-        public const byte PERSPECTIVE_ENGINEERING = Perspective.Bridge;
-        public const byte PERSPECTIVE_BRIDGE = Perspective.Engineering;
+        public const byte PERSPECTIVE_BRIDGE = Perspective.Bridge;
+        public const byte PERSPECTIVE_ENGINEERING = Perspective.Engineering;
         public const byte PERSPECTIVE_CARGO = Perspective.CargoBay;
-        public const byte PERSPECTIVE_READYROOM = Perspective.Quarters;
+        public const byte PERSPECTIVE_QUARTERS = Perspective.Quarters;
 
         /// <summary>
         /// The rooms around the bridge, by the way the bridge faces them.

@@ -21,12 +21,11 @@ namespace Game {
 
     private void ProcessPerspectiveControls() {
       if (input.bKey) {
-        // PERSPECTIVE_ENGINEERING holds the bridge, the room B opens (see Constant).
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
       } else if (input.cKey) {
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_CARGO);
       } else if (input.uKey) {
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_READYROOM);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_QUARTERS);
       } else if (input.vKey || input.eKey) {
         if (!GameState.destructionSystemOn) {
           GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_MAP);

@@ -23,11 +23,11 @@ namespace Game {
         // Going to the bridge clears both bridge chat logs, six lines each.
         GameState.leftBridgeChat = new string[6];
         GameState.rightBridgeChat = new string[6];
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
       } else if (input.cKey) {
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_CARGO);
       } else if (input.eKey) {
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
       }
     }
 

@@ -20,9 +20,9 @@ namespace Game {
 
     private void ProcessPerspectiveControls() {
       if (input.bKey) {
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
-      } else if (input.eKey) {
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
+      } else if (input.eKey) {
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
       } else if (input.cKey) {
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_CARGO);
       } else if (input.vKey || input.uKey) {

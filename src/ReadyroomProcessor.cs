@@ -22,16 +22,15 @@ namespace Game {
       if (input.cKey) {
         GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_CARGO);
       } else if (input.eKey) {
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
       } else if (input.uKey) {
-        // PERSPECTIVE_READYROOM holds the crew quarters, the room U opens (see Constant).
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_READYROOM);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_QUARTERS);
       } else if (input.vKey) {
         if (!GameState.destructionSystemOn) {
           GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_MAP);
         }
       } else if (input.bKey || input.aKey) {
-        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
+        GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_BRIDGE);
       }
     }
 
