@@ -93,23 +93,23 @@ namespace Game
 		private void ProcessPerspectiveControls()
 		{
 			if(input.cKey)
-				GameUtil.Transition(GameState.location, Constant.DIRECTION_CENTER);
+				GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_CARGO);
 			
 			else if(input.eKey)
-				GameUtil.Transition(GameState.location, Constant.DIRECTION_EAST);
+				GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_ENGINEERING);
 				
 			else if(input.uKey)
-				GameUtil.Transition(GameState.location, Constant.DIRECTION_NORTH);
+				GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_QUARTERS);
 				
 			else if(input.aKey)
-				GameUtil.Transition(GameState.location, Constant.DIRECTION_WEST);
+				GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_READYROOM);
 			
-			// While self-destruct is armed, b is reserved for abort, so it does not also turn the
-			// view south.
+			// While self-destruct is armed, b is reserved for abort, so it does not also open the
+			// overview map.
 			if(!GameState.destructionSystemOn)
 			{
 				if(input.vKey || input.bKey)
-				GameUtil.Transition(GameState.location, Constant.DIRECTION_SOUTH);
+				GameUtil.Transition(GameState.location, Constant.PERSPECTIVE_MAP);
 			}
 		}
 		

@@ -19,15 +19,7 @@ namespace Game
         public const byte PERSPECTIVE_ENGINEERING = Perspective.Engineering;
         public const byte PERSPECTIVE_CARGO = Perspective.CargoBay;
         public const byte PERSPECTIVE_QUARTERS = Perspective.Quarters;
-
-        /// <summary>
-        /// The rooms around the bridge, by the way the bridge faces them.
-        /// </summary>
-        public const byte DIRECTION_CENTER = Perspective.CargoBay;
-        public const byte DIRECTION_EAST = Perspective.Engineering;
-        public const byte DIRECTION_NORTH = Perspective.Quarters;
-        public const byte DIRECTION_WEST = Perspective.Readyroom;
-        public const byte DIRECTION_SOUTH = Perspective.Overview;
+        public const byte PERSPECTIVE_READYROOM = Perspective.Readyroom;
 
         // Menu windows (ProgramState.menuMode).
         public const byte MENU_TITLE = 0;
