@@ -48,12 +48,12 @@ namespace Game
                 case Constant.SPACE_PURPLE: ProgramState.wipeColour = (byte)Constant.Colour.pink;     break;
             }
 
-            // These fields feed DrawBody, DrawClouds and DrawFlippers later in this frame. Space
-            // and tiny worlds set no cloud fields, so those keep the values from the last sphere
+            // These fields feed DrawBody, DrawClouds and DrawFlippers later in this frame. Rocks
+            // and stations set no cloud fields, so those keep the values from the last sphere
             // drawn. DrawClouds only reads them for planets, moons and gas giants.
             switch (entity.type)
             {
-                case Constant.ENTITY_SPACE:
+                case Constant.ENTITY_ROCKS:
                     halfDepth = 16;
                     quarterWidth = 16;
                     break;
@@ -115,7 +115,7 @@ namespace Game
                     dimRearCloudColour = (byte)Constant.Colour.brown;
                     break;
 
-                case Constant.ENTITY_WORLD_TINY:
+                case Constant.ENTITY_STATION:
                     halfDepth = 8;
                     quarterWidth = 8;
                     break;
@@ -205,7 +205,7 @@ namespace Game
 
             switch (entity.type)
             {
-                case Constant.ENTITY_WORLD_TINY:
+                case Constant.ENTITY_STATION:
                     drawX = ProgramState.midScreenX - halfWidth - GameState.camPosX;
                     drawY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 
@@ -233,7 +233,7 @@ namespace Game
                     }
                     break;
 
-                case Constant.ENTITY_SPACE:
+                case Constant.ENTITY_ROCKS:
                 case Constant.ENTITY_GAS_GIANT:
                     drawX = ProgramState.midScreenX - halfWidth - GameState.camPosX;
                     drawY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
@@ -675,7 +675,7 @@ namespace Game
         {
             Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, 0, ProgramState.screenHeight - 13, 17, ProgramState.screenHeight);
 
-            if (entity.type == Constant.ENTITY_PLANET || entity.type == Constant.ENTITY_MOON || entity.type == Constant.ENTITY_SPACE || entity.type == Constant.ENTITY_GAS_GIANT)
+            if (entity.type == Constant.ENTITY_PLANET || entity.type == Constant.ENTITY_MOON || entity.type == Constant.ENTITY_ROCKS || entity.type == Constant.ENTITY_GAS_GIANT)
             {
                 // Building and beam-up are offered only outside system 0 / entity 0 and outside
                 // these three special systems. The same test guards the action list below.
@@ -1020,7 +1020,7 @@ namespace Game
                     SpaceDrawUtil.DrawCircle((byte)Constant.Colour.bright, ProgramState.wipeColour, boxDisplayCentreX, boxDisplayCentreY, 9, '\u2261');
                     break;
 
-                case Constant.ENTITY_WORM_HOLE:
+                case Constant.ENTITY_WORM:
                     SpaceDrawUtil.DrawSphere(12, 4, boxDisplayCentreX, boxDisplayCentreY, 3, aimedEntity.angle, aimedEntity.distance / 10);
                     // Each trailing sphere moves by sin of a phase-shifted angle, so its row
                     // changes by at most one. Adding 0.5 before the int cast rounds positive
@@ -1033,7 +1033,7 @@ namespace Game
                     Graphics2D.DrawCharacter((byte)Constant.Colour.grey, ProgramState.wipeColour, '\u25c4', boxDisplayCentreX - 3, boxDisplayCentreY);
                     break;
 
-                case Constant.ENTITY_WHITE_HOLE:
+                case Constant.ENTITY_WHALE:
                     SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX, boxDisplayCentreY, 2, aimedEntity.angle, aimedEntity.distance / 10);
                     SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 10) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
                     SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);

@@ -29,7 +29,7 @@ namespace Game {
       Entity entity = GameUtil.GetCurrentEntity();
       // Only these four body types have a tile grid to beam onto; any other entity, or none,
       // skips beaming entirely.
-      if (GameState.location == Constant.PERSPECTIVE_CARGO && entity != null && (entity.type == Constant.ENTITY_SOLAR || entity.type == Constant.ENTITY_LAND || entity.type == Constant.ENTITY_ASTEROID || entity.type == Constant.ENTITY_SPACE_STATION)) {
+      if (GameState.location == Constant.PERSPECTIVE_CARGO && entity != null && (entity.type == Constant.ENTITY_ROCKS || entity.type == Constant.ENTITY_MOON || entity.type == Constant.ENTITY_PLANET || entity.type == Constant.ENTITY_GAS_GIANT)) {
         int playerTileX, playerTileZ;
         switch (entity.type) {
           // Unreachable given the type check above, but it gives both tiles a definite value so
@@ -37,23 +37,23 @@ namespace Game {
           default:
             playerTileX = playerTileZ = 0;
             break;
-          case Constant.ENTITY_SPACE_STATION:
+          case Constant.ENTITY_GAS_GIANT:
             // The beam site is a fixed offset from the body's view origin, e.g. bodyPosX 10 on a
-            // station gives tile X 74.
+            // gas giant gives tile X 74.
             playerTileX = GameState.bodyPosX + 64;
             playerTileZ = GameState.bodyPosZ + 32;
             break;
-          case Constant.ENTITY_SOLAR:
+          case Constant.ENTITY_ROCKS:
             playerTileX = GameState.bodyPosX + 32;
             playerTileZ = GameState.bodyPosZ + 16;
             break;
-          case Constant.ENTITY_LAND:
-            // flipSide shifts the site by a second offset, so land and asteroid bodies have two
+          case Constant.ENTITY_MOON:
+            // flipSide shifts the site by a second offset, so moons and planets have two
             // beam sites, one per side.
             playerTileX = GameState.bodyPosX + 64 + (GameState.flipSide ? 64 : 0);
             playerTileZ = GameState.bodyPosZ + 16;
             break;
-          case Constant.ENTITY_ASTEROID:
+          case Constant.ENTITY_PLANET:
             playerTileX = GameState.bodyPosX + 128 + (GameState.flipSide ? 128 : 0);
             playerTileZ = GameState.bodyPosZ + 32;
             break;
@@ -292,13 +292,13 @@ namespace Game {
 
     /// <summary>
     /// Drops one unit of the selected cargo into space. Space monsters may only be dropped while
-    /// the current entity is a star.
+    /// the current entity is a planet.
     /// </summary>
     private void Jettison(Entity entity) {
       if (GameState.inventory[GameState.cargoChoice, 0] != 0 && GameState.inventory[GameState.cargoChoice, 1] > 0) {
         // entity may be null here; the null check keeps monster jettison from failing when there
         // is no current entity.
-        if ((GameState.inventory[GameState.cargoChoice, 0] == Constant.TILE_SPACE_MONSTER && entity != null && entity.type == Constant.ENTITY_STAR) || GameState.inventory[GameState.cargoChoice, 0] != Constant.TILE_SPACE_MONSTER) {
+        if ((GameState.inventory[GameState.cargoChoice, 0] == Constant.TILE_SPACE_MONSTER && entity != null && entity.type == Constant.ENTITY_PLANET) || GameState.inventory[GameState.cargoChoice, 0] != Constant.TILE_SPACE_MONSTER) {
           beeper.BeepAcknowledge();
 
           byte tile = (byte)GameState.inventory[GameState.cargoChoice, 0];

@@ -362,26 +362,13 @@ namespace Game
         };
 
         // Entity types (Entity.type). Bodies with maps are 1 to 4 and the station 7.
-        public const byte ENTITY_SPACE = 1;
+        public const byte ENTITY_ROCKS = 1;
         public const byte ENTITY_MOON = 2;
         public const byte ENTITY_PLANET = 3;
         public const byte ENTITY_GAS_GIANT = 4;
-        public const byte ENTITY_WORLD_TINY = 7;
-        public const byte ENTITY_WORM_HOLE = 8;
-        public const byte ENTITY_WHITE_HOLE = 9;
-
-        /// <summary>
-        /// Body types by the size of their beam site offsets in the cargo bay.
-        /// </summary>
-        public const byte ENTITY_SOLAR = 1;
-        public const byte ENTITY_LAND = 2;
-        public const byte ENTITY_ASTEROID = 3;
-        public const byte ENTITY_SPACE_STATION = 4;
-
-        /// <summary>
-        /// The living world where life forms may be jettisoned.
-        /// </summary>
-        public const byte ENTITY_STAR = 3;
+        public const byte ENTITY_STATION = 7;
+        public const byte ENTITY_WORM = 8;
+        public const byte ENTITY_WHALE = 9;
 
         /// <summary>
         /// Entity types as the bridge sees them.

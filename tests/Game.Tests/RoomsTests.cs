@@ -244,7 +244,7 @@ namespace Game.Tests
         [Fact]
         public void LifeFormsBeamedOntoADwellingOccupyIt()
         {
-            var moon = new Entity("Moon", Constant.ENTITY_SOLAR, 0, 10, 0);
+            var moon = new Entity("Moon", Constant.ENTITY_ROCKS, 0, 10, 0);
             // The home body, entity 0 of system 0, takes no beams.
             GameState.systems[0].entities = new[] { null, moon };
             GameState.location = Location.Body;
