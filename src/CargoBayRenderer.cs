@@ -99,30 +99,30 @@ namespace Game
             if (ActionUtil.CanPerform(ControlId.DOWN) && GameState.location == Location.SURFACE)
             {
                 Entity entity = GameUtil.GetCurrentEntity();
-                if (entity != null && (entity.type == EntityType.DWARF || entity.type == EntityType.MIDGET || entity.type == EntityType.SMALLTOWN || entity.type == EntityType.BIGTOWN))
+                if (entity != null && (entity.type == EntityType.Moon || entity.type == EntityType.Rocks || entity.type == EntityType.GasGiant || entity.type == EntityType.Planet))
                     if (GameState.inSystem != SystemId.POOKA || GameState.inEntity != 0)
                         if (GameState.inSystem != GameState.lintorianSystem && GameState.inSystem != GameState.beeboopSystem && GameState.inSystem != GameState.grogSystem)
                             if (GameState.inventory[GameState.cargoChoice, 0] != 0 && GameState.inventory[GameState.cargoChoice, 1] > 0)
                             {
-                                // The ground offset depends on entity size. Dwarf and big town
+                                // The ground offset depends on entity size. Moons and planets
                                 // move a further width to the right when flipSide is set.
                                 int groundPosX;
                                 int groundPosY;
                                 switch (entity.type)
                                 {
-                                    case EntityType.MIDGET:
+                                    case EntityType.Rocks:
                                         groundPosX = GameState.bodyPosX + 32;
                                         groundPosY = GameState.bodyPosZ + 16;
                                         break;
-                                    case EntityType.DWARF:
+                                    case EntityType.Moon:
                                         groundPosX = GameState.bodyPosX + 64 + (GameState.flipSide ? 64 : 0);
                                         groundPosY = GameState.bodyPosZ + 16;
                                         break;
-                                    case EntityType.SMALLTOWN:
+                                    case EntityType.GasGiant:
                                         groundPosX = GameState.bodyPosX + 64;
                                         groundPosY = GameState.bodyPosZ + 32;
                                         break;
-                                    case EntityType.BIGTOWN:
+                                    case EntityType.Planet:
                                         groundPosX = GameState.bodyPosX + 128 + (GameState.flipSide ? 128 : 0);
                                         groundPosY = GameState.bodyPosZ + 32;
                                         break;

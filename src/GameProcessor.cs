@@ -253,7 +253,7 @@ namespace Game {
                           airTile,
                           activeTile.X,
                           activeTile.Z,
-                          (byte) (entity.type == EntityType.CargoBay ? 15 : 0),
+                          (byte) (entity.type == EntityType.Planet ? 15 : 0),
                           system.type != SystemType.Binary &&
                           system.type != SystemType.Brown &&
                           !(system.type == SystemType.Yellow));
@@ -459,7 +459,7 @@ namespace Game {
           }
           case 204: {
             bool dissipate = false;
-            // Gas over ground 100, 101, 192 or 196 replaces it with 98 on ships, 99 on cargo bays
+            // Gas over ground 100, 101, 192 or 196 replaces it with 98 on moons, 99 on planets
             // and the empty value elsewhere. Over ground 205 the gas disappears.
             switch(groundTile) {
               case 100:
@@ -467,10 +467,10 @@ namespace Game {
               case 192:
               case 196:
                 switch(entity.type) {
-                  case EntityType.Ship:
+                  case EntityType.Moon:
                     entity.SetGroundRaw(x, z, 98);
                     break;
-                  case EntityType.CargoBay:
+                  case EntityType.Planet:
                     entity.SetGroundRaw(x, z, 99);
                     break;
                   default:
@@ -692,7 +692,7 @@ namespace Game {
             if (entity.GetAir(GameState.pickedFromX,
                               GameState.pickedFromZ) == 204
             ) {
-              GameState.pickedTileResult = (short) (entity.type == EntityType.CargoBay ? 15 : 0);
+              GameState.pickedTileResult = (short) (entity.type == EntityType.Planet ? 15 : 0);
               GameState.pickedResource = 128;
             }
           }
