@@ -227,7 +227,7 @@ namespace Game
 
                             if (tile > 0)
                             {
-                                TileDrawUtil.DrawAirOnGround(entity, tile, Constant.TILE_AIR_GROUND_FUNGUS, drawX, drawY, x, z, x, systemLit && lit, (byte)Constant.Colour.darkGrey);
+                                TileDrawUtil.DrawAirOnGround(entity, tile, Constant.TILE_PLATING, drawX, drawY, x, z, x, systemLit && lit, (byte)Constant.Colour.darkGrey);
                             }
                         }
                     }
@@ -392,7 +392,7 @@ namespace Game
 
                     if (tile != Constant.TILE_AIR_INACTIVE && tile != Constant.TILE_AIR_ORBIT && tile != Constant.TILE_AIR_CURIOUS)
                     {
-                        if (tile == Constant.TILE_AIR_LIGHT)
+                        if (tile == Constant.TILE_WALL)
                         {
                             bool forwardConnected;
 
@@ -401,10 +401,10 @@ namespace Game
                                 // The default and BOTTOM cases are the inverse of LEFT and TOP.
                                 // The light comes from the other side, so an edge tile is lit from
                                 // the opposite neighbour.
-                                default: forwardConnected = modifiedX == editableWidth - 1 || entity.GetAirRaw(modifiedX + 1, z) != Constant.TILE_AIR_LIGHT; break;
-                                case Constant.TOP: forwardConnected = modifiedX > 0 && entity.GetAirRaw(modifiedX - 1, z) == Constant.TILE_AIR_LIGHT; break;
-                                case Constant.LEFT: forwardConnected = modifiedX != editableWidth - 1 && entity.GetAirRaw(modifiedX + 1, z) == Constant.TILE_AIR_LIGHT; break;
-                                case Constant.BOTTOM: forwardConnected = modifiedX == 0 || entity.GetAirRaw(modifiedX - 1, z) != Constant.TILE_AIR_LIGHT; break;
+                                default: forwardConnected = modifiedX == editableWidth - 1 || entity.GetAirRaw(modifiedX + 1, z) != Constant.TILE_WALL; break;
+                                case Constant.TOP: forwardConnected = modifiedX > 0 && entity.GetAirRaw(modifiedX - 1, z) == Constant.TILE_WALL; break;
+                                case Constant.LEFT: forwardConnected = modifiedX != editableWidth - 1 && entity.GetAirRaw(modifiedX + 1, z) == Constant.TILE_WALL; break;
+                                case Constant.BOTTOM: forwardConnected = modifiedX == 0 || entity.GetAirRaw(modifiedX - 1, z) != Constant.TILE_WALL; break;
                             }
 
                             // Viewed from the far side, left and right swap, so the neighbour test
@@ -720,7 +720,7 @@ namespace Game
                     Graphics2D.DrawText(ProgramState.language.GetText("deconstruct"), 1, ProgramState.screenHeight - 7, 't');
                 }
 
-                if (GameState.transientGroundTile == Constant.TILE_GROUND_DEPLETED_MINE && ActionUtil.CanPerform(Constant.ACTION_BEAM_UP))
+                if (GameState.transientGroundTile == Constant.TILE_YARD && ActionUtil.CanPerform(Constant.ACTION_BEAM_UP))
                 {
                     Graphics2D.DrawText(ProgramState.language.GetText("collect"), 1, ProgramState.screenHeight - 6, 'l');
                 }
@@ -758,7 +758,7 @@ namespace Game
                 Graphics2D.DrawText(ProgramState.language.GetText("dock"), 1, ProgramState.screenHeight - 5, 'k');
             }
 
-            if (GameState.transientGroundTile == Constant.TILE_GROUND_RADIATION || GameState.transientAirTile == Constant.TILE_AIR_RADIATION)
+            if (GameState.transientGroundTile == Constant.TILE_FUEL_PUMP || GameState.transientAirTile == Constant.TILE_FUEL_PUMP)
             {
                 Graphics2D.DrawText(ProgramState.language.GetText("refuel"), 1, ProgramState.screenHeight - 5);
             }

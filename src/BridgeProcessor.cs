@@ -422,11 +422,11 @@ namespace Game
 							// The collectible is given at most once; after that every grab falls
 							// through to the loot table, and before that each grab has a
 							// one-in-ten chance of replacing the loot.
-							if(!AttributeUtil.Contains(GameState.collectibles, Constant.COLLECTIBLE_NIHILIUM) && random.Next(10) == 0)
+							if(!AttributeUtil.Contains(GameState.collectibles, Constant.COLLECTIBLE_GOLDEN_RECORD) && random.Next(10) == 0)
 							{
-								AttributeUtil.Add(GameState.collectibles, Constant.COLLECTIBLE_NIHILIUM);
+								AttributeUtil.Add(GameState.collectibles, Constant.COLLECTIBLE_GOLDEN_RECORD);
 								
-								ProgramUtil.SetMessage(ProgramState.language.GetText("collectedCollectible", ProgramState.language.GetTileName(Constant.COLLECTIBLE_NIHILIUM)));
+								ProgramUtil.SetMessage(ProgramState.language.GetText("collectedCollectible", ProgramState.language.GetTileName(Constant.COLLECTIBLE_GOLDEN_RECORD)));
 								GameState.headline = ProgramState.language.GetText("eventCollectible") + currentEntity.name;
 							}
 							else

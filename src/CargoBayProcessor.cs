@@ -170,9 +170,9 @@ namespace Game {
         ProgramUtil.SetWarning(ProgramState.language.GetText("damagedTelepopper"));
       } else if (GameState.inSystem != 0 || GameState.inEntity != 0) {
         if (GameState.inventory[GameState.cargoChoice, 0] != 0 && GameState.inventory[GameState.cargoChoice, 1] > 0) {
-          // A space monster can only go onto burnt ground. It becomes a monster tile and raises
+          // Life forms can only go into a dwelling. It becomes an occupied dwelling and raises
           // the entity rating.
-          if (GameState.inventory[GameState.cargoChoice, 0] == Constant.TILE_SPACE_MONSTER && entity.GetAirRaw(x, z) == Constant.TILE_GROUND_BURN) {
+          if (GameState.inventory[GameState.cargoChoice, 0] == Constant.TILE_LIFE_FORMS && entity.GetAirRaw(x, z) == Constant.TILE_DWELLING) {
             beeper.BeepAcknowledge();
 
             byte tile = (byte)GameState.inventory[GameState.cargoChoice, 0];
@@ -188,14 +188,14 @@ namespace Game {
 
             ProgramUtil.SetMessage(ProgramState.language.GetText("beamedDown", ProgramState.language.GetTileName(tile), ProgramState.messageQuantity));
             GameUtil.ModifyEntityRating(entity, 1, 25);
-            entity.SetAirRaw(x, z, Constant.TILE_GROUND_MONSTER);
+            entity.SetAirRaw(x, z, Constant.TILE_OCCUPIED_DWELLING);
             InventoryUtil.Take(GameState.inventory, tile);
 
             // A message is only written when all three ratings are still zero after the change.
             if (entity.ratingScience == 0 && entity.ratingTourism == 0 && entity.ratingProduction == 0) {
               GameState.headline = ProgramState.language.GetText(GameState.doggos ? "eventColonyDoggo" : "eventColonyCatto") + entity.name;
             }
-          } else if (entity.GetAirRaw(x, z) == Constant.TILE_GROUND_CONCRETE || entity.GetAirRaw(x, z) == Constant.TILE_GROUND_METAL_PLATE) {
+          } else if (entity.GetAirRaw(x, z) == Constant.TILE_PICKER || entity.GetAirRaw(x, z) == Constant.TILE_PICKER_OFF) {
             beeper.BeepAcknowledge();
 
             byte tile = (byte)GameState.inventory[GameState.cargoChoice, 0];
@@ -249,7 +249,7 @@ namespace Game {
       } else if (GameState.inSystem != 0 || GameState.inEntity != 0) {
         if (GameState.inventory[GameState.cargoChoice, 0] != 0 && GameState.inventory[GameState.cargoChoice, 1] > 0) {
           // If the beam site is not dirt, nothing happens and no warning is shown.
-          if (entity.GetGroundRaw(x, z) == Constant.TILE_AIR_DIRT) {
+          if (entity.GetGroundRaw(x, z) == Constant.TILE_YARD) {
             beeper.BeepAcknowledge();
 
             if (TileUtil.TileIsPassable(entity.GetAirRaw(x, z))) {
@@ -263,7 +263,7 @@ namespace Game {
                 GameUtil.ResetFloodFill();
                 GameState.lastFilledX = -1;
                 GameState.lastFilledZ = -1;
-                GameUtil.FindLocationToPlace(entity, x, z, Constant.TILE_AIR_DIRT);
+                GameUtil.FindLocationToPlace(entity, x, z, Constant.TILE_YARD);
 
                 if (GameState.lastFilledX == -1 || GameState.lastFilledZ == -1) {
                   break;
@@ -291,14 +291,14 @@ namespace Game {
     }
 
     /// <summary>
-    /// Drops one unit of the selected cargo into space. Space monsters may only be dropped while
+    /// Drops one unit of the selected cargo into space. Life forms may only be dropped while
     /// the current entity is a planet.
     /// </summary>
     private void Jettison(Entity entity) {
       if (GameState.inventory[GameState.cargoChoice, 0] != 0 && GameState.inventory[GameState.cargoChoice, 1] > 0) {
-        // entity may be null here; the null check keeps monster jettison from failing when there
+        // entity may be null here; the null check keeps life form jettison from failing when there
         // is no current entity.
-        if ((GameState.inventory[GameState.cargoChoice, 0] == Constant.TILE_SPACE_MONSTER && entity != null && entity.type == Constant.ENTITY_PLANET) || GameState.inventory[GameState.cargoChoice, 0] != Constant.TILE_SPACE_MONSTER) {
+        if ((GameState.inventory[GameState.cargoChoice, 0] == Constant.TILE_LIFE_FORMS && entity != null && entity.type == Constant.ENTITY_PLANET) || GameState.inventory[GameState.cargoChoice, 0] != Constant.TILE_LIFE_FORMS) {
           beeper.BeepAcknowledge();
 
           byte tile = (byte)GameState.inventory[GameState.cargoChoice, 0];

@@ -105,16 +105,16 @@ namespace Game {
     private void UpgradePetroopStorage() {
       // Storage stops at 15; at the cap the key does nothing, with no warning.
       if (GameState.maxPetroop < 15) {
-        if (InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_PETROOP) >= Constant.PETROOP_UPGRADE_REQUIREMENT || GameState.buildUnlimited) {
+        if (InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_HARD_PLATING) >= Constant.PETROOP_UPGRADE_REQUIREMENT || GameState.buildUnlimited) {
           beeper.BeepAcknowledge();
           if (!GameState.buildUnlimited) {
-            InventoryUtil.Take(GameState.inventory, Constant.TILE_PETROOP, Constant.PETROOP_UPGRADE_REQUIREMENT);
+            InventoryUtil.Take(GameState.inventory, Constant.TILE_HARD_PLATING, Constant.PETROOP_UPGRADE_REQUIREMENT);
           }
           GameState.maxPetroop++;
-          ProgramUtil.SetMessage(ProgramState.language.GetText("petroopUpgradeSuccess", Constant.PETROOP_UPGRADE_REQUIREMENT, ProgramState.language.GetTileName(Constant.TILE_PETROOP)));
+          ProgramUtil.SetMessage(ProgramState.language.GetText("petroopUpgradeSuccess", Constant.PETROOP_UPGRADE_REQUIREMENT, ProgramState.language.GetTileName(Constant.TILE_HARD_PLATING)));
         } else {
           beeper.BeepError();
-          ProgramUtil.SetWarning(ProgramState.language.GetText("petroopUpgradeWarning", Constant.PETROOP_UPGRADE_REQUIREMENT, ProgramState.language.GetTileName(Constant.TILE_PETROOP)));
+          ProgramUtil.SetWarning(ProgramState.language.GetText("petroopUpgradeWarning", Constant.PETROOP_UPGRADE_REQUIREMENT, ProgramState.language.GetTileName(Constant.TILE_HARD_PLATING)));
         }
       }
     }

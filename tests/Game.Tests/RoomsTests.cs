@@ -179,13 +179,13 @@ namespace Game.Tests
         public void PetroopUpgradeTakesTenHardPlatingForOneMoreUnit()
         {
             GameState.maxPetroop = 5;
-            InventoryUtil.Give(GameState.inventory, Constant.TILE_PETROOP, 12);
+            InventoryUtil.Give(GameState.inventory, Constant.TILE_HARD_PLATING, 12);
 
             Press('g');
             new EngineeringProcessor(input, beeper).Process();
 
             Assert.Equal(6, GameState.maxPetroop);
-            Assert.Equal(2, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_PETROOP));
+            Assert.Equal(2, InventoryUtil.GetAmount(GameState.inventory, Constant.TILE_HARD_PLATING));
         }
 
         /// <summary>
