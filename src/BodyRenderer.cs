@@ -359,9 +359,9 @@ namespace Game
                 {
                     byte tile = entity.GetAirRaw(x, z);
 
-                    // Only tiles in the funnel range pass this test. The inactive, orbit and
-                    // curious tiles are also excluded by name.
-                    if (tile != Constant.TILE_AIR_INACTIVE && tile != Constant.TILE_AIR_ORBIT && tile != Constant.TILE_AIR_CURIOUS && tile >= Constant.TILE_AIR_FUNNEL_1 && tile <= Constant.TILE_AIR_FUNNEL_6) // Air tile.
+                    // Only super structure tiles pass this test. The inactive, blue orb and
+                    // structure part tiles are also excluded by name.
+                    if (tile != Constant.TILE_AIR_INACTIVE && tile != Constant.TILE_BLUE_ORB && tile != Constant.TILE_STRUCTURE_PART && tile >= Constant.TILE_VERSE_PORTAL && tile <= Constant.TILE_CHARGED_ENERGY_FUNNEL) // Air tile.
                     {
                         TileDrawUtil.DrawSpecialAirTile(tile, drawX + x, drawY + z, groundColour, false);
                         // The beam is redrawn once for every funnel tile in view. Its colour is
@@ -390,7 +390,7 @@ namespace Game
                     bool lit = modifiedX > sunMin && modifiedX < sunMax || (modifiedX > totalWidth + sunMin || modifiedX < sunMax - totalWidth);
                     byte tile = entity.GetAirRaw(modifiedX, z);
 
-                    if (tile != Constant.TILE_AIR_INACTIVE && tile != Constant.TILE_AIR_ORBIT && tile != Constant.TILE_AIR_CURIOUS)
+                    if (tile != Constant.TILE_AIR_INACTIVE && tile != Constant.TILE_BLUE_ORB && tile != Constant.TILE_STRUCTURE_PART)
                     {
                         if (tile == Constant.TILE_WALL)
                         {
@@ -416,7 +416,7 @@ namespace Game
 
                             TileDrawUtil.DrawNormalGroundTile(tile, drawX + x, drawY + z, x, z, groundColour, lit && forwardConnected);
                         }
-                        else if (tile >= Constant.TILE_AIR_FUNNEL_1 && tile <= Constant.TILE_AIR_FUNNEL_6)
+                        else if (tile >= Constant.TILE_VERSE_PORTAL && tile <= Constant.TILE_CHARGED_ENERGY_FUNNEL)
                         {
                             TileDrawUtil.DrawSpecialAirTile(tile, drawX + x, drawY + z, groundColour, false);
                             if (GameState.energyFunnelFired > 0)
@@ -699,8 +699,8 @@ namespace Game
                 }
             }
 
-            // Only funnel tiles 4 to 6 open an interface, so the i key is relabelled there.
-            if (GameState.transientAirTile == Constant.TILE_AIR_FUNNEL_4 || GameState.transientAirTile == Constant.TILE_AIR_FUNNEL_5 || GameState.transientAirTile == Constant.TILE_AIR_FUNNEL_6)
+            // Only the terraformer and energy funnels open an interface, so the i key is relabelled there.
+            if (GameState.transientAirTile == Constant.TILE_TERRAFORMER || GameState.transientAirTile == Constant.TILE_ENERGY_FUNNEL || GameState.transientAirTile == Constant.TILE_CHARGED_ENERGY_FUNNEL)
             {
                 Graphics2D.DrawText(ProgramState.language.GetText("interface"), 1, ProgramState.screenHeight - 10, 'i');
             }
@@ -833,8 +833,8 @@ namespace Game
             Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, boxStartX, boxStartY, boxEndX, boxStartY + 20);
             Graphics2D.DrawText(ProgramState.language.GetText("energyFunnel"), boxStartX + 2, boxStartY + 1);
             Graphics2D.DrawRoundedBox((byte)Constant.Colour.black, boxEndX - 30, boxStartY + 1, boxEndX - 2, boxStartY + 14);
-            // Funnel 5 is uncharged. It can show the fire prompts only when the system has a sun.
-            if (GameState.transientAirTile == Constant.TILE_AIR_FUNNEL_5)
+            // An uncharged funnel can show the fire prompts only when the system has a sun.
+            if (GameState.transientAirTile == Constant.TILE_ENERGY_FUNNEL)
             {
                 if (GameUtil.SystemHasSun(system))
                 {
@@ -848,9 +848,9 @@ namespace Game
                     Graphics2D.DrawText(ProgramState.language.GetText("energyFunnelOffline"), boxStartX + 3, boxStartY + 3);
                 }
             }
-            if (GameState.transientAirTile == Constant.TILE_AIR_FUNNEL_6)
+            if (GameState.transientAirTile == Constant.TILE_CHARGED_ENERGY_FUNNEL)
             {
-                // Funnel 6 is charged and shows its target. energyFunnelAimSystem must be a valid
+                // A charged funnel shows its target. energyFunnelAimSystem must be a valid
                 // index into GameState.systems.
                 System aimedSystem = GameState.systems[GameState.energyFunnelAimSystem];
                 Entity aimedEntity;

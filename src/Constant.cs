@@ -465,12 +465,12 @@ namespace Game
         public const byte TILE_FUEL_PUMP = 126;
         public const byte TILE_HARD_PLATING = 130;
         public const byte TILE_PLATING = 134;
-        public const byte TILE_AIR_ORBIT = 207;
-        public const byte TILE_AIR_FUNNEL_1 = 212;
-        public const byte TILE_AIR_FUNNEL_4 = 215;
-        public const byte TILE_AIR_FUNNEL_5 = 216;
-        public const byte TILE_AIR_FUNNEL_6 = 217;
-        public const byte TILE_AIR_CURIOUS = 218;
+        public const byte TILE_BLUE_ORB = 207;
+        public const byte TILE_VERSE_PORTAL = 212;
+        public const byte TILE_TERRAFORMER = 215;
+        public const byte TILE_ENERGY_FUNNEL = 216;
+        public const byte TILE_CHARGED_ENERGY_FUNNEL = 217;
+        public const byte TILE_STRUCTURE_PART = 218;
         public const byte COLLECTIBLE_GOLDEN_RECORD = 242;
         public const byte TILE_ID_FABRIBLADE = 250;
 
