@@ -45,7 +45,7 @@ namespace Game
                 default:                    ProgramState.wipeColour = (byte)Constant.Colour.black;    break;
                 case Constant.SPACE_BLUE:   ProgramState.wipeColour = (byte)Constant.Colour.deepBlue; break;
                 case Constant.SPACE_GREEN:  ProgramState.wipeColour = (byte)Constant.Colour.darkGrey; break;
-                case Constant.SPACE_PURPLE: ProgramState.wipeColour = (byte)Constant.Colour.pink;     break;
+                case Constant.SPACE_PURPLE: ProgramState.wipeColour = (byte)Constant.Colour.purple;     break;
             }
 
             // These fields feed DrawBody, DrawClouds and DrawFlippers later in this frame. Rocks
@@ -598,7 +598,7 @@ namespace Game
         private void DrawCatchmentArea(byte tile, int drawX, int drawY)
         {
             // The highlight alternates between two colours with the flash.
-            short backgroundColour = ProgramState.flash ? (byte)Constant.Colour.pink : (byte)Constant.Colour.deepBlue;
+            short backgroundColour = ProgramState.flash ? (byte)Constant.Colour.purple : (byte)Constant.Colour.deepBlue;
             switch (tile)
             {
                 // Each listed air tile gets its own shape: a plus of four cells, a 5×5 square, or
@@ -813,7 +813,7 @@ namespace Game
             {
                 Graphics2D.DrawCharacter((short)Constant.Colour.deepRed, '█', boxStartX + 4, boxStartY + 4);
                 Graphics2D.DrawCharacter((short)Constant.Colour.brown, '█', boxStartX + 6, boxStartY + 4);
-                Graphics2D.DrawCharacter((short)Constant.Colour.pink, '█', boxStartX + 8, boxStartY + 4);
+                Graphics2D.DrawCharacter((short)Constant.Colour.purple, '█', boxStartX + 8, boxStartY + 4);
                 Graphics2D.DrawCharacter((short)Constant.Colour.darkGrey, '█', boxStartX + 10, boxStartY + 4);
                 // The swatches are two columns apart, so the arrow lands under the swatch for
                 // subType 0 to 3.
@@ -981,7 +981,7 @@ namespace Game
                                 break;
 
                             case Constant.STAR_ORANGE:
-                                SpaceDrawUtil.DrawFilledCircle((byte)Constant.Colour.pink, boxDisplayCentreX, boxDisplayCentreY, 4);
+                                SpaceDrawUtil.DrawFilledCircle((byte)Constant.Colour.purple, boxDisplayCentreX, boxDisplayCentreY, 4);
                                 break;
 
                             case Constant.STAR_YELLOW:
@@ -1039,7 +1039,7 @@ namespace Game
                     SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
                     // The star glyph sits on the second trailing sphere and uses the same phase,
                     // so the two move together.
-                    Graphics2D.DrawCharacter(ProgramState.flash ? (byte)Constant.Colour.purple : (byte)Constant.Colour.blue, '\u263c', boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f));
+                    Graphics2D.DrawCharacter(ProgramState.flash ? (byte)Constant.Colour.turquoise : (byte)Constant.Colour.blue, '\u263c', boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f));
                     SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 30) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
                     SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 40) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
                     break;
@@ -1084,7 +1084,7 @@ namespace Game
             if (aimedSystem.w > -1)
             {
                 Constant.CENTRE_CHARACTERS.TryGetValue(GameState.systems[aimedSystem.w].type, out char character);
-                Graphics2D.DrawLine((byte)Constant.Colour.darkGrey, boxDisplayCentreX - 1, boxDisplayCentreY, boxDisplayCentreX - 10, boxDisplayCentreY, (byte)Constant.Colour.purple);
+                Graphics2D.DrawLine((byte)Constant.Colour.darkGrey, boxDisplayCentreX - 1, boxDisplayCentreY, boxDisplayCentreX - 10, boxDisplayCentreY, (byte)Constant.Colour.turquoise);
                 Graphics2D.DrawCharacter((byte)Constant.Colour.bright, (byte)Constant.Colour.black, character, boxDisplayCentreX - 10, boxDisplayCentreY);
             }
         }

@@ -71,9 +71,9 @@ namespace Game
             black = 0,
             deepBlue = 1,
             darkGreen = 2,
-            purple = 3,
+            turquoise = 3,
             deepRed = 4,
-            pink = 5,
+            purple = 5,
             brown = 6,
             grey = 7,
             darkGrey = 8,
@@ -90,13 +90,13 @@ namespace Game
         public const byte COLOUR_CODE_BLACK = 0;
         public const byte COLOUR_CODE_BLUE = 1;
         public const byte COLOUR_CODE_GREEN = 2;
-        public const byte COLOUR_CODE_RED = 3;
-        public const byte COLOUR_CODE_MAGENTA = 5;
-        public const byte COLOUR_CODE_GREY = 6;
-        public const byte COLOUR_CODE_LIGHT_BLUE = 8;
-        public const byte COLOUR_CODE_LIGHT_GREEN = 9;
-        public const byte COLOUR_CODE_LIGHT_CYAN = 10;
-        public const byte COLOUR_CODE_LIGHT_WHITE = 11;
+        public const byte COLOUR_CODE_TURQUOISE = 3;
+        public const byte COLOUR_CODE_PURPLE = 5;
+        public const byte COLOUR_CODE_GOLD = 6;
+        public const byte COLOUR_CODE_DARK_GREY = 8;
+        public const byte COLOUR_CODE_CYAN = 9;
+        public const byte COLOUR_CODE_MINT = 10;
+        public const byte COLOUR_CODE_TEAL = 11;
 
         /// <summary>
         /// Last colour of the sprite editor's palette; it includes 16, transparent.

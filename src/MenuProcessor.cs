@@ -234,7 +234,7 @@ namespace Game {
                         // unexpected stored value still lands on a valid colour.
                         switch (ProgramState.neutralInterfaceColour) {
                             case 0:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_WHITE;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_TEAL;
                                 break;
                             case 1:
                                 ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_BLACK;
@@ -246,32 +246,32 @@ namespace Game {
                                 ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_GREEN;
                                 break;
                             case 5:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_RED;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_TURQUOISE;
                                 break;
                             case 6:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_MAGENTA;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_PURPLE;
                                 break;
                             case 8:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_GREY;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_GOLD;
                                 break;
                             case 9:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_BLUE;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_DARK_GREY;
                                 break;
                             case 10:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_GREEN;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_CYAN;
                                 break;
                             case 11:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_CYAN;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_MINT;
                                 break;
                             default:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_WHITE;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_TEAL;
                                 break;
                         }
                         break;
                     case "actionInterfaceColour":
                         switch (ProgramState.actionInterfaceColour) {
                             case 0:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_WHITE;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_TEAL;
                                 break;
                             case 1:
                                 ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_BLACK;
@@ -283,25 +283,25 @@ namespace Game {
                                 ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_GREEN;
                                 break;
                             case 5:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_RED;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_TURQUOISE;
                                 break;
                             case 6:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_MAGENTA;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_PURPLE;
                                 break;
                             case 8:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_GREY;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_GOLD;
                                 break;
                             case 9:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_BLUE;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_DARK_GREY;
                                 break;
                             case 10:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_GREEN;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_CYAN;
                                 break;
                             case 11:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_CYAN;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_MINT;
                                 break;
                             default:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_WHITE;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_TEAL;
                                 break;
                         }
                         break;
@@ -358,25 +358,25 @@ namespace Game {
                                 ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_GREEN;
                                 break;
                             case 2:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_RED;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_TURQUOISE;
                                 break;
                             case 3:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_MAGENTA;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_PURPLE;
                                 break;
                             case 5:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_GREY;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_GOLD;
                                 break;
                             case 6:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_BLUE;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_DARK_GREY;
                                 break;
                             case 8:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_GREEN;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_CYAN;
                                 break;
                             case 9:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_CYAN;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_MINT;
                                 break;
                             case 10:
-                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_LIGHT_WHITE;
+                                ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_TEAL;
                                 break;
                             case 11:
                                 ProgramState.neutralInterfaceColour = Constant.COLOUR_CODE_BLACK;
@@ -395,25 +395,25 @@ namespace Game {
                                 ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_GREEN;
                                 break;
                             case 2:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_RED;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_TURQUOISE;
                                 break;
                             case 3:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_MAGENTA;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_PURPLE;
                                 break;
                             case 5:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_GREY;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_GOLD;
                                 break;
                             case 6:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_BLUE;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_DARK_GREY;
                                 break;
                             case 8:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_GREEN;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_CYAN;
                                 break;
                             case 9:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_CYAN;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_MINT;
                                 break;
                             case 10:
-                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_LIGHT_WHITE;
+                                ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_TEAL;
                                 break;
                             case 11:
                                 ProgramState.actionInterfaceColour = Constant.COLOUR_CODE_BLACK;
