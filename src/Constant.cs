@@ -52,7 +52,7 @@ namespace Game
         /// <summary>
         /// Highest music mode: 0 off, 1 cycle, 2 dynamic.
         /// </summary>
-        public const byte MUSIC_OFF = 2;
+        public const byte MAX_MUSIC_MODE = 2;
 
         /// <summary>
         /// The options each platform offers, in the order the options menu lists them; the
@@ -101,7 +101,7 @@ namespace Game
         /// <summary>
         /// Last colour of the sprite editor's palette; it includes 16, transparent.
         /// </summary>
-        public const short DEV_MAGENTA = 16;
+        public const short DEV_LAST_COLOUR = 16;
 
         public const byte NEUTRAL_COLOUR = 7;
         public const byte INVERTED_NEUTRAL_COLOUR = 15;

@@ -226,12 +226,12 @@ namespace Game
 
         /// <summary>
         /// The sprite editor's palette down column 1 from row 10, one row per colour code up to
-        /// DEV_MAGENTA with its name beside it; the editor puts its marker in column 0. Code 16,
+        /// DEV_LAST_COLOUR with its name beside it; the editor puts its marker in column 0. Code 16,
         /// transparent, is shown as the editor's checkerboard.
         /// </summary>
         public static void DrawDevColourSwatch()
         {
-            for (short colour = 0; colour <= Constant.DEV_MAGENTA; colour++)
+            for (short colour = 0; colour <= Constant.DEV_LAST_COLOUR; colour++)
             {
                 if (colour < Graphics2D.Transparent)
                 {

@@ -222,7 +222,7 @@ namespace Game {
                         ProgramState.refreshLinuxTerminalOnDraw = false;
                         break;
                     case "musicMode":
-                        // musicMode clamps at 0 here and at MUSIC_OFF when incrementing; it does
+                        // musicMode clamps at 0 here and at MAX_MUSIC_MODE when incrementing; it does
                         // not wrap.
                         if (ProgramState.musicMode > 0) {
                             ProgramState.musicMode--;
@@ -343,7 +343,7 @@ namespace Game {
                         ProgramState.refreshLinuxTerminalOnDraw = true;
                         break;
                     case "musicMode":
-                        if (ProgramState.musicMode < Constant.MUSIC_OFF) {
+                        if (ProgramState.musicMode < Constant.MAX_MUSIC_MODE) {
                             ProgramState.musicMode++;
                         }
                         break;
@@ -479,15 +479,15 @@ namespace Game {
 
             //change colour
             if (input.ctrlUpKey) {
-                // devColour wraps between 0 and DEV_MAGENTA in both directions.
+                // devColour wraps between 0 and DEV_LAST_COLOUR in both directions.
                 if (ProgramState.devColour > 0) {
                     ProgramState.devColour--;
                 } else {
-                    ProgramState.devColour = Constant.DEV_MAGENTA;
+                    ProgramState.devColour = Constant.DEV_LAST_COLOUR;
                 }
             }
             if (input.ctrlDownKey) {
-                if (ProgramState.devColour < Constant.DEV_MAGENTA) {
+                if (ProgramState.devColour < Constant.DEV_LAST_COLOUR) {
                     ProgramState.devColour++;
                 } else {
                     ProgramState.devColour = 0;
