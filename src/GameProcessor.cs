@@ -256,7 +256,7 @@ namespace Game {
                           (byte) (entity.type == EntityType.Planet ? 15 : 0),
                           system.type != SystemType.Binary &&
                           system.type != SystemType.Brown &&
-                          !(system.type == SystemType.Yellow));
+                          !(system.type == SystemType.BlackDwarf));
             } else {
               TileUtil.ClearActiveTile(i);
             }
