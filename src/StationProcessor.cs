@@ -703,12 +703,12 @@ class StationProcessor {
                     GameState.conversationRecruitSpecies = (byte)Species.RAT_MORPH;
                     break;
             }
-            // Pirate ports offer only marauders and commanders; other stations offer the seven
+            // Pirate ports offer only pirates and commanders; other stations offer the seven
             // civilian positions.
             if (isPiratePort) {
                 switch (random.Next(2)) {
                     case 0:
-                        GameState.conversationRecruitPosition = (byte)Position.MARAUDER;
+                        GameState.conversationRecruitPosition = (byte)Position.PIRATE;
                         break;
                     case 1:
                         GameState.conversationRecruitPosition = (byte)Position.COMMANDER;
@@ -717,25 +717,25 @@ class StationProcessor {
             } else {
                 switch (random.Next(7)) {
                     case 0:
-                        GameState.conversationRecruitPosition = (byte)Position.MECHANIC;
+                        GameState.conversationRecruitPosition = (byte)Position.ENGINEER;
                         break;
                     case 1:
-                        GameState.conversationRecruitPosition = (byte)Position.MEDIC;
+                        GameState.conversationRecruitPosition = (byte)Position.DOCTOR;
                         break;
                     case 2:
-                        GameState.conversationRecruitPosition = (byte)Position.TRADER;
+                        GameState.conversationRecruitPosition = (byte)Position.PASSENGER;
                         break;
                     case 3:
-                        GameState.conversationRecruitPosition = (byte)Position.GUNNER;
+                        GameState.conversationRecruitPosition = (byte)Position.CREWMAN;
                         break;
                     case 4:
-                        GameState.conversationRecruitPosition = (byte)Position.PILOT;
+                        GameState.conversationRecruitPosition = (byte)Position.LIEUTENANT;
                         break;
                     case 5:
-                        GameState.conversationRecruitPosition = (byte)Position.SOLDIER;
+                        GameState.conversationRecruitPosition = (byte)Position.ENSIGN;
                         break;
                     case 6:
-                        GameState.conversationRecruitPosition = (byte)Position.PREACHER;
+                        GameState.conversationRecruitPosition = (byte)Position.WASTER;
                         break;
                 }
             }
