@@ -2413,7 +2413,7 @@ namespace Game
 
                 // Emit an engine particle if the ship has moved.
                 if( GameState.bodyPosX != GameState.lastBodyPosX ||
-                    GameState.bodyPosZ != GameState.lastBodyPosY )
+                    GameState.bodyPosZ != GameState.lastBodyPosZ )
                 {
                     EmitParticle( 8, GameState.bodyPosX,
                                   GameState.bodyPosZ, random.Next( 50 ),
@@ -2421,7 +2421,7 @@ namespace Game
                 }
 
                 GameState.lastBodyPosX = GameState.bodyPosX;
-                GameState.lastBodyPosY = GameState.bodyPosZ;
+                GameState.lastBodyPosZ = GameState.bodyPosZ;
 
                 // Update ship particles.
                 foreach( ShipParticle shipParticle in GameState.shipParticles )

@@ -47,11 +47,11 @@ namespace Game
         public static int systemPosX;
         public static int systemPosZ;
         public static int lastSystemPosX;
-        public static int lastSystemPosY;
+        public static int lastSystemPosZ;
         public static int bodyPosX;
         public static int bodyPosZ;
         public static int lastBodyPosX;
-        public static int lastBodyPosY;
+        public static int lastBodyPosZ;
         public static int camPosX;
         public static int camPosZ;
         public static byte shipDirection;

@@ -672,14 +672,14 @@ namespace Game {
                 }
 
                 // Emit engine particles when drifting.
-                if (GameState.systemPosX != GameState.lastSystemPosX || GameState.systemPosZ != GameState.lastSystemPosY) {
+                if (GameState.systemPosX != GameState.lastSystemPosX || GameState.systemPosZ != GameState.lastSystemPosZ) {
                     ParticleUtil.EmitShipParticle(8, GameState.systemPosX, GameState.systemPosZ, random.Next(50), GameState.engineColour);
                 }
 
                 // The last position is saved after the check so the next tick compares against
                 // this one.
                 GameState.lastSystemPosX = GameState.systemPosX;
-                GameState.lastSystemPosY = GameState.systemPosZ;
+                GameState.lastSystemPosZ = GameState.systemPosZ;
 
                 // Process ship particles.
                 foreach (ShipParticle shipParticle in GameState.shipParticles) {

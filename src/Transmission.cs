@@ -12,7 +12,7 @@ namespace Game
         public int    systemIndex;
         public int    entityIndex;
         public int    bodyX;
-        public int    bodyY;
+        public int    bodyZ;
         public int    lineCount;
         public string text;
 
@@ -68,9 +68,7 @@ namespace Game
             this.systemIndex = systemIndex;
             this.entityIndex = entityIndex;
             this.bodyX       = bodyX;
-            // bodyY stores the bodyZ argument; the field and parameter names differ but the value
-            // is the same.
-            bodyY       = bodyZ;
+            this.bodyZ       = bodyZ;
             // Escapes are reversed so the text can contain commas and colons that would break the
             // save format.
             this.text       = text.Replace("<comma/>", ",").Replace("<colon/>", ":");
@@ -90,7 +88,7 @@ namespace Game
                    systemIndex + "," +
                    entityIndex + "," +
                    bodyX + "," +
-                   bodyY + "," +
+                   bodyZ + "," +
                    text.Replace(",", "<comma/>").Replace(":", "<colon/>");
         }
     }
