@@ -1035,13 +1035,13 @@ namespace Game
 
                 case Constant.ENTITY_WHALE:
                     SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX, boxDisplayCentreY, 2, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 10) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 3, (int)(boxDisplayCentreY + Math.Sin((GameState.whaleAngle + 10) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.whaleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f), 3, aimedEntity.angle, aimedEntity.distance / 10);
                     // The star glyph sits on the second trailing sphere and uses the same phase,
                     // so the two move together.
-                    Graphics2D.DrawCharacter(ProgramState.flash ? (byte)Constant.Colour.turquoise : (byte)Constant.Colour.blue, '\u263c', boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f));
-                    SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 30) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
-                    SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + Math.Sin((GameState.wormHoleAngle + 40) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
+                    Graphics2D.DrawCharacter(ProgramState.flash ? (byte)Constant.Colour.turquoise : (byte)Constant.Colour.blue, '\u263c', boxDisplayCentreX + 6, (int)(boxDisplayCentreY + Math.Sin((GameState.whaleAngle + 20) * Constant.DEGREES_TO_RADIANS) + 0.5f));
+                    SpaceDrawUtil.DrawSphere(8, 9, boxDisplayCentreX + 9, (int)(boxDisplayCentreY + Math.Sin((GameState.whaleAngle + 30) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
+                    SpaceDrawUtil.DrawSphere(8, 5, boxDisplayCentreX + 12, (int)(boxDisplayCentreY + Math.Sin((GameState.whaleAngle + 40) * Constant.DEGREES_TO_RADIANS) + 0.5f), 2, aimedEntity.angle, aimedEntity.distance / 10);
                     break;
 
                 default:

@@ -214,7 +214,7 @@ namespace Game
         public static int gasGiantAngle;
         public static int pulsarAngle;
         public static int wormAngle;
-        public static float wormHoleAngle;
+        public static float whaleAngle;
         public static float centreScale = 1;
         public static bool[,] moonCloudMap;
         public static bool[,] planetCloudMap;

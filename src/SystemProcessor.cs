@@ -656,15 +656,15 @@ namespace Game {
             if (currentTime >= lastParticlesUpdate + 10) {
                 // wormAngle has no wrap here, unlike the other two angles.
                 GameState.wormAngle += 4;
-                GameState.wormHoleAngle += -0.1F;
+                GameState.whaleAngle += -0.1F;
                 GameState.pulsarAngle += -1;
 
-                if (GameState.wormHoleAngle > 360) {
-                    GameState.wormHoleAngle -= 360;
+                if (GameState.whaleAngle > 360) {
+                    GameState.whaleAngle -= 360;
                 }
 
-                if (GameState.wormHoleAngle < 0) {
-                    GameState.wormHoleAngle += 360;
+                if (GameState.whaleAngle < 0) {
+                    GameState.whaleAngle += 360;
                 }
 
                 if (GameState.pulsarAngle < 0) {

@@ -402,15 +402,15 @@ namespace Game
                                 }
 
                                 SpaceDrawUtil.DrawSphere(8, 5, drawX, drawY, 2, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(8, 9, drawX + 3, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 10) * Constant.DEGREES_TO_RADIANS)) +0.5), 3, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(8, 5, drawX + 6, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS)) +0.5), 3, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(8, 9, drawX + 3, (int)(drawY + Math.Sin(((GameState.whaleAngle + 10) * Constant.DEGREES_TO_RADIANS)) +0.5), 3, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(8, 5, drawX + 6, (int)(drawY + Math.Sin(((GameState.whaleAngle + 20) * Constant.DEGREES_TO_RADIANS)) +0.5), 3, entity.angle, entity.distance / 10);
                                 // The star character is drawn at the same bobbed row as the
                                 // segment at +6, but in column +3, so it overlaps the second
                                 // segment.
-                                Graphics2D.DrawCharacter(ProgramState.flash ? (short)3 : (short)9, '☼', drawX + 3, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 20) * Constant.DEGREES_TO_RADIANS)) +0.5));
+                                Graphics2D.DrawCharacter(ProgramState.flash ? (short)3 : (short)9, '☼', drawX + 3, (int)(drawY + Math.Sin(((GameState.whaleAngle + 20) * Constant.DEGREES_TO_RADIANS)) +0.5));
 
-                                SpaceDrawUtil.DrawSphere(8, 9, drawX + 9, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 30) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
-                                SpaceDrawUtil.DrawSphere(8, 5, drawX + 12, (int)(drawY + Math.Sin(((GameState.wormHoleAngle + 40) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(8, 9, drawX + 9, (int)(drawY + Math.Sin(((GameState.whaleAngle + 30) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
+                                SpaceDrawUtil.DrawSphere(8, 5, drawX + 12, (int)(drawY + Math.Sin(((GameState.whaleAngle + 40) * Constant.DEGREES_TO_RADIANS)) +0.5), 2, entity.angle, entity.distance / 10);
 
                                 if (ProgramState.showUi)
                                 {
