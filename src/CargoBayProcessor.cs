@@ -13,9 +13,9 @@ namespace Game {
     }
 
     public void Process() {
-      // Beaming only applies while the cargo view is the current location; room changes and grid
+      // Beaming only applies while the ship is at a body; room changes and grid
       // keys are handled whatever the location.
-      if (GameState.location == Constant.PERSPECTIVE_CARGO) {
+      if (GameState.location == Location.Body) {
         ProcessInteractingWithBody();
       }
 
@@ -29,7 +29,7 @@ namespace Game {
       Entity entity = GameUtil.GetCurrentEntity();
       // Only these four body types have a tile grid to beam onto; any other entity, or none,
       // skips beaming entirely.
-      if (GameState.location == Constant.PERSPECTIVE_CARGO && entity != null && (entity.type == Constant.ENTITY_ROCKS || entity.type == Constant.ENTITY_MOON || entity.type == Constant.ENTITY_PLANET || entity.type == Constant.ENTITY_GAS_GIANT)) {
+      if (GameState.location == Location.Body && entity != null && (entity.type == Constant.ENTITY_ROCKS || entity.type == Constant.ENTITY_MOON || entity.type == Constant.ENTITY_PLANET || entity.type == Constant.ENTITY_GAS_GIANT)) {
         int playerTileX, playerTileZ;
         switch (entity.type) {
           // Unreachable given the type check above, but it gives both tiles a definite value so

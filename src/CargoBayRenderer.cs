@@ -96,7 +96,7 @@ namespace Game
             // The beam-down hint needs a DOWN action, the surface location, a settlement-type
             // entity and a filled slot. POOKA entity 0 and the lintorian, beeboop and grog systems
             // are excluded.
-            if (ActionUtil.CanPerform(ControlId.DOWN) && GameState.location == Location.SURFACE)
+            if (ActionUtil.CanPerform(ControlId.DOWN) && GameState.location == Location.Body)
             {
                 Entity entity = GameUtil.GetCurrentEntity();
                 if (entity != null && (entity.type == EntityType.Moon || entity.type == EntityType.Rocks || entity.type == EntityType.GasGiant || entity.type == EntityType.Planet))

@@ -9,6 +9,5 @@ namespace Game
         public const byte Cosmos = 0;
         public const byte System = 1;
         public const byte Body = 2;
-        public const byte SURFACE = Body;
     }
 }
