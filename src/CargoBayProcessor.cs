@@ -165,7 +165,7 @@ namespace Game {
     /// and nothing happens unless the ship is inside a system or an entity.
     /// </summary>
     private void BeamDown(Entity entity, int x, int z) {
-      if (GameState.shipComponents[Constant.COMPONENT_TELEPOP]) {
+      if (GameState.shipComponents[ComponentType.TELEPOPPER]) {
         beeper.BeepError();
         ProgramUtil.SetWarning(ProgramState.language.GetText("damagedTelepopper"));
       } else if (GameState.inSystem != 0 || GameState.inEntity != 0) {
@@ -243,7 +243,7 @@ namespace Game {
     /// tile per step, until the stack or free dirt runs out.
     /// </summary>
     private void FillYard(Entity entity, int x, int z) {
-      if (GameState.shipComponents[Constant.COMPONENT_TELEPOP]) {
+      if (GameState.shipComponents[ComponentType.TELEPOPPER]) {
         beeper.BeepError();
         ProgramUtil.SetWarning(ProgramState.language.GetText("damagedTelepopper"));
       } else if (GameState.inSystem != 0 || GameState.inEntity != 0) {

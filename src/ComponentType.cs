@@ -10,7 +10,5 @@ namespace Game
         public const byte SYSTEM_DRIVE = 1;
         public const byte COMMUNICATIONS = 2;
         public const byte TELEPOPPER = 3;
-
-        public const byte RadioReceiver = COMMUNICATIONS;
     }
 }

@@ -172,7 +172,6 @@ namespace Game
         public const byte ACTION_CONTROLS = 23;
 
         // Ship.
-        public const byte COMPONENT_TELEPOP = ComponentType.TELEPOPPER;
         public const byte ADDON_BEAMER = (byte)AddonType.Grabber;
         public const short PETROOP_UPGRADE_REQUIREMENT = 10;
 

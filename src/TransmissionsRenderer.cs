@@ -49,7 +49,7 @@ namespace Game
                     Graphics2D.DrawRoundedBox(0, 11, 13, 65, 16 + lineCount);
                
                     // Resolve static                    
-                    if (transmission.frame == 24 || transmission.frame == 25 || GameState.shipComponents[ComponentType.RadioReceiver] == true || GameState.transmissionStaticUpdate > ProgramUtil.GetMillis())
+                    if (transmission.frame == 24 || transmission.frame == 25 || GameState.shipComponents[ComponentType.COMMUNICATIONS] == true || GameState.transmissionStaticUpdate > ProgramUtil.GetMillis())
                     {
                         ImageDrawUtil.DrawCharacterFrame(ProgramState.flash == true ? (byte)24 : (byte)25, 3, 13);
                     }
@@ -60,7 +60,7 @@ namespace Game
                     
                     // inSystem is used as an index here without a -1 check, so this path expects
                     // the ship to be in a system.
-                    if (GameState.shipComponents[ComponentType.RadioReceiver] || (GameUtil.SystemHasInterference(GameState.systems[GameState.inSystem]) && AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.RadiationCompensator) == false))
+                    if (GameState.shipComponents[ComponentType.COMMUNICATIONS] || (GameUtil.SystemHasInterference(GameState.systems[GameState.inSystem]) && AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.RadiationCompensator) == false))
                     {
                         // interference
                         string transmissionWithStatic = "";
