@@ -56,8 +56,7 @@ namespace Game
                 w           = int.Parse(systemFragments[7]);
                 // Only the array size is restored here; the entities themselves are filled in by
                 // the caller from the lines that follow.
-                var ents    = int.Parse(systemFragments[8]);
-                entities    = new Entity[ents];
+                entities    = new Entity[int.Parse(systemFragments[8])];
                 flag        = byte.Parse(systemFragments[9]);
                 visited     = ProgramUtil.ParseBool(systemFragments[10]);
                 spaceColour = byte.Parse(systemFragments[11]);
