@@ -30,7 +30,7 @@ namespace Game
             ProgramState.screenWidth = SCREEN_WIDTH;
             ProgramState.screenHeight = (short)Math.Min(SCREEN_HEIGHT, Console.WindowHeight);
             // The splash box starts just off the right edge and slides in.
-            ProgramState.creditsSplashPosition1 = SCREEN_WIDTH + 7;
+            ProgramState.creditsSplashEntryPosition = SCREEN_WIDTH + 7;
             ReadUtil.LoadConfig();
             // Set after the settings, which reset it.
             ProgramState.squished = ProgramState.screenHeight < SCREEN_HEIGHT;

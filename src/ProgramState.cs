@@ -78,8 +78,8 @@ namespace Game
 
         // Splash and menu
         public static int creditsSplashPosition;
-        public static int creditsSplashPosition1;
-        public static int creditsSplashPosition2;
+        public static int creditsSplashEntryPosition;
+        public static int creditsSplashExitPosition;
         public static byte menuMode;
         public static float menuZoom;
         public static float menuTitlePosition;

@@ -27,21 +27,21 @@ namespace Game
             }
 
             long now = ProgramUtil.GetMillis();
-            // The motion steps every 30 ms. Position 1 moves left by 4 until it reaches
-            // -midScreenX. Then position 2 moves left by 8 from midScreenX until it also passes.
-            // Then the splash finishes.
+            // The motion steps every 30 ms. The entry position moves left by 4 until it reaches
+            // -midScreenX. Then the exit position moves left by 8 from midScreenX until it also
+            // passes. Then the splash finishes.
             if (now >= this.lastMoveTime + 30)
             {
-                if (ProgramState.creditsSplashPosition1 > -ProgramState.midScreenX)
+                if (ProgramState.creditsSplashEntryPosition > -ProgramState.midScreenX)
                 {
-                    ProgramState.creditsSplashPosition2 = ProgramState.midScreenX;
-                    ProgramState.creditsSplashPosition1 -= 4;
+                    ProgramState.creditsSplashExitPosition = ProgramState.midScreenX;
+                    ProgramState.creditsSplashEntryPosition -= 4;
                 }
-                else if (ProgramState.creditsSplashPosition1 <= -ProgramState.midScreenX)
+                else if (ProgramState.creditsSplashEntryPosition <= -ProgramState.midScreenX)
                 {
-                    if (ProgramState.creditsSplashPosition2 > -ProgramState.midScreenX)
+                    if (ProgramState.creditsSplashExitPosition > -ProgramState.midScreenX)
                     {
-                        ProgramState.creditsSplashPosition2 -= 8;
+                        ProgramState.creditsSplashExitPosition -= 8;
                     }
                     else
                     {
@@ -52,13 +52,13 @@ namespace Game
                 lastMoveTime = now;
             }
 
-            // While position 2 still sits at midScreenX, the shown position follows position 1,
-            // but never goes left of centre.
-            if (ProgramState.creditsSplashPosition2 == ProgramState.midScreenX)
+            // While the exit position still sits at midScreenX, the shown position follows the
+            // entry position, but never goes left of centre.
+            if (ProgramState.creditsSplashExitPosition == ProgramState.midScreenX)
             {
-                if (ProgramState.creditsSplashPosition1 > ProgramState.midScreenX)
+                if (ProgramState.creditsSplashEntryPosition > ProgramState.midScreenX)
                 {
-                    ProgramState.creditsSplashPosition = ProgramState.creditsSplashPosition1;
+                    ProgramState.creditsSplashPosition = ProgramState.creditsSplashEntryPosition;
                 }
                 else
                 {
@@ -67,7 +67,7 @@ namespace Game
             }
             else
             {
-                ProgramState.creditsSplashPosition = ProgramState.creditsSplashPosition2;
+                ProgramState.creditsSplashPosition = ProgramState.creditsSplashExitPosition;
             }
         }
 

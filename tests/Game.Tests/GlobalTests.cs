@@ -260,17 +260,17 @@ namespace Game.Tests
         public void SplashWithNoSavedCosmosEndsInTheIntro()
         {
             var splash = new SplashProcessor(input);
-            ProgramState.creditsSplashPosition1 = -ProgramState.midScreenX - 1;
-            ProgramState.creditsSplashPosition2 = -ProgramState.midScreenX;
+            ProgramState.creditsSplashEntryPosition = -ProgramState.midScreenX - 1;
+            ProgramState.creditsSplashExitPosition = -ProgramState.midScreenX;
 
             splash.Process();
 
             Assert.Equal(GameMode.Intro, ProgramState.mode);
 
-            // Position 1 may land on -midScreenX exactly, as its steps of 4 do when the middle is
-            // a multiple of 4.
+            // The entry position may land on -midScreenX exactly, as its steps of 4 do when the
+            // middle is a multiple of 4.
             ProgramState.mode = GameMode.Splash;
-            ProgramState.creditsSplashPosition1 = -ProgramState.midScreenX;
+            ProgramState.creditsSplashEntryPosition = -ProgramState.midScreenX;
             new SplashProcessor(input).Process();
 
             Assert.Equal(GameMode.Intro, ProgramState.mode);

@@ -14,7 +14,7 @@ namespace Game.Tests
             {
                 ProgramState.mode = GameMode.Splash;
                 // Where the start puts the splash box: just off the right edge.
-                ProgramState.creditsSplashPosition1 = ProgramState.screenWidth + 7;
+                ProgramState.creditsSplashEntryPosition = ProgramState.screenWidth + 7;
                 Input input = new Input();
                 Processor processor = new Processor(input, new Beeper());
 
