@@ -197,7 +197,7 @@ namespace Game
 									if(transmission.text.Equals(ProgramState.language.GetText("pirateClue")))
 										break;
 									
-									GameUtil.SendTransmission(Constant.BLIP_LOCAL, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("pirateClue"));
+									GameUtil.SendTransmission(Constant.CAPTAIN_FRAME, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("pirateClue"));
 									
 									// The story only advances from point 6, so hailing again later
 									// never moves it backwards or skips ahead.
@@ -206,7 +206,7 @@ namespace Game
 									return;
                                 }
 								
-								GameUtil.SendTransmission(Constant.BLIP_LOCAL, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("pirateTransmission", currentEntity.name));
+								GameUtil.SendTransmission(Constant.CAPTAIN_FRAME, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("pirateTransmission", currentEntity.name));
 								break;
 							
 							case 1:
@@ -215,14 +215,14 @@ namespace Game
 								if(transmission != null && transmission.systemIndex == GameState.inSystem && transmission.entityIndex == GameState.inEntity)
 									break;
 								
-								GameUtil.SendTransmission(Constant.BLIP_LOCAL, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("pilotTransmissionGuttelus", currentEntity.name));
+								GameUtil.SendTransmission(Constant.CAPTAIN_FRAME, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("pilotTransmissionGuttelus", currentEntity.name));
 								break;
 							
 							case 2:
 								if(transmission != null && transmission.systemIndex == GameState.inSystem && transmission.entityIndex == GameState.inEntity)
 									break;
 								
-								GameUtil.SendTransmission(Constant.BLIP_LOCAL, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("pilotTransmissionDrengelus", currentEntity.name));
+								GameUtil.SendTransmission(Constant.CAPTAIN_FRAME, GameState.inSystem, GameState.inEntity, ProgramState.language.GetText("pilotTransmissionDrengelus", currentEntity.name));
 								break;
 						}
 						break;

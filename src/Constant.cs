@@ -386,7 +386,7 @@ namespace Game
         /// <summary>
         /// Transmission frame of a hailed ship's captain.
         /// </summary>
-        public const byte BLIP_LOCAL = 8;
+        public const byte CAPTAIN_FRAME = 8;
 
         /// <summary>
         /// A ship's varB after the bridge jams, rams or evades it, and after shields or backing
