@@ -44,8 +44,8 @@ namespace Game
                 case Constant.SPACE_BLACK:
                 default:                    ProgramState.wipeColour = (byte)Constant.Colour.black;    break;
                 case Constant.SPACE_BLUE:   ProgramState.wipeColour = (byte)Constant.Colour.deepBlue; break;
-                case Constant.SPACE_GREEN:  ProgramState.wipeColour = (byte)Constant.Colour.darkGrey; break;
-                case Constant.SPACE_PURPLE: ProgramState.wipeColour = (byte)Constant.Colour.purple;     break;
+                case Constant.SPACE_GREY:   ProgramState.wipeColour = (byte)Constant.Colour.darkGrey; break;
+                case Constant.SPACE_PURPLE: ProgramState.wipeColour = (byte)Constant.Colour.purple;   break;
             }
 
             // These fields feed DrawBody, DrawClouds and DrawFlippers later in this frame. Rocks

@@ -428,7 +428,7 @@ namespace Game
         /// </summary>
         public const byte SPACE_BLACK = 0;
         public const byte SPACE_BLUE = 1;
-        public const byte SPACE_GREEN = 2;
+        public const byte SPACE_GREY = 2;
         public const byte SPACE_PURPLE = 3;
 
         /// <summary>
