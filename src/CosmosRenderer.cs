@@ -248,7 +248,7 @@ namespace Game
                 {
                     case Constant.SPACE_BLACK: colour = 0; break;
                     case Constant.SPACE_BLUE: colour = 1; break;
-                    case Constant.SPACE_GREEN: colour = 8; break;
+                    case Constant.SPACE_GREY: colour = 8; break;
                     case Constant.SPACE_PURPLE: colour = 5; break;
                 }
                 

@@ -96,7 +96,7 @@ namespace Game
             if (GameState.maxPetroop < 15 && ActionUtil.CanPerform(ControlId.UPGRADE_PETROOP))
             {
                 Graphics2D.DrawText(ProgramState.language.GetText("upgradePetroop"), ProgramState.midScreenX -19, ProgramState.midScreenY + 14, 'g');
-                Graphics2D.DrawText("(" + ProgramState.language.GetTileName(Constant.TILE_PETROOP) + " x" + Constant.PETROOP_UPGRADE_REQUIREMENT + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 15);
+                Graphics2D.DrawText("(" + ProgramState.language.GetTileName(Constant.TILE_HARD_PLATING) + " x" + Constant.PETROOP_UPGRADE_REQUIREMENT + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 15);
             }
             ImageDrawUtil.DrawTrafficLight(GameState.convertFuelToPetroop, ProgramState.midScreenX - 19, ProgramState.midScreenY + 16);
             // The toggle text is always shown, but carries its hotkey only when the action can be

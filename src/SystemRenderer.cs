@@ -21,7 +21,7 @@ namespace Game
                 case Constant.SPACE_BLUE:
                     ProgramState.wipeColour = 1;
                     break;
-                case Constant.SPACE_GREEN:
+                case Constant.SPACE_GREY:
                     ProgramState.wipeColour = 8;
                     break;
                 case Constant.SPACE_PURPLE:
