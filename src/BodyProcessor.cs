@@ -2038,14 +2038,14 @@ namespace Game
                     {
                         if( entity != null )
                         {
-                            // 0.017453292519943295 is π/180, which turns degrees into radians. z
+                            // Angles are in degrees. z
                             // is halved to flatten the orbit into an ellipse. For example, angle
                             // 90 at distance 100 gives x = 100, z = 0.
                             entity.x = (int) ( Math.Sin( ( entity.angle ) *
-                                                         0.017453292519943295 ) *
+                                                         Constant.DEGREES_TO_RADIANS ) *
                                                entity.distance );
                             entity.z = (int) ( -Math.Cos( ( entity.angle ) *
-                                                          0.017453292519943295 ) *
+                                                          Constant.DEGREES_TO_RADIANS ) *
                                                0.5 * entity.distance );
                         }
                     }

@@ -209,9 +209,8 @@ namespace Game {
             // systemPosZ = 0, so the ship enters the system on a circle of radius 128.
             int radialPosition = random.Next(8) * 45;
 
-            // 0.017453292519943295 is pi/180, converting degrees to radians.
-            GameState.systemPosX = (int) (128 * Math.Sin(radialPosition * 0.017453292519943295D));
-            GameState.systemPosZ = (int) (128 * Math.Cos(radialPosition * 0.017453292519943295D));
+            GameState.systemPosX = (int) (128 * Math.Sin(radialPosition * Constant.DEGREES_TO_RADIANS));
+            GameState.systemPosZ = (int) (128 * Math.Cos(radialPosition * Constant.DEGREES_TO_RADIANS));
 
             // Welcome transmissions are sent only on the first entry into these story systems.
             if (!inSystem.visited) {

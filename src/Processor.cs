@@ -247,8 +247,8 @@ namespace Game
 
                 // U = -0.3·cos·sin, which stays within ±0.15. V = 0.3·cos, which stays within
                 // ±0.3. At 90 degrees both are 0.
-                GameState.animatedFlatSampleU = Math.Cos(ProgramState.generalAngle * (Math.PI / 180)) * -Math.Sin(ProgramState.generalAngle * (Math.PI / 180)) * 0.3;
-                GameState.animatedFlatSampleV = Math.Cos(ProgramState.generalAngle * (Math.PI / 180)) * 0.3;
+                GameState.animatedFlatSampleU = Math.Cos(ProgramState.generalAngle * Constant.DEGREES_TO_RADIANS) * -Math.Sin(ProgramState.generalAngle * Constant.DEGREES_TO_RADIANS) * 0.3;
+                GameState.animatedFlatSampleV = Math.Cos(ProgramState.generalAngle * Constant.DEGREES_TO_RADIANS) * 0.3;
 
                 this.lastGeneralAngleUpdate = now;
             }

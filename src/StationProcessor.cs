@@ -486,8 +486,8 @@ class StationProcessor {
         double radius = 16;
         // Camera orbits a ring of radius 16 around (24, 24); at angle 0 cos is 1, so X = 24 - 16 =
         // 8 and Z = 24. At 90 degrees X = 24 and Z = 40.
-        GameState.camera3dX = centerX + (radius * -Math.Cos(GameState.stationTorusAngle * (Math.PI / 180)));
-        GameState.camera3dZ = centerZ + (radius * Math.Sin(GameState.stationTorusAngle * (Math.PI / 180)));
+        GameState.camera3dX = centerX + (radius * -Math.Cos(GameState.stationTorusAngle * Constant.DEGREES_TO_RADIANS));
+        GameState.camera3dZ = centerZ + (radius * Math.Sin(GameState.stationTorusAngle * Constant.DEGREES_TO_RADIANS));
     }
 
     /**

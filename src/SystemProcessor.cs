@@ -293,8 +293,8 @@ namespace Game {
                                 // follows a point on the ellipse that moves with orbitAngle.
                                 if (!GameState.parkingOrbit) {
                                     // Calculate orbit position based on the orbit angle.
-                                    int inclineX = (int) ((Math.Cos(GameState.orbitAngle * 0.017453292519943295D) * orbitSize) * 2);
-                                    int inclineZ = (int) ((Math.Sin(GameState.orbitAngle * 0.017453292519943295D) * orbitSize) / 1);
+                                    int inclineX = (int) ((Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize) * 2);
+                                    int inclineZ = (int) ((Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize) / 1);
 
                                     if (moveTicks <= 0) {
                                         // Adjust X position to direct to target.
@@ -348,8 +348,8 @@ namespace Game {
 
                     // If no target to orbit, player orbits with system orbits.
                     if (!hasTarget) {
-                        int x = (int) ((Math.Cos(GameState.orbitAngle * 0.017453292519943295D) * systemOrbitSize) * 2);
-                        int y = (int) ((Math.Sin(GameState.orbitAngle * 0.017453292519943295D) * systemOrbitSize) / 1);
+                        int x = (int) ((Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize) * 2);
+                        int y = (int) ((Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize) / 1);
                         GameState.bodyAvailable = true;
 
                         if (!GameState.parkingOrbit && moveTicks <= 0) {
@@ -477,8 +477,8 @@ namespace Game {
                                         // Other bodies are placed from angle and distance on an
                                         // ellipse half as tall as it is wide; angle 0 puts them
                                         // straight up at z = -distance.
-                                        entity.x = (int) (Math.Sin(entity.angle * 0.017453292519943295D) * entity.distance);
-                                        entity.z = (int) (-Math.Cos(entity.angle * 0.017453292519943295D) * 0.5D * entity.distance);
+                                        entity.x = (int) (Math.Sin(entity.angle * Constant.DEGREES_TO_RADIANS) * entity.distance);
+                                        entity.z = (int) (-Math.Cos(entity.angle * Constant.DEGREES_TO_RADIANS) * 0.5D * entity.distance);
                                         break;
                                 }
                             }
@@ -495,10 +495,10 @@ namespace Game {
                 if (inSystem.type == 1) { // Blackhole
                     int target = random.Next(360);
                     ParticleUtil.EmitGravityParticle(
-                        (int) (Math.Sin(target * 0.017453292519943295D) * 30),
-                        (int) (Math.Cos(target * 0.017453292519943295D) * 15),
-                        (float) (Math.Sin((target + 80 + random.Next(20)) * 0.017453292519943295D) * 1.5D),
-                        (float) (Math.Cos((target + 80 + random.Next(20)) * 0.017453292519943295D) * 1.5D),
+                        (int) (Math.Sin(target * Constant.DEGREES_TO_RADIANS) * 30),
+                        (int) (Math.Cos(target * Constant.DEGREES_TO_RADIANS) * 15),
+                        (float) (Math.Sin((target + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5D),
+                        (float) (Math.Cos((target + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5D),
                         500,
                         random.Next(2) == 0 ? (short) 256 : (short) 257
                     );
@@ -509,10 +509,10 @@ namespace Game {
                     if (random.Next(20) == 0) {
                         int target = random.Next(360);
                         ParticleUtil.EmitGravityParticle(
-                            (int) (Math.Sin(target * 0.017453292519943295D) * 30),
-                            (int) (Math.Cos(target * 0.017453292519943295D) * 15),
-                            (float) (Math.Sin((target + 80 + random.Next(20)) * 0.017453292519943295D) * 0.2F),
-                            (float) (Math.Cos((target + 80 + random.Next(20)) * 0.017453292519943295D) * 0.2F),
+                            (int) (Math.Sin(target * Constant.DEGREES_TO_RADIANS) * 30),
+                            (int) (Math.Cos(target * Constant.DEGREES_TO_RADIANS) * 15),
+                            (float) (Math.Sin((target + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2F),
+                            (float) (Math.Cos((target + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2F),
                             500,
                             random.Next(2) == 0 ? (short) 256 : (short) 257
                         );
@@ -529,8 +529,8 @@ namespace Game {
                                 ParticleUtil.EmitGravityParticle(
                                     entity.x,
                                     entity.z,
-                                    (float) (Math.Sin((entity.angle - 130 + random.Next(20)) * 0.017453292519943295D) * 0.2F),
-                                    (float) (-Math.Cos((entity.angle - 130 + random.Next(20)) * 0.017453292519943295D) * 0.2F),
+                                    (float) (Math.Sin((entity.angle - 130 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2F),
+                                    (float) (-Math.Cos((entity.angle - 130 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2F),
                                     500,
                                     random.Next(2) == 0 ? (short) 256 : (short) 257
                                 );
@@ -576,8 +576,8 @@ namespace Game {
                         case 5:
                             // Two particles are fired in opposite directions from points that turn
                             // with pulsarAngle, giving a rotating pair of jets.
-                            double starRadialPosition = Math.Cos(GameState.pulsarAngle * 0.017453292519943295D) * 3;
-                            double starDelta = Math.Sin(GameState.pulsarAngle * 0.017453292519943295D) * 3 / 2;
+                            double starRadialPosition = Math.Cos(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * 3;
+                            double starDelta = Math.Sin(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * 3 / 2;
                             float starVelocityI = (float) starRadialPosition / 2F;
                             float starVelocityJ = (float) starDelta / 2F;
                             ParticleUtil.EmitGravityParticle((int) (starRadialPosition), (int) (starDelta), starVelocityI, starVelocityJ, 500, 259);
@@ -585,8 +585,8 @@ namespace Game {
                             break;
 
                         case 6:
-                            double galaxyRadialPosition = Math.Cos(GameState.pulsarAngle * 0.017453292519943295D) * 3;
-                            double galaxyDelta = Math.Sin(GameState.pulsarAngle * 0.017453292519943295D) * 3 / 2;
+                            double galaxyRadialPosition = Math.Cos(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * 3;
+                            double galaxyDelta = Math.Sin(GameState.pulsarAngle * Constant.DEGREES_TO_RADIANS) * 3 / 2;
                             // Dividing by 10 instead of 2 makes these jets five times slower than
                             // in the type 5 case.
                             float galaxyVelocityI = (float) galaxyRadialPosition / 10F;
@@ -717,12 +717,12 @@ namespace Game {
                         if (inSystem.type == 1 || inSystem.type == 3) {
                             // The pull grows with the square of mass: a type 1 particle at d = 50
                             // has mass 50 and gains 2500 * 0.00001 = 0.025 per tick.
-                            gravityparticle.vx += (float) (Math.Sin(angle * 0.017453292519943295D) * mass * mass * 0.00001F);
-                            gravityparticle.vy += (float) (Math.Cos(angle * 0.017453292519943295D) * mass * mass * 0.00001F);
+                            gravityparticle.vx += (float) (Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * mass * mass * 0.00001F);
+                            gravityparticle.vy += (float) (Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * mass * mass * 0.00001F);
                         }
                         else {
-                            gravityparticle.vx += (float) (Math.Sin(angle * 0.017453292519943295D) * mass * mass * 0.0000001F);
-                            gravityparticle.vy += (float) (Math.Cos(angle * 0.017453292519943295D) * mass * mass * 0.0000001F);
+                            gravityparticle.vx += (float) (Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * mass * mass * 0.0000001F);
+                            gravityparticle.vy += (float) (Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * mass * mass * 0.0000001F);
                         }
                     }
                 }
