@@ -294,7 +294,7 @@ namespace Game {
                                 if (!GameState.parkingOrbit) {
                                     // Calculate orbit position based on the orbit angle.
                                     int inclineX = (int) ((Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize) * 2);
-                                    int inclineZ = (int) ((Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize) / 1);
+                                    int inclineZ = (int) (Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize);
 
                                     if (moveTicks <= 0) {
                                         // Adjust X position to direct to target.
@@ -349,7 +349,7 @@ namespace Game {
                     // If no target to orbit, player orbits with system orbits.
                     if (!hasTarget) {
                         int x = (int) ((Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize) * 2);
-                        int y = (int) ((Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize) / 1);
+                        int y = (int) (Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize);
                         GameState.bodyAvailable = true;
 
                         if (!GameState.parkingOrbit && moveTicks <= 0) {
