@@ -1572,7 +1572,7 @@ namespace Game
             GameState.buildMenuOpen = false;
 
             // If the player is leaving Grog.
-            if( GameState.storyPoint == 9 )
+            if( GameState.storyPoint == StoryConstant.DISCOVERED_GROG_ENERGY_FUNNELS )
             {
                 if( entity.name.Equals( "Grog α" ) ||
                     entity.name.Equals( "Grog ß" ) )
@@ -1580,7 +1580,7 @@ namespace Game
                     GameUtil.SendTransmission( GameState.doggos ? (byte) 27 : (byte) 0,
                                                ProgramState.language.GetText(
                                                    "grogEnergyFunnels2" ) );
-                    GameState.storyPoint = 10;
+                    GameState.storyPoint = StoryConstant.DEALING_WITH_GROG;
                 }
             }
         }
@@ -1887,14 +1887,14 @@ namespace Game
                         GameUtil.SendTransmission( 0,
                                                    ProgramState.language.GetText(
                                                        "grogADestroyed" ) );
-                        GameState.storyPoint = 11;
+                        GameState.storyPoint = StoryConstant.GROG_A_DESTROYED;
                         break;
 
                     case "Grog ß":
                         GameUtil.SendTransmission( 0,
                                                    ProgramState.language.GetText(
                                                        "grogBDestroyed" ) );
-                        GameState.storyPoint = 12;
+                        GameState.storyPoint = StoryConstant.GROG_B_DESTROYED;
                         break;
                 }
 

@@ -201,8 +201,8 @@ namespace Game
 									
 									// The story only advances from point 6, so hailing again later
 									// never moves it backwards or skips ahead.
-									if(GameState.storyPoint == 6)
-										GameState.storyPoint = 7;
+									if(GameState.storyPoint == StoryConstant.INTRO_COMPLETE)
+										GameState.storyPoint = StoryConstant.LOOKING_FOR_PIRATE_STATION;
 									return;
                                 }
 								

@@ -614,10 +614,10 @@ class StationProcessor {
                 EnterPromenade();
                 // Leaving a pirate port database at story point 7 moves the story on to point 8
                 // with a transmission from the grog system.
-                if (isPiratePort && GameState.storyPoint == 7) {
+                if (isPiratePort && GameState.storyPoint == StoryConstant.LOOKING_FOR_PIRATE_STATION) {
                     GameUtil.SendTransmission((byte)0, GameState.grogSystem, 
                         ProgramState.language.GetText("grogEnergySignature"));
-                    GameState.storyPoint = 8;
+                    GameState.storyPoint = StoryConstant.LOOKING_FOR_GROG;
                 }
             }
         }

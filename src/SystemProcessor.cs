@@ -222,9 +222,9 @@ namespace Game {
                         GameState.lastEntity = GameState.inEntity;
 
                         // Grog system reveal
-                        if (GameState.storyPoint == 8 && (inEntity.name.Equals("Grog α") || inEntity.name.Equals("Grog ß"))) {
+                        if (GameState.storyPoint == StoryConstant.LOOKING_FOR_GROG && (inEntity.name.Equals("Grog α") || inEntity.name.Equals("Grog ß"))) {
                             GameUtil.SendTransmission(GameState.doggos ? (byte) 27 : (byte) 0, ProgramState.language.GetText("grogEnergyFunnels"));
-                            GameState.storyPoint = 9;
+                            GameState.storyPoint = StoryConstant.DISCOVERED_GROG_ENERGY_FUNNELS;
                         }
                         break;
                 }
