@@ -382,7 +382,7 @@ namespace Game
             // All main controls are blocked while a mining tick is counting down or perspective is
             // non-zero. This includes movement, so the player stays on the tile being mined until
             // mineTick reaches 0.
-            if( GameState.mineTick == 0 && GameState.perspective == 0 )
+            if( GameState.mineTick == 0 && GameState.perspective == Perspective.Overview )
             {
                 switch( entity.type )
                 {
@@ -1510,10 +1510,10 @@ namespace Game
             if( GameState.transientGroundTile == 104 )
             {
                 beeper.BeepAcknowledge();
-                // The space station is set up before the transition to location 5, so the station
+                // The station is set up before the transition to the station view, so the station
                 // scene exists when it opens.
                 GameUtil.SetUp3DSpaceStation( GameUtil.IsEntityPiratePort( inSystem, entity ) );
-                GameUtil.Transition( GameState.location, 5 );
+                GameUtil.Transition( GameState.location, Perspective.Station );
             }
         }
         
@@ -1567,7 +1567,7 @@ namespace Game
             GameState.transientAirTile = 0;
             GameState.transientReflectionTile = 0;
             GameState.transientGroundTile = 0;
-            GameUtil.Transition( 1, GameState.perspective );
+            GameUtil.Transition( Location.System, GameState.perspective );
             GameState.energyFunnelFired = 0;
             GameState.buildMenuOpen = false;
 

@@ -45,7 +45,7 @@ namespace Game {
         private void ProcessMovementControls(System inSystem) {
             // Map movement is ignored while text is being typed, so letter keys used for movement
             // are not consumed as commands.
-            if (GameState.perspective == 0 && !ProgramState.typing) {
+            if (GameState.perspective == Perspective.Overview && !ProgramState.typing) {
                 // Only one jump is allowed per arrival: systemAvailable is cleared on a jump and
                 // restored by the movement timer once the ship reaches the new system's
                 // coordinates.
@@ -146,7 +146,7 @@ namespace Game {
         /// Process system controls for a cosmos.
         /// </summary>
         private void ProcessSystemControls(System inSystem) {
-            if (GameState.perspective == 0) {
+            if (GameState.perspective == Perspective.Overview) {
                 if (!ProgramState.keyLock) {
                     // Zoom in.
                     if (GameState.systemAvailable && input.iKey) {
@@ -201,7 +201,7 @@ namespace Game {
             SpaceDrawUtil.ClearCircleBuffer();
             GameState.targetEntity = -1;
             GameState.inEntity = -1;
-            GameUtil.Transition(1, GameState.perspective);
+            GameUtil.Transition(Location.System, GameState.perspective);
             GameState.centreScale = 1;
             GameState.wormHoleTargetSystem = -1;
 

@@ -119,7 +119,7 @@ namespace Game {
       // function keys below still run regardless.
       if (!ProgramState.keyLock) {
         if (input.escapeKey || input.qKey) {
-          Save(4);
+          Save(GameMode.Menu);
         }
         if (input.gravKey) {
           if (GameState.captainsLogOpen) {
@@ -162,17 +162,17 @@ namespace Game {
         }
       }
       if (input.f5Key) {
-        Save(5);
+        Save(GameMode.Game);
       }
     }
     
     /// <summary>
     /// The argument is only stored as transitionToMode once the save thread has started. Escape and
-    /// Q pass 4, F5 passes 5.
+    /// Q pass the menu, F5 passes the game.
     /// </summary>
     private void Save(byte transitionToMode) {
-      ProgramState.mode = 1;
-      ProgramState.menuMode = 0;
+      ProgramState.mode = GameMode.Load;
+      ProgramState.menuMode = Constant.MENU_TITLE;
       GameState.highlightedCosmos = 0;
       // savingTick is 15 on Windows and 40 elsewhere. The autosave path uses the same values.
       ProgramState.savingTick = (short)(ProgramState.isWindows ? 15 : 40);

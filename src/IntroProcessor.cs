@@ -65,11 +65,11 @@ class IntroProcessor {
      * Beeps and continues when an acknowledge key is hit.
      */
     private void ProcessInput() {
-        // Any key skips the rest of the intro and goes straight to mode 4 with music track 1.
+        // Any key skips the rest of the intro and goes straight to the menu with music track 1.
         if (input.GetAnyKey()) {
             beeper.BeepAcknowledge();
             ProgramState.musicTrack = 1;
-            ProgramState.mode = 4;
+            ProgramState.mode = GameMode.Menu;
         }
     }
 
@@ -88,7 +88,7 @@ class IntroProcessor {
             // If no more slides, we can move onto the next mode
             if (GameState.introSlide >= Resource.introSlides.Length) {
                 ProgramState.musicTrack = 1;
-                ProgramState.mode = 4;
+                ProgramState.mode = GameMode.Menu;
             } else {
                 Slide currentSlide = Resource.introSlides[GameState.introSlide];
                 // Process text unfurl

@@ -278,7 +278,7 @@ class StationProcessor {
     private void ZoomOut() {
         GameState.room = 5;
         GameState.target3DAngleFrom = GameState.target3DAngleTo = -1;
-        GameUtil.Transition(GameState.location, 0);
+        GameUtil.Transition(GameState.location, Perspective.Overview);
     }
 
     /**
@@ -1053,7 +1053,7 @@ class StationProcessor {
                 // owing.
                 GameState.room = 5;
                 GameState.target3DAngleFrom = GameState.target3DAngleTo = -1;
-                GameUtil.Transition(GameState.location, 0);
+                GameUtil.Transition(GameState.location, Perspective.Overview);
             }
             if (input.lKey) {
                 EnterPromenade();

@@ -50,7 +50,7 @@ namespace Game {
         /// Process controls for a system.
         /// </summary>
         private void ProcessControls(System inSystem) {
-            if (GameState.perspective == 0) {
+            if (GameState.perspective == Perspective.Overview) {
                 if (!ProgramState.typing) {
                     // Select Entity.
                     if (input.upKey || input.wKey) {
@@ -149,7 +149,7 @@ namespace Game {
         /// </summary>
         private void ZoomOut(System inSystem) {
             ParticleUtil.ClearParticles();
-            GameUtil.Transition(0, GameState.perspective);
+            GameUtil.Transition(Location.Cosmos, GameState.perspective);
             SpaceDrawUtil.ClearCircleBuffer();
             GameState.targetEntity = -1;
             GameState.inEntity = -1;
@@ -189,7 +189,7 @@ namespace Game {
                     case 8:
                     case 9:
                     case 10:
-                        GameUtil.Transition(GameState.location, 4);
+                        GameUtil.Transition(GameState.location, Perspective.Bridge);
 
                         if (currentTransmission != null) {
                             // Static is sent only when the current transmission belongs to another
@@ -200,7 +200,7 @@ namespace Game {
                         }
                         break;
                     case 6:
-                        GameUtil.Transition(GameState.location, 4);
+                        GameUtil.Transition(GameState.location, Perspective.Bridge);
                         break;
                     // Bodies with a map: asteroid field, moon, planet, gas giant and station.
                     case 1:
@@ -209,7 +209,7 @@ namespace Game {
                     case 4:
                     case 7:
                         ParticleUtil.ClearParticles();
-                        GameUtil.Transition(2, GameState.perspective);
+                        GameUtil.Transition(Location.Body, GameState.perspective);
                         // The ship resumes at the last position it had inside this body, and the
                         // camera starts centred on it.
                         GameState.bodyPosX = inEntity.lastPlayerX;
