@@ -66,16 +66,16 @@ class StationProcessor {
         }
         // Room specific
         switch (GameState.room) {
-            case 0:
+            case Constant.STATION_DATABASE_ROOM:
                 HandleDatabase();
                 break;
-            case 1:
+            case Constant.STATION_BAR_ROOM:
                 HandleBar(entity);
                 break;
-            case 3:
+            case Constant.STATION_PARTS_ROOM:
                 HandlePartsShop(entity);
                 break;
-            case 4:
+            case Constant.STATION_ADDONS_ROOM:
                 HandleAddonShop();
                 break;
             // Room 5 and any unknown room value fall through to the promenade, so an invalid room
@@ -83,40 +83,40 @@ class StationProcessor {
             default:
                 HandlePromenade(entity, currentTime);
                 break;
-            case 6:
+            case Constant.STATION_SCRAP_ROOM:
                 HandleScrapYard(entity);
                 break;
-            case 7:
+            case Constant.PIRATE_PORT_ROCK_BLASTER_ROOM:
                 rockBlasterProcessor.Process();
                 if (input.lKey) {
                     GameState.menuChoice = 0;
-                    GameState.room = 1;
+                    GameState.room = Constant.STATION_BAR_ROOM;
                 }
                 break;
-            case 8:
+            case Constant.PIRATE_PORT_ENTRANCE:
                 HandlePirateShop(entity);
                 break;
-            case 9:
+            case Constant.PIRATE_PORT_SPACEJACK_ROOM:
                 spacejackProcessor.Process();
                 if (input.lKey) {
                     GameState.menuChoice = 0;
-                    GameState.room = 1;
+                    GameState.room = Constant.STATION_BAR_ROOM;
                 }
                 break;
-            case 10:
+            case Constant.PIRATE_PORT_BANK:
                 HandleBank(entity);
                 break;
             // Leaving the maze minigame rebuilds the 3D station first, because the maze uses the
             // same 3D view and leaves it changed.
-            case 11:
+            case Constant.PIRATE_PORT_MAZE_BASE_ROOM:
                 mazeBaseProcessor.Process();
                 if (input.lKey) {
                     GameUtil.SetUp3DSpaceStation(isPiratePort);
                     GameState.menuChoice = 0;
-                    GameState.room = 1;
+                    GameState.room = Constant.STATION_BAR_ROOM;
                 }
                 break;
-            case 12:
+            case Constant.STATION_ADMINISTRATION_ROOM:
                 HandleAdministration();
                 break;
         }
@@ -172,7 +172,7 @@ class StationProcessor {
                     if (GameState.fine == 0 || isPiratePort) {
                         ZoomOut();
                     } else {
-                        GameState.room = 12;
+                        GameState.room = Constant.STATION_ADMINISTRATION_ROOM;
                     }
                 }
                 // Add-ons / Parts
@@ -247,7 +247,7 @@ class StationProcessor {
      */
     private void EnterDatabase() {
         GameState.target3DAngleFrom = GameState.target3DAngleTo = -1;
-        GameState.room = 0;
+        GameState.room = Constant.STATION_DATABASE_ROOM;
         GameState.currentMenu = null;
         GameState.databasePage = 0;
         // Refreshing the fade restarts the reveal effect for the new page.
@@ -263,7 +263,7 @@ class StationProcessor {
             if (GameState.fine == 0 || isPiratePort) {
                 ZoomOut();
             } else {
-                GameState.room = 12;
+                GameState.room = Constant.STATION_ADMINISTRATION_ROOM;
             }
         } else {
             GameState.target3DAngleFrom = 145;
@@ -276,7 +276,7 @@ class StationProcessor {
      * station overview.
      */
     private void ZoomOut() {
-        GameState.room = 5;
+        GameState.room = Constant.STATION_MAIN_ROOM;
         GameState.target3DAngleFrom = GameState.target3DAngleTo = -1;
         GameUtil.Transition(GameState.location, Perspective.Overview);
     }
@@ -307,14 +307,14 @@ class StationProcessor {
      */
     private void EnterAddonsShop() {
         GameState.currentMenu = null;
-        GameState.room = 4;
+        GameState.room = Constant.STATION_ADDONS_ROOM;
     }
 
     /**
      * Exits promenade screen and goes into parts shop.
      */
     private void EnterPartsShop() {
-        GameState.room = 3;
+        GameState.room = Constant.STATION_PARTS_ROOM;
         GameState.currentMenu = GameUtil.GetCurrentMenuFromRoom(GameState.room);
     }
 
@@ -336,7 +336,7 @@ class StationProcessor {
      * Exits promenade screen and goes into scrapyard.
      */
     private void EnterScrapyard() {
-        GameState.room = 6;
+        GameState.room = Constant.STATION_SCRAP_ROOM;
         GameState.currentMenu = GameUtil.GetCurrentMenuFromRoom(GameState.room);
     }
 
@@ -358,7 +358,7 @@ class StationProcessor {
      * Exits promenade screen and goes into bar.
      */
     private void EnterBar() {
-        GameState.room = 1;
+        GameState.room = Constant.STATION_BAR_ROOM;
         GameState.currentMenu = GameUtil.GetCurrentMenuFromRoom(GameState.room);
     }
 
@@ -380,7 +380,7 @@ class StationProcessor {
      * Exits promenade screen and goes into bank.
      */
     private void EnterBank() {
-        GameState.room = 10;
+        GameState.room = Constant.PIRATE_PORT_BANK;
     }
 
     /**
@@ -409,7 +409,7 @@ class StationProcessor {
             ProgramUtil.SetMessage(ProgramState.language.GetText("collectedCollectible", ProgramState.language.GetTileName(253)));
             GameState.headline = ProgramState.language.GetText("eventCollectible") + entity.name;
         }
-        GameState.room = 8;
+        GameState.room = Constant.PIRATE_PORT_ENTRANCE;
         GameState.currentMenu = GameUtil.GetCurrentMenuFromRoom(GameState.room);  
     }
 
@@ -515,7 +515,7 @@ class StationProcessor {
      */
     private void EnterPromenade() {        
         GameState.menuChoice = 0;
-        GameState.room = 5;
+        GameState.room = Constant.STATION_MAIN_ROOM;
     }
 
     /**
@@ -642,7 +642,7 @@ class StationProcessor {
                 else if (input.pKey) {
                     beeper.BeepMessage();
                     MiniGameUtil.ResetSpacejack();
-                    GameState.room = 9;
+                    GameState.room = Constant.PIRATE_PORT_SPACEJACK_ROOM;
                 }
                 else if (input.oKey) {
                     beeper.BeepMessage();
@@ -669,10 +669,10 @@ class StationProcessor {
         // key only beeps.
         switch (GameState.inEntity % 3) {
             case 0:
-                GameState.room = 7;
+                GameState.room = Constant.PIRATE_PORT_ROCK_BLASTER_ROOM;
                 break;
             case 1:
-                GameState.room = 11;
+                GameState.room = Constant.PIRATE_PORT_MAZE_BASE_ROOM;
                 MiniGameUtil.ResetMazeBase();
                 break;
         }
@@ -1015,7 +1015,7 @@ class StationProcessor {
                 GameState.chits -= buyPrice;
                 InventoryUtil.Give(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
                 // Secret Pirate Shop - Extra headline
-                if (GameState.room == 8) {
+                if (GameState.room == Constant.PIRATE_PORT_ENTRANCE) {
                     GameState.headline = ProgramState.language.GetText("eventPirate") + entity.name;
                 }
             } else {
@@ -1035,7 +1035,7 @@ class StationProcessor {
                 GameState.inEntity);
             InventoryUtil.Take(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
             // Secret Pirate Shop - Extra headline
-            if (GameState.room == 8) {
+            if (GameState.room == Constant.PIRATE_PORT_ENTRANCE) {
                 GameState.headline = ProgramState.language.GetText("eventPirate") + entity.name;
             }
         }
@@ -1051,7 +1051,7 @@ class StationProcessor {
                 PayFine();
                 // The player leaves the station after paying, even if part of the fine is still
                 // owing.
-                GameState.room = 5;
+                GameState.room = Constant.STATION_MAIN_ROOM;
                 GameState.target3DAngleFrom = GameState.target3DAngleTo = -1;
                 GameUtil.Transition(GameState.location, Perspective.Overview);
             }
