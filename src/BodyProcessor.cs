@@ -465,10 +465,8 @@ namespace Game
                                 // Destroy an existing construct with the body telepopper.
                                 if( input.tKey || input.backSpaceKey )
                                 {
-                                    // Each action has its own CanPerform id: 18 for deconstruct,
-                                    // 21 for mine, 7 for collect. Id 7 is also the one used for
-                                    // BeamUp.
-                                    if( ActionUtil.CanPerform( 18 ) )
+                                    // Collecting checks the same action as BeamUp.
+                                    if( ActionUtil.CanPerform( Constant.ACTION_REMOVE ) )
                                     {
                                         Deconstruct( inSystem, entity, playerTileX, playerTileZ );
                                     }
@@ -482,7 +480,7 @@ namespace Game
                                 // Grab the existing resource with the body harvester progressor.
                                 else if( input.nKey )
                                 {
-                                    if( ActionUtil.CanPerform( 21 ) )
+                                    if( ActionUtil.CanPerform( Constant.ACTION_MINE_EXTRACT ) )
                                     {
                                         Mine( entity );
                                     }
@@ -496,7 +494,7 @@ namespace Game
                                 // Collect resource with body mining collector.
                                 else if( input.lKey )
                                 {
-                                    if( ActionUtil.CanPerform( 7 ) )
+                                    if( ActionUtil.CanPerform( Constant.ACTION_BEAM_UP ) )
                                     {
                                         Collect( entity, playerTileX, playerTileZ );
                                     }
@@ -1041,7 +1039,7 @@ namespace Game
                         {
                             // With the build menu closed, Enter or Space beams up. With it open,
                             // the same keys build, so the two never run in one frame.
-                            if( ActionUtil.CanPerform( 7 ) )
+                            if( ActionUtil.CanPerform( Constant.ACTION_BEAM_UP ) )
                             {
                                 BeamUp( entity, playerTileX, playerTileZ );
                             }
@@ -1220,7 +1218,7 @@ namespace Game
                     if( canBuildHere )
                     {
                         // Able to build.
-                        if( ActionUtil.CanPerform( 20 ) )
+                        if( ActionUtil.CanPerform( Constant.ACTION_BUILD ) )
                         {
                             beeper.BeepAcknowledge();
                             BuildTemplate( entity, playerTileX, playerTileZ, buildTemplate );
