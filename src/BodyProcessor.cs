@@ -346,16 +346,16 @@ namespace Game
             {
                 // Any unknown userInterface value falls back to the main interface, so a bad value
                 // cannot lock the player out of the main controls.
-                case 0:
+                case Constant.UI_NONE:
                 default:
                     ProcessMainInterface( inSystem, entity, playerTileX, playerTileZ );
                     break;
 
-                case 1:
+                case Constant.UI_TERRAFORMER:
                     ProcessTerraformerInterface( entity );
                     break;
 
-                case 2:
+                case Constant.UI_ENERGY_FUNNEL:
                     ProcessEnergyFunnelInterface( inSystem, entity, playerTileX, playerTileZ );
                     break;
             }
@@ -911,11 +911,11 @@ namespace Game
         /// </summary>
         private void InterfaceWith()
         {
-            // Air 215 opens the terraformer interface (1). Air 216 or 217 opens the funnel
-            // interface (2), with the aim starting at the player's own system and entity.
+            // Air 215 opens the terraformer interface. Air 216 or 217 opens the funnel
+            // interface, with the aim starting at the player's own system and entity.
             if( GameState.transientAirTile == 215 )
             {
-                GameState.userInterface = 1;
+                GameState.userInterface = Constant.UI_TERRAFORMER;
             }
 
             else if( GameState.transientAirTile == 216 ||
@@ -923,7 +923,7 @@ namespace Game
             {
                 GameState.energyFunnelAimSystem = GameState.inSystem;
                 GameState.energyFunnelAimEntity = GameState.inEntity;
-                GameState.userInterface = 2;
+                GameState.userInterface = Constant.UI_ENERGY_FUNNEL;
             }
         }
 
@@ -1691,7 +1691,7 @@ namespace Game
                 if( input.lKey || input.oKey )
                 {
                     beeper.BeepMessage();
-                    GameState.userInterface = 0;
+                    GameState.userInterface = Constant.UI_NONE;
                 }
             }
         }
@@ -1727,7 +1727,7 @@ namespace Game
                 if( input.lKey )
                 {
                     beeper.BeepMessage();
-                    GameState.userInterface = 0;
+                    GameState.userInterface = Constant.UI_NONE;
                 }
             }
         }
@@ -1907,7 +1907,7 @@ namespace Game
                 GameState.energyFunnelFiredPosX = GameState.bodyPosX;
                 GameState.energyFunnelFiredPosY = GameState.bodyPosZ;
                 GameState.energyFunnelDrawToX = 0;
-                GameState.userInterface = 0;
+                GameState.userInterface = Constant.UI_NONE;
                 entity.hasChargedEnergyFunnel = false;
             }
         }
