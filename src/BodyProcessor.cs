@@ -675,7 +675,7 @@ namespace Game
                                   int playerTileZ )
         {
             // The 'T'elepopper on the body has been damaged - inform the player of this.
-            if( GameState.shipComponents[3] )
+            if( GameState.shipComponents[ComponentType.TELEPOPPER] )
             {
                 beeper.BeepError();
                 ProgramUtil.SetWarning(
@@ -763,12 +763,12 @@ namespace Game
                 beeper.BeepAcknowledge();
                 if( TileUtil.TileIsMinableOrExtractable( GameState.transientGroundTile ) )
                 {
-                    if( GameState.shipComponents[3] )
+                    if( GameState.shipComponents[ComponentType.TELEPOPPER] )
                     {
                         ProgramUtil.SetWarning(
                             ProgramState.language.GetText( "telepopperMiningDoubled" ) );
                         // Mining takes 20 ticks of 100 ms (about 2 s), doubled to 40 (about 4 s)
-                        // when shipComponents[3] is set.
+                        // when the telepopper is damaged.
                         GameState.mineTick = 40;
                     }
                     else
@@ -797,7 +797,7 @@ namespace Game
                 entity.type == 4 || entity.type == 2 ||
                 entity.type == 3 )
             {
-                if( GameState.shipComponents[3] )
+                if( GameState.shipComponents[ComponentType.TELEPOPPER] )
                 {
                     beeper.BeepError();
                     ProgramUtil.SetWarning(
@@ -1377,7 +1377,7 @@ namespace Game
         private void BeamUp( Entity entity, int playerTileX, int playerTileZ )
         {
             // The 'T'elepopper on the body has been damaged.
-            if( GameState.shipComponents[3] )
+            if( GameState.shipComponents[ComponentType.TELEPOPPER] )
             {
                 beeper.BeepError();
                 ProgramUtil.SetWarning(

@@ -246,7 +246,7 @@ namespace Game {
             // Map movement steps every 100 ms, or every 10 ms when addon 6 is installed.
             if (currentTime >= lastMovementUpdate + (AttributeUtil.Contains(GameState.addons, 6) ? 10 : 100)) {
                 if (GameState.systems.Length > 0) {
-                    // With ship component 0 installed, each step is followed by three skipped
+                    // With the cosmos drive damaged, each step is followed by three skipped
                     // ticks, so movement is four times slower; without it moveTicks stays at zero
                     // and the ship steps every tick.
                     if (moveTicks <= 0) {
@@ -280,7 +280,7 @@ namespace Game {
                             }
                         }
 
-                        if (GameState.shipComponents[0]) {
+                        if (GameState.shipComponents[ComponentType.COSMOS_DRIVE]) {
                             moveTicks = 3;
                         }
                     }

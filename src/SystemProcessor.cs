@@ -266,7 +266,7 @@ namespace Game {
                                     GameState.systemPosZ--;
                                 }
 
-                                if (GameState.shipComponents[1]) {
+                                if (GameState.shipComponents[ComponentType.SYSTEM_DRIVE]) {
                                     moveTicks = 3;
                                 }
                             }
@@ -332,7 +332,7 @@ namespace Game {
                             // moveTicks keeps being counted down without a target so the
                             // slow-engine pacing stays the same.
                             if (moveTicks <= 0) {
-                                if (GameState.shipComponents[1]) {
+                                if (GameState.shipComponents[ComponentType.SYSTEM_DRIVE]) {
                                     moveTicks = 3;
                                 }
                             }
