@@ -435,18 +435,18 @@ namespace Game
 								// than once from a single grab.
 								for(var i = 0; i < 4; i++)
 								{
-									var p = random.Next(100);
-									byte t = 0;
+									var roll = random.Next(100);
+									byte lowerThreshold = 0;
 									for(var j = 0; j < Constant.MATERIAL_LOOT_TABLE.GetLength(0); j++)
 									{
 										// A roll lands in row j only when strictly above the
 										// previous row's threshold and strictly below this row's;
 										// e.g. thresholds 40 then 70 give row 0 for 1..39 and row
 										// 1 for 41..69, while 0, 40 and 70 give nothing.
-										if(p > t && p < Constant.MATERIAL_LOOT_TABLE[j, 2])
+										if(roll > lowerThreshold && roll < Constant.MATERIAL_LOOT_TABLE[j, 2])
 											InventoryUtil.Give(GameState.inventory, (byte)Constant.MATERIAL_LOOT_TABLE[j, 0], (byte)random.Next(1, Constant.MATERIAL_LOOT_TABLE[j, 1]));
 											
-										t = (byte)Constant.MATERIAL_LOOT_TABLE[j, 2];
+										lowerThreshold = (byte)Constant.MATERIAL_LOOT_TABLE[j, 2];
 									}
 								}
 								ProgramUtil.SetMessage(ProgramState.language.GetText("receivedLoot"));

@@ -165,9 +165,9 @@ namespace Game {
                             // wormHoleTargetSystem, and a target equal to the starting system
                             // counts as a failure.
                             int currentSystem = GameState.inSystem;
-                            bool event_ = GameUtil.TargetNextWormhole();
+                            bool targetFound = GameUtil.TargetNextWormhole();
 
-                            if (GameState.wormHoleTargetSystem == currentSystem || !event_) {
+                            if (GameState.wormHoleTargetSystem == currentSystem || !targetFound) {
                                 beeper.BeepError();
                                 ProgramUtil.SetMessage(ProgramState.language.GetText("wormHoledFail"));
                                 GameState.wormHoleTargetSystem = -1;

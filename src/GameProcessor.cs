@@ -887,11 +887,11 @@ namespace Game {
     private bool TileIsNearby(Entity entity, int x, int z, byte tile) {
       // Scans the 5×5 square column by column, starting from the lowest x. The first hit is
       // recorded as the secondary pick position.
-      for (int yy = x - 2; yy <= x + 2; yy++) {
-        for (int yyy = z - 2; yyy <= z + 2; yyy++) {
-          if (entity.GetAir(yy, yyy) == tile) {
-            GameState.pickedFromX2 = yy;
-            GameState.pickedFromZ2 = yyy;
+      for (int nearX = x - 2; nearX <= x + 2; nearX++) {
+        for (int nearZ = z - 2; nearZ <= z + 2; nearZ++) {
+          if (entity.GetAir(nearX, nearZ) == tile) {
+            GameState.pickedFromX2 = nearX;
+            GameState.pickedFromZ2 = nearZ;
             return true;
           }
         }

@@ -128,9 +128,9 @@ namespace Game {
                     if (input.hKey && inSystem.type == 3) {
                         if (AttributeUtil.Contains(GameState.addons, 2)) {
                             int currentSystem = GameState.inSystem;
-                            bool event_ = GameUtil.TargetNextWormhole();
+                            bool targetFound = GameUtil.TargetNextWormhole();
 
-                            if (GameState.wormHoleTargetSystem == currentSystem || !event_) {
+                            if (GameState.wormHoleTargetSystem == currentSystem || !targetFound) {
                                 beeper.BeepError();
                                 ProgramUtil.SetMessage(ProgramState.language.GetText("wormHoledFail"));
                                 GameState.wormHoleTargetSystem = -1;
