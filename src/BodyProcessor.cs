@@ -2220,11 +2220,11 @@ namespace Game
 
             // Randomly add a moon or asteroid to the solar system.
             Entity[] biggerEntities = new Entity[system.entities.Length + 1];
-            int i0 = 0;
+            int index = 0;
             foreach( Entity entity1 in system.entities )
             {
-                biggerEntities[i0] = entity1;
-                i0++;
+                biggerEntities[index] = entity1;
+                index++;
             }
 
             if( random.Next( 2 ) == 0 )
@@ -2249,11 +2249,11 @@ namespace Game
             // The list is copied a second time into a fresh array of the same length, which leaves
             // the same contents as biggerEntities.
             system.entities = new Entity[biggerEntities.Length];
-            i0 = 0;
+            index = 0;
             foreach( Entity entity1 in biggerEntities )
             {
-                system.entities[i0] = entity1;
-                i0++;
+                system.entities[index] = entity1;
+                index++;
             }
         }
 
@@ -2272,11 +2272,11 @@ namespace Game
 
             // Randomly add three spaceships to the solar system.
             Entity[] biggerEntities = new Entity[system.entities.Length + 3];
-            int i0 = 0;
+            int index = 0;
             foreach( Entity entity1 in system.entities )
             {
-                biggerEntities[i0] = entity1;
-                i0++;
+                biggerEntities[index] = entity1;
+                index++;
             }
 
             biggerEntities[biggerEntities.Length - 3] =
@@ -2296,11 +2296,11 @@ namespace Game
                             100 );
 
             system.entities = new Entity[biggerEntities.Length];
-            i0 = 0;
+            index = 0;
             foreach( Entity entity1 in biggerEntities )
             {
-                system.entities[i0] = entity1;
-                i0++;
+                system.entities[index] = entity1;
+                index++;
             }
         }
 
@@ -2552,29 +2552,31 @@ namespace Game
         {
             if( entity.type == 3 || entity.type == 2 )
             {
-                int w1 = entity.GetEditableWidth();
-                int p1 = GameState.bodyPosX - GameState.camPosX + ProgramState.midScreenX;
-                int p2 = GameState.bodyPosZ - GameState.camPosZ + ProgramState.midScreenY;
+                int editableWidth = entity.GetEditableWidth();
+                int bodyScreenX = GameState.bodyPosX - GameState.camPosX + ProgramState.midScreenX;
+                int bodyScreenZ = GameState.bodyPosZ - GameState.camPosZ + ProgramState.midScreenY;
 
-                int pp1 = ProgramState.midScreenX - w1 - GameState.camPosX;
-                int pp2 = ProgramState.midScreenY - entity.GetEditableDepth() / 2 -
+                int areaScreenX = ProgramState.midScreenX - editableWidth - GameState.camPosX;
+                int areaScreenZ = ProgramState.midScreenY - entity.GetEditableDepth() / 2 -
                           GameState.camPosZ;
 
                 // Reaching two columns past either edge of the editable area, at half its depth,
                 // moves the body by width+2 to the other side. The camera follows it and flipSide
                 // is toggled.
-                if( p1 == pp1 - 2 && p2 == pp2 + ( entity.GetEditableDepth() / 2 ) )
+                if( bodyScreenX == areaScreenX - 2 &&
+                    bodyScreenZ == areaScreenZ + ( entity.GetEditableDepth() / 2 ) )
                 {
                     beeper.BeepAcknowledge();
-                    GameState.bodyPosX += w1 + 2;
+                    GameState.bodyPosX += editableWidth + 2;
                     GameState.camPosX = GameState.bodyPosX;
                     GameState.flipSide = !GameState.flipSide;
                 }
 
-                if( p1 == pp1 + w1 + 2 && p2 == pp2 + ( entity.GetEditableDepth() / 2 ) )
+                if( bodyScreenX == areaScreenX + editableWidth + 2 &&
+                    bodyScreenZ == areaScreenZ + ( entity.GetEditableDepth() / 2 ) )
                 {
                     beeper.BeepAcknowledge();
-                    GameState.bodyPosX -= w1 + 2;
+                    GameState.bodyPosX -= editableWidth + 2;
                     GameState.camPosX = GameState.bodyPosX;
                     GameState.flipSide = !GameState.flipSide;
                 }
