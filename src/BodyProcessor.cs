@@ -738,7 +738,7 @@ namespace Game
                     if( entity.type != 7 )
                     {
                         // Ratings are read from the air tile before DeconstructTile clears it.
-                        // Moving this call below line 681 would pass the cleared tile instead.
+                        // Moving this call below DeconstructTile would pass the cleared tile instead.
                         CheckTileDestroyedRatings( entity,
                                                    entity.GetAirRaw( playerTileX,
                                                                      playerTileZ ) );
@@ -836,7 +836,7 @@ namespace Game
                                      : (byte) 0;
 
                         // resourceCount is a short that holds the running total across the
-                        // recursive search. It must be reset first, as line 759 does.
+                        // recursive search. It must be reset first, as above.
                         SearchYardForResource( entity, x, z, airTile, empty );
 
                         beeper.BeepAcknowledge();
