@@ -160,7 +160,7 @@ namespace Game {
                     }
                     // Teleporter.
                     else if (input.hKey && inSystem.type == 3) {
-                        if (AttributeUtil.Contains(GameState.addons, 2)) {
+                        if (AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.WormHole)) {
                             // The index is saved first because TargetNextWormhole may set
                             // wormHoleTargetSystem, and a target equal to the starting system
                             // counts as a failure.
@@ -243,8 +243,8 @@ namespace Game {
         /// Process the movement timer for the cosmos.
         /// </summary>
         private void ProcessMovementTimer(System inSystem, long currentTime) {
-            // Map movement steps every 100 ms, or every 10 ms when addon 6 is installed.
-            if (currentTime >= lastMovementUpdate + (AttributeUtil.Contains(GameState.addons, 6) ? 10 : 100)) {
+            // Map movement steps every 100 ms, or every 10 ms when the zoom add-on is installed.
+            if (currentTime >= lastMovementUpdate + (AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.Zoom) ? 10 : 100)) {
                 if (GameState.systems.Length > 0) {
                     // With the cosmos drive damaged, each step is followed by three skipped
                     // ticks, so movement is four times slower; without it moveTicks stays at zero

@@ -126,7 +126,7 @@ namespace Game {
                     }
                     // Teleporter.
                     if (input.hKey && inSystem.type == 3) {
-                        if (AttributeUtil.Contains(GameState.addons, 2)) {
+                        if (AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.WormHole)) {
                             int currentSystem = GameState.inSystem;
                             bool targetFound = GameUtil.TargetNextWormhole();
 
@@ -235,8 +235,8 @@ namespace Game {
         /// Process the player movement timer for a system.
         /// </summary>
         private void ProcessPlayerMovementTimer(System inSystem, long currentTime) {
-            // Player movement steps every 30 ms, or every 10 ms with addon 9.
-            if (currentTime >= lastPlayerMovementUpdate + (AttributeUtil.Contains(GameState.addons, 9) ? 10 : 30)) {
+            // Player movement steps every 30 ms, or every 10 ms with the zipp engine add-on.
+            if (currentTime >= lastPlayerMovementUpdate + (AttributeUtil.Contains(GameState.addons, (byte)Constant.AddonType.ZippEngine) ? 10 : 30)) {
                 // Normal steering stops while a wormhole jump is running; the jump animation below
                 // controls the position then.
                 if (GameState.wormHoleTargetSystem == -1) {
