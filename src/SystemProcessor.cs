@@ -185,10 +185,10 @@ namespace Game {
                 switch (inEntity.type) {
                     // Entering these entity types affect the ship location
                     // and not the system.
-                    case 5:
-                    case 8:
-                    case 9:
-                    case 10:
+                    case Constant.BLIP_MATERIAL:
+                    case Constant.BLIP_WORM:
+                    case Constant.BLIP_WHALE:
+                    case Constant.BLIP_HEART:
                         GameUtil.Transition(GameState.location, Perspective.Bridge);
 
                         if (currentTransmission != null) {
@@ -199,15 +199,15 @@ namespace Game {
                             }
                         }
                         break;
-                    case 6:
+                    case Constant.BLIP_SHIP:
                         GameUtil.Transition(GameState.location, Perspective.Bridge);
                         break;
                     // Bodies with a map: asteroid field, moon, planet, gas giant and station.
-                    case 1:
-                    case 2:
-                    case 3:
-                    case 4:
-                    case 7:
+                    case Constant.BLIP_ROCKS:
+                    case Constant.BLIP_MOON:
+                    case Constant.BLIP_PLANET:
+                    case Constant.BLIP_GAS_GIANT:
+                    case Constant.BLIP_STATION:
                         ParticleUtil.ClearParticles();
                         GameUtil.Transition(Location.Body, GameState.perspective);
                         // The ship resumes at the last position it had inside this body, and the
@@ -426,8 +426,7 @@ namespace Game {
                         foreach (Entity entity in inSystem.entities) {
                             if (entity != null) {
                                 switch (entity.type) {
-                                    // Ellipsis
-                                    case 6:
+                                    case Constant.BLIP_SHIP:
                                         if (entity.target == null) {
                                             // An idle type 6 body picks a new target with a chance
                                             // of 1 in 1000 per tick. The last index is never
@@ -524,8 +523,8 @@ namespace Game {
                             int randomEntity = random.Next(inSystem.entities.Length);
                             Entity entity = inSystem.entities[randomEntity];
 
-                            // Ignore Ellipsis.
-                            if (entity != null && entity.type != 6) {
+                            // Ships are skipped.
+                            if (entity != null && entity.type != Constant.BLIP_SHIP) {
                                 ParticleUtil.EmitGravityParticle(
                                     entity.x,
                                     entity.z,
@@ -626,8 +625,7 @@ namespace Game {
                 foreach (Entity entity in inSystem.entities) {
                     if (entity != null) {
                         switch (entity.type) {
-                            // Ellipsis
-                            case 6:
+                            case Constant.BLIP_SHIP:
                                 // A type 6 body stores its current position in distance and angle,
                                 // not the usual polar values.
                                 entity.distance = entity.x;
