@@ -532,8 +532,8 @@ namespace Game {
                 devImageString = "";
                 for (int x = 0; x < 32; x++) {
                     short colourCode = ProgramState.devImage[x, y];
-                    // Code 16 is written as a blank cell so the rows keep their comma layout.
-                    if (colourCode == 16) {
+                    // Transparent cells are written blank so the rows keep their comma layout.
+                    if (colourCode == Constant.DEV_MAGENTA) {
                         devImageString += " ,";
                     } else {
                         devImageString += colourCode.ToString() + ",";
