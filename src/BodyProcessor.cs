@@ -2218,7 +2218,7 @@ namespace Game
             // random.Next(3) yields 0–2, so the space colour becomes 1–3.
             system.spaceColour = (byte) ( 1 + random.Next( 3 ) );
 
-            // Randomly add a moon or asteroid to the solar system.
+            // Randomly add a space worm or whale to the solar system.
             Entity[] biggerEntities = new Entity[system.entities.Length + 1];
             int index = 0;
             foreach( Entity entity1 in system.entities )
@@ -2230,7 +2230,7 @@ namespace Game
             if( random.Next( 2 ) == 0 )
             {
                 biggerEntities[biggerEntities.Length - 1] =
-                    new Entity( LanguageUtil.GenerateUnknownName(), 8,
+                    new Entity( LanguageUtil.GenerateUnknownName(), Constant.BLIP_WORM,
                                 0, random.Next( 40, 180 ),
                                 random.Next( 36 ) * 10, true,
                                 30, 4,
@@ -2240,7 +2240,7 @@ namespace Game
             {
                 biggerEntities[biggerEntities.Length - 1] =
                     new Entity( LanguageUtil.GenerateUnknownName(),
-                                9, 0,
+                                Constant.BLIP_WHALE, 0,
                                 random.Next( 40, 180 ), random.Next( 36 ) * 10, false,
                                 20,
                                 100, 25 );
@@ -2280,17 +2280,17 @@ namespace Game
             }
 
             biggerEntities[biggerEntities.Length - 3] =
-                new Entity( LanguageUtil.GenerateVesselName(), 6,
+                new Entity( LanguageUtil.GenerateVesselName(), Constant.BLIP_SHIP,
                             0, random.Next( 40, 200 ), random.Next( 36 ) * 10,
                             true, 0, 100,
                             100 );
             biggerEntities[biggerEntities.Length - 2] =
-                new Entity( LanguageUtil.GenerateVesselName(), 6,
+                new Entity( LanguageUtil.GenerateVesselName(), Constant.BLIP_SHIP,
                             0, random.Next( 40, 200 ), random.Next( 36 ) * 10,
                             true, 0, 100,
                             100 );
             biggerEntities[biggerEntities.Length - 1] =
-                new Entity( LanguageUtil.GenerateVesselName(), 6,
+                new Entity( LanguageUtil.GenerateVesselName(), Constant.BLIP_SHIP,
                             0, random.Next( 40, 200 ), random.Next( 36 ) * 10,
                             true, 0, 100,
                             100 );
