@@ -1289,7 +1289,7 @@ namespace Game
                 for( int i = 0; i < buildTemplate.resources.GetLength( 0 ); i++ )
                 {
                     InventoryUtil.Take( GameState.inventory, buildTemplate.resources[i, 0],
-                                        (short) buildTemplate.resources[i, 1] );
+                                        buildTemplate.resources[i, 1] );
                 }
             }
             

@@ -78,7 +78,7 @@ namespace Game {
           GameState.shipComponents[GameState.componentChoice] = false;
           if (!GameState.buildUnlimited) {
             for (int i = 0; i < damage.resources.GetLength(0); i++) {
-              InventoryUtil.Take(GameState.inventory, (byte)damage.resources[i, 0], (short)damage.resources[i, 1]);
+              InventoryUtil.Take(GameState.inventory, damage.resources[i, 0], damage.resources[i, 1]);
             }
           }
         }
