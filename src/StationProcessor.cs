@@ -60,7 +60,7 @@ class StationProcessor {
         System system = GameUtil.GetCurrentSystem();
         Entity entity = GameUtil.GetCurrentEntity(system);
         isPiratePort = GameUtil.IsEntityPiratePort(system, entity);
-        // Debug (Type transmission text into thin air)
+        // R opens or closes transmissions in every room.
         if (input.rKey) {
             GameUtil.ToggleTransmissions();
         }
@@ -160,7 +160,7 @@ class StationProcessor {
             }
             else if (input.spaceKey) {
                 // NOTE: When adding new slots (maximum 8 per space station)
-                // See the "Graphics3dDrawer" class.
+                // See Constant.STATION_3D_WALLS and GameUtil.SetUp3DSpaceStation.
                 // Database
                 if (GameState.stationTorusAngle >= 230 && GameState.stationTorusAngle <= 260) {
                     EnterDatabase();
