@@ -349,7 +349,7 @@ namespace Game {
                     // If no target to orbit, player orbits with system orbits.
                     if (!hasTarget) {
                         int x = (int) ((Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize) * 2);
-                        int y = (int) (Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize);
+                        int z = (int) (Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize);
                         GameState.bodyAvailable = true;
 
                         if (!GameState.parkingOrbit && moveTicks <= 0) {
@@ -362,10 +362,10 @@ namespace Game {
                             }
 
                             // Adjust Z position to direct to orbit centre.
-                            if (GameState.systemPosZ < y) {
+                            if (GameState.systemPosZ < z) {
                                 GameState.systemPosZ++;
                             }
-                            else if (GameState.systemPosZ > y) {
+                            else if (GameState.systemPosZ > z) {
                                 GameState.systemPosZ--;
                             }
                         }
@@ -492,12 +492,12 @@ namespace Game {
 
                 // Emit randomly orbiting particles around the entity depending on its type.
                 if (inSystem.type == 1) { // Blackhole
-                    int target = random.Next(360);
+                    int startAngle = random.Next(360);
                     ParticleUtil.EmitGravityParticle(
-                        (int) (Math.Sin(target * Constant.DEGREES_TO_RADIANS) * 30),
-                        (int) (Math.Cos(target * Constant.DEGREES_TO_RADIANS) * 15),
-                        (float) (Math.Sin((target + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5D),
-                        (float) (Math.Cos((target + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5D),
+                        (int) (Math.Sin(startAngle * Constant.DEGREES_TO_RADIANS) * 30),
+                        (int) (Math.Cos(startAngle * Constant.DEGREES_TO_RADIANS) * 15),
+                        (float) (Math.Sin((startAngle + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5D),
+                        (float) (Math.Cos((startAngle + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5D),
                         500,
                         random.Next(2) == 0 ? (short) 256 : (short) 257
                     );
@@ -506,12 +506,12 @@ namespace Game {
                     // A type 3 system uses the same pattern, but only once in 20 ticks on average
                     // and with slower particles.
                     if (random.Next(20) == 0) {
-                        int target = random.Next(360);
+                        int startAngle = random.Next(360);
                         ParticleUtil.EmitGravityParticle(
-                            (int) (Math.Sin(target * Constant.DEGREES_TO_RADIANS) * 30),
-                            (int) (Math.Cos(target * Constant.DEGREES_TO_RADIANS) * 15),
-                            (float) (Math.Sin((target + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2F),
-                            (float) (Math.Cos((target + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2F),
+                            (int) (Math.Sin(startAngle * Constant.DEGREES_TO_RADIANS) * 30),
+                            (int) (Math.Cos(startAngle * Constant.DEGREES_TO_RADIANS) * 15),
+                            (float) (Math.Sin((startAngle + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2F),
+                            (float) (Math.Cos((startAngle + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2F),
                             500,
                             random.Next(2) == 0 ? (short) 256 : (short) 257
                         );
