@@ -2451,7 +2451,8 @@ namespace Game
                         break;
 
                     case 3:
-                        GameUtil.ProcessClouds( ref GameState.planetCloudMap, 320, 80 );
+                        GameUtil.ProcessClouds( ref GameState.planetCloudMap, Constant.PLANET_CLOUD_MAP_WIDTH,
+                                             Constant.DEFAULT_CLOUD_MAP_HEIGHT );
                         break;
 
                     case 4:
