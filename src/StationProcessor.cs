@@ -549,27 +549,27 @@ class StationProcessor {
      */
     private void BuyAddon() {
         // Is it an engine colour?
-        if (Constant.ADDONS_MENU[GameState.menuChoice, 0] == 3 
-            || Constant.ADDONS_MENU[GameState.menuChoice, 0] == 5
-            || Constant.ADDONS_MENU[GameState.menuChoice, 0] == 4) {
+        if (Constant.ADDONS_MENU[GameState.menuChoice, 0] == (byte)Constant.AddonType.PinkThrusters 
+            || Constant.ADDONS_MENU[GameState.menuChoice, 0] == (byte)Constant.AddonType.MintThrusters
+            || Constant.ADDONS_MENU[GameState.menuChoice, 0] == (byte)Constant.AddonType.CyanThrusters) {
             // Engine colour items are checked against the colour already fitted and are never
             // stored in addons, so buying one replaces the previous colour.
-            if ((Constant.ADDONS_MENU[GameState.menuChoice, 0] == 3 && GameState.engineColour == 12)
-                || (Constant.ADDONS_MENU[GameState.menuChoice, 0] == 5 && GameState.engineColour == 10)
-                || (Constant.ADDONS_MENU[GameState.menuChoice, 0] == 4 && GameState.engineColour == 9)) {
+            if ((Constant.ADDONS_MENU[GameState.menuChoice, 0] == (byte)Constant.AddonType.PinkThrusters && GameState.engineColour == 12)
+                || (Constant.ADDONS_MENU[GameState.menuChoice, 0] == (byte)Constant.AddonType.MintThrusters && GameState.engineColour == 10)
+                || (Constant.ADDONS_MENU[GameState.menuChoice, 0] == (byte)Constant.AddonType.CyanThrusters && GameState.engineColour == 9)) {
                 ProgramUtil.SetWarning(ProgramState.language.GetText("alreadyPurchased"));
                 return;
             }
             // With buildUnlimited the price is still taken off, so chits can go negative.
             if (GameState.chits >= Constant.ADDONS_MENU[GameState.menuChoice, 1] || GameState.buildUnlimited) {
                 switch (Constant.ADDONS_MENU[GameState.menuChoice, 0]) {
-                    case 3:
+                    case (byte)Constant.AddonType.PinkThrusters:
                         GameState.engineColour = 12; // Red
                         break;
-                    case 5:
+                    case (byte)Constant.AddonType.MintThrusters:
                         GameState.engineColour = 10; // Green
                         break;
-                    case 4:
+                    case (byte)Constant.AddonType.CyanThrusters:
                         GameState.engineColour = 9; // Blue
                         break;
                 }
