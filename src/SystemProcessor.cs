@@ -169,7 +169,7 @@ namespace Game {
             // Shown only when leaving a system before any zoom-in has been counted.
             if (GameState.visitedSystems == 0) {
                 // Petroop usage tips
-                GameUtil.SendTransmission(GameState.doggos ? (byte) 27 : (byte) 0, ProgramState.language.GetText("petroopUsage", ProgramState.language.GetTileName(138)));
+                GameUtil.SendTransmission(GameState.doggos ? (byte) 27 : (byte) 0, ProgramState.language.GetText("petroopUsage", ProgramState.language.GetTileName(Constant.TILE_FUEL)));
             }
         }
 
