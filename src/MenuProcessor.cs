@@ -533,7 +533,7 @@ namespace Game {
                 for (int x = 0; x < 32; x++) {
                     short colourCode = ProgramState.devImage[x, y];
                     // Transparent cells are written blank so the rows keep their comma layout.
-                    if (colourCode == Constant.DEV_MAGENTA) {
+                    if (colourCode == Graphics2D.Transparent) {
                         devImageString += " ,";
                     } else {
                         devImageString += colourCode.ToString() + ",";
